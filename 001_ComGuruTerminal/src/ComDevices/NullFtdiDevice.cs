@@ -1,0 +1,10 @@
+using Oblafen.Ftdi;
+
+namespace ComGuruTerminal.ComDevices;
+
+public class NullFtdiDevice : NullSerialPortWithHandshakes, ID2xxDevice
+{
+    public NullFtdiDevice()
+    {
+    }
+}

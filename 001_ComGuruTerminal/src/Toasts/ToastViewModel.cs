@@ -1,0 +1,30 @@
+using System.Collections.ObjectModel;
+
+using ComGuruTerminal.Devices;
+using ComGuruTerminal.Messages;
+
+using Oblafen.Applications.Terminals;
+using Oblafen.Applications.ViewModels;
+using Oblafen.ViewModels.Hyperlinks;
+
+using TerminalCommons.ViewModel;
+
+namespace ComGuruTerminal.Toasts;
+
+/// <summary>
+/// A tile collection view of toast rules, bound to the device manager and the toast service.
+/// </summary>
+public sealed class ToastViewModel : SendingTileCollectionViewModel<string, IToastService, Toast, Message>, IAutoConfigurable
+{
+    public ObservableCollection<ContextMenuForHyperLink> ContextCommands { get; } =
+        [
+            new("Simple SCADA center", "https://vendor.example/en/com-guru-terminal-simple-scada-center/")
+        ];
+
+    /// <summary>
+    /// The parameter name says timer, but it holds the toast service; the base expects the service
+    /// first.
+    /// </summary>
+    public ToastViewModel(IDeviceManager deviceManager, IToastService timerService, IMessageViewSettings settings)
+        : base(timerService, deviceManager, settings) { }
+}

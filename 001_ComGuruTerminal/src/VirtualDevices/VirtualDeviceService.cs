@@ -1,0 +1,190 @@
+using ComGuruTerminal.Devices;
+using ComGuruTerminal.Messages;
+using Oblafen.Applications.ControlObjects.Device;
+using Oblafen.Log;
+using Oblafen.Strings;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO.Ports;
+using System.Reactive.Subjects;
+
+namespace ComGuruTerminal.VirtualDevices
+{
+    /// <summary>
+    /// Simulated device side of the link. Text sent here goes into the device manager as received
+    /// data, and traffic from the terminal is echoed back as incoming messages.
+    /// </summary>
+    public sealed class VirtualDeviceService : IVirtualDeviceService
+    {
+        private static readonly ILogger logger = LoggerFactory.GetLogger<VirtualDeviceService>();
+        private readonly IDeviceManager deviceManager;
+        private readonly IDisposable messageSubscription;
+        private readonly Subject<Message> messages = new Subject<Message>();
+
+        /// <inheritdoc/>
+        public bool CD => throw new NotSupportedException();
+        /// <inheritdoc/>
+        public bool CTS => throw new NotSupportedException();
+        /// <inheritdoc/>
+        public bool DSR => throw new NotSupportedException();
+        /// <inheritdoc/>
+        public bool DTR
+        {
+            // Modem and control lines do not exist on the virtual device, so reading or writing
+            // them throws.
+            get => throw new NotSupportedException();
+            set => throw new NotImplementedException();
+        }
+        /// <inheritdoc/>
+        public bool DTREnabled => throw new NotSupportedException();
+        /// <inheritdoc/>
+        public Handshake Handshaking => deviceManager.Handshaking;
+        /// <inheritdoc/>
+        public bool RI => throw new NotSupportedException();
+        /// <inheritdoc/>
+        public bool RSTEnabled => throw new NotSupportedException();
+        /// <inheritdoc/>
+        public bool RTS
+        {
+            get => throw new NotSupportedException();
+            set => throw new NotImplementedException();
+        }
+        /// <inheritdoc/>
+        public bool IsConnected => deviceManager.IsConnected;
+        /// <inheritdoc/>
+        public ObservableCollection<ComDeviceConfiguration> AvailableDevices =>
+            [
+                new ComDeviceConfiguration("Virtual device", ComDeviceType.Virtual, [9600], 9600)
+            ];
+        /// <inheritdoc/>
+        public string DeviceIdentifier => "Virtual device";
+        /// <inheritdoc/>
+        public bool VirtualDeviceConnected => deviceManager.IsConnected;
+        /// <inheritdoc/>
+        public IObservable<DeviceStatus> StatusChanged => deviceManager.StatusChanged;
+        /// <inheritdoc/>
+        public Dictionary<string, string> DeviceMetadata => deviceManager.DeviceMetadata;
+        /// <inheritdoc/>
+        public List<Message> Messages { get; } = [];
+
+        public VirtualDeviceService(IDeviceManager deviceManager)
+        {
+            logger.Trace("Loading");
+            this.deviceManager = deviceManager;
+            // The subscription is kept so that Dispose can detach from the device manager.
+            messageSubscription = this.deviceManager.Subscribe(DeviceManager_MessageReceived);
+        }
+
+        /// <inheritdoc/>
+        public void ClearMessages()
+        {
+            Messages.Clear();
+            // The clear notice is published as an Error message but is not added to Messages, so
+            // the list stays empty after clearing.
+            messages.OnNext(new Message("Messages cleared", MessageType.Error, "Virtual Device"));
+        }
+
+        public void Dispose()
+        {
+            messageSubscription.Dispose();
+            messages.Dispose();
+        }
+
+        /// <inheritdoc/>
+        public void SendData(string command, string source)
+        {
+            // The message is stored before it is handed to the device manager. The Outgoing echo
+            // that comes back through the subscription is then dropped, so it is not recorded a
+            // second time.
+            var message = new Message(command, MessageType.Outgoing, source);
+            Messages.Add(message);
+            deviceManager.ReceiveData(command);
+            messages.OnNext(message);
+        }
+
+        /// <inheritdoc/>
+        public void SendData(char[] command, string source)
+        {
+            // Raw characters skip the unprintable-character view, so control bytes are kept as
+            // they are.
+            var message = new Message(command, MessageType.Outgoing, UnprintableCharacterView.None, source);
+            Messages.Add(message);
+            deviceManager.ReceiveData(command);
+            messages.OnNext(message);
+        }
+
+        private void DeviceManager_MessageReceived(Message e)
+        {
+            // Outgoing messages from this service and Error messages would otherwise come back as
+            // incoming echoes and loop, so only the remaining types are mirrored.
+            if (e.Type is MessageType.Outgoing or MessageType.Error)
+            {
+                return;
+            }
+
+            // The text is re-tagged as Incoming from "Virtual Device", because from the simulated
+            // side the terminal's replies are received data.
+            var message = new Message(e.Text, MessageType.Incoming, "Virtual Device");
+            Messages.Add(message);
+            messages.OnNext(message);
+        }
+
+        /// <inheritdoc/>
+        public IDisposable Subscribe(IObserver<Message> observer)
+        {
+            // Observers see only messages published after they subscribe; earlier ones are in
+            // Messages.
+            return messages.Subscribe(observer);
+        }
+
+        /// <inheritdoc/>
+        public void ConnectDevice(ComDeviceConfiguration device)
+        {
+            // Connection, loading and propagation belong to the real device manager; the virtual
+            // side does not support them.
+            throw new NotImplementedException();
+        }
+
+        /// <inheritdoc/>
+        public void DisconnectDevice()
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <inheritdoc/>
+        public void ReceiveData(char[] data)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <inheritdoc/>
+        public void ReceiveData(string data)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <inheritdoc/>
+        public void ReloadDevices()
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <inheritdoc/>
+        public void UploadEditedDevices(IEnumerable<ComDeviceConfiguration> devices)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <inheritdoc/>
+        public void PropagateInfo(string data, string source)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void PropagateException(Exception data, string source)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

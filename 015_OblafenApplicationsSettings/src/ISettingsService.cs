@@ -1,0 +1,18 @@
+using System.Runtime.CompilerServices;
+
+namespace Oblafen.Applications.Settings;
+
+/// <summary>
+/// Set persists with Save, while SetVolatile stays in memory only. Omitted keys default to the
+/// calling member's name.
+/// </summary>
+public interface ISettingsService
+{
+	string AppSettingPath { get; }
+	TValue Get<TValue>([CallerMemberName] string key = "");
+	TValue GetVolatile<TValue>([CallerMemberName] string key = "");
+	void Load();
+	void Save();
+	void Set<TValue>(TValue value, [CallerMemberName] string key = "");
+	void SetVolatile<TValue>(TValue value, [CallerMemberName] string key = "");
+}
