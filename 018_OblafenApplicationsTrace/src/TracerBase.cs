@@ -15,7 +15,7 @@ namespace Oblafen.Applications.Trace;
 
 public abstract class TracerBase : IDisposable
 {
-	protected FileStream textStream;
+	protected FileStream? textStream;
 	protected DateTime traceStart;
 	protected readonly ILogger logger;
 	protected readonly ITracing tracer;
@@ -24,7 +24,7 @@ public abstract class TracerBase : IDisposable
 	private readonly Lock locker = new Lock();
 	private readonly BehaviorSubject<TracerStatus> status = new BehaviorSubject<TracerStatus>(TracerStatus.Stopped);
 	private readonly BehaviorSubject<TimeSpan> traceTime = new BehaviorSubject<TimeSpan>(TimeSpan.Zero);
-	private readonly System.Timers.Timer updateTimer = new System.Timers.Timer(1);
+	private readonly System.Timers.Timer updateTimer = new System.Timers.Timer(1000);
 	private readonly StringBuilder stringBuilder = new StringBuilder();
 	private bool disposedValue;
 
@@ -95,6 +95,7 @@ public abstract class TracerBase : IDisposable
 		{
 			this.settings = settings;
 			this.LoadLastConfig();
+			this.updateTimer.Elapsed += TickIncrement;
 		}
 	}
 
@@ -162,6 +163,7 @@ public abstract class TracerBase : IDisposable
 	{
 		this.WriteLine("Trace ended " + DateTime.Now.ToString(CultureInfo.CreateSpecificCulture("en-US")));
 		this.textStream?.Close();
+		this.textStream = null;
 	}
 
 	private void Dispose(bool disposing)
@@ -213,9 +215,6 @@ public abstract class TracerBase : IDisposable
 	private void PrepareTimer()
 	{
 		this.traceStart = DateTime.Now;
-		// The handler is added on every start and never removed, so each restart adds another
-		// subscription to the same timer.
-		this.updateTimer.Elapsed += TickIncrement;
 		this.updateTimer.Start();
 	}
 

@@ -18,7 +18,7 @@ namespace Oblafen.Log
             Console.WriteLine(module);
 
             Console.Write(messagePadding);
-            Console.WriteLine(message, args);
+            Console.WriteLine(message.TryFormat(args));
         }
     }
 }

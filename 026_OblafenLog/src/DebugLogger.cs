@@ -10,7 +10,7 @@ namespace Oblafen.Log
             System.Diagnostics.Debug.Write(": ");
             System.Diagnostics.Debug.Write(level);
             System.Diagnostics.Debug.Write(": ");
-            System.Diagnostics.Debug.WriteLine(message, args);
+            System.Diagnostics.Debug.WriteLine(message.TryFormat(args));
         }
     }
 }

@@ -56,7 +56,7 @@ namespace Oblafen.Log
                     .Append(itemSeparator)
                     .Append(level)
                     .Append(itemSeparator)
-                    .AppendFormat(message, args)
+                    .Append(message.TryFormat(args))
                     .AppendLine();
 
                 foreach (var chunk in stringBuilder.GetChunks())

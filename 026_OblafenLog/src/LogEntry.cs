@@ -9,7 +9,7 @@ namespace Oblafen.Log
         /// <summary>
         /// Formatted again on each read, not when the entry was logged.
         /// </summary>
-        public string FormattedMessage => string.Format(this.Message, this.Args);
+        public string FormattedMessage => this.Message.TryFormat(this.Args);
 
         public Level Level { get; init; }
 

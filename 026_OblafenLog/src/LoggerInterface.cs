@@ -20,6 +20,13 @@ namespace Oblafen.Log
     }
 
     /// <summary>
+    /// A logger whose module name comes from <typeparamref name="T"/>.
+    /// </summary>
+    public interface ILogger<T> : ILogger
+    {
+    }
+
+    /// <summary>
     /// Receives every message that passed the factory's level filter; formatting is left to the
     /// implementation.
     /// </summary>

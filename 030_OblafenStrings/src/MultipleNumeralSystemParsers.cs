@@ -40,11 +40,10 @@ namespace Oblafen.Strings
                     2
                 );
             }
-            else if (numericSystem.HasFlag(NumeralSystem.Binary) && input.StartsWith('0') && input.Length > 1)
+            else if (numericSystem.HasFlag(NumeralSystem.Octal) && input.StartsWith('0') && input.Length > 1)
             {
                 // A leading zero with at least one more character is read as base 8 with the zero
-                // removed, so "017" is 15. A lone "0" falls through to decimal. This branch is
-                // gated on the Binary flag.
+                // removed, so "017" is 15. A lone "0" falls through to decimal.
                 return
                 (
                     input[1..],
