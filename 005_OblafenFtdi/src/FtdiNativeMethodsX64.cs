@@ -212,6 +212,12 @@ namespace Oblafen.Ftdi
         internal static partial Status Open(UInt32 index, ref IntPtr handle);
 
         /// <summary>
+        /// Open the specified device by serial number or description and return a handle.
+        /// </summary>
+        [LibraryImport(DllName, EntryPoint = "FT_OpenEx", StringMarshalling = StringMarshalling.Utf8)]
+        internal static partial Status OpenEx(string device, UInt32 flags, ref IntPtr handle);
+
+        /// <summary>
         /// Open by Location
         /// </summary>
         [LibraryImport(DllName, EntryPoint = "FT_OpenExLoc")]

@@ -86,10 +86,10 @@ namespace Oblafen.Ftdi
         internal static partial Status Open(uint index, ref nint handle);
 
         /// <summary>
-        /// The device string is marshalled as UTF-16. The flags argument tells the driver how to
-        /// interpret the string, so the two must agree.
+        /// The device string is marshalled as an 8-bit string. The flags argument tells the driver
+        /// how to interpret the string, so the two must agree.
         /// </summary>
-        [LibraryImport("ftd2xx.dll", EntryPoint = "FT_OpenEx", StringMarshalling = StringMarshalling.Utf16)]
+        [LibraryImport("ftd2xx.dll", EntryPoint = "FT_OpenEx", StringMarshalling = StringMarshalling.Utf8)]
         internal static partial Status OpenEx(string device, uint flags, ref nint handle);
 
         [LibraryImport("ftd2xx.dll", EntryPoint = "FT_OpenExLoc")]

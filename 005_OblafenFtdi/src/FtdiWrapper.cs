@@ -46,8 +46,8 @@ namespace Oblafen.Ftdi
             // calls.
             byte dv = (byte)(directions.ToByte() | values.ToByte());
             // The combined byte is passed as the mask, not as the mode. The mode argument is
-            // always BitMode.CBus.
-            FtdiException.ThrowIfError(FtdiNativeMethods.SetBitMode(handle, dv, (byte)BitMode.CBus));
+            // always BitMode.CbusBitBang.
+            FtdiException.ThrowIfError(FtdiNativeMethods.SetBitMode(handle, dv, (byte)BitMode.CbusBitBang));
         }
 
         /// <summary>
@@ -238,7 +238,7 @@ namespace Oblafen.Ftdi
             // Direction goes in the upper nibble and value in the lower. Example: direction 0b0101
             // with value 0b0001 gives mask 0x51.
             int mode = by << 4 | i;
-            FtdiException.ThrowIfError(FtdiNativeMethods.SetBitMode(handle, (byte)mode, (byte)BitMode.CBus));
+            FtdiException.ThrowIfError(FtdiNativeMethods.SetBitMode(handle, (byte)mode, (byte)BitMode.CbusBitBang));
         }
 
 

@@ -38,7 +38,7 @@ namespace Oblafen.Ftdi
             StartEventListener();
         }
 
-        public SerialPortModem(int index, INullModemSettings settings) : this(new FtdiHandle(index), settings)
+        public SerialPortModem(int index, INullModemSettings settings) : this(new FtdiHandle((uint)index), settings)
         {
         }
 

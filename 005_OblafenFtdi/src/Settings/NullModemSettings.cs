@@ -27,9 +27,7 @@ namespace Oblafen.Ftdi.Settings
         public byte XOn { get; set; }
 
         /// <summary>
-        /// XOff 19 is passed before XOn 17 in this argument list. The serial-port constructors
-        /// below pass 17 before 19, so the order of the chained constructor's parameters decides
-        /// which byte ends up in XOn and which in XOff.
+        /// The defaults are 9600 8N1 with no flow control, UTF-8 and a line feed as new line.
         /// </summary>
         public NullModemSettings() : this(
             9600,
@@ -37,11 +35,25 @@ namespace Oblafen.Ftdi.Settings
             Parity.None,
             StopBits.One,
             FlowControl.None,
-            19,
             17,
+            19,
             Encoding.UTF8,
             "\n")
         {
+        }
+
+        public NullModemSettings(uint baudRate, DataBits dataBits, Parity parity, StopBits stopBits,
+            FlowControl flowControl, byte xOn, byte xOff, Encoding encoding, string newLine)
+        {
+            BaudRate = baudRate;
+            DataBits = dataBits;
+            Parity = parity;
+            StopBits = stopBits;
+            FlowControl = flowControl;
+            XOn = xOn;
+            XOff = xOff;
+            Encoding = encoding;
+            NewLine = newLine;
         }
     }
 
@@ -64,13 +76,22 @@ namespace Oblafen.Ftdi.Settings
          Parity.None,
          StopBits.One,
          FlowControl.None,
-         19,
          17,
+         19,
          Encoding.UTF8,
          "\n",
          CBusDirections.AllOutputs(),
          CBusValues.AllLow())
         {
+        }
+
+        public NullModemWithCBusSettings(uint baudRate, DataBits dataBits, Parity parity, StopBits stopBits,
+            FlowControl flowControl, byte xOn, byte xOff, Encoding encoding, string newLine,
+            CBusDirections defaultDirections, CBusValues defaultValues)
+            : base(baudRate, dataBits, parity, stopBits, flowControl, xOn, xOff, encoding, newLine)
+        {
+            DefaultDirections = defaultDirections;
+            DefaultValues = defaultValues;
         }
     }
 
@@ -100,6 +121,15 @@ namespace Oblafen.Ftdi.Settings
             false,
             false)
         {
+        }
+
+        public SerialPortSettings(uint baudRate, DataBits dataBits, Parity parity, StopBits stopBits,
+            FlowControl flowControl, byte xOn, byte xOff, Encoding encoding, string newLine,
+            bool defaultDtrState, bool defaultRtsState)
+            : base(baudRate, dataBits, parity, stopBits, flowControl, xOn, xOff, encoding, newLine)
+        {
+            DefaultDtrState = defaultDtrState;
+            DefaultRtsState = defaultRtsState;
         }
     }
 
@@ -131,6 +161,16 @@ namespace Oblafen.Ftdi.Settings
             CBusDirections.AllOutputs(),
             CBusValues.AllLow())
         {
+        }
+
+        public SerialPortWithCBusSettings(uint baudRate, DataBits dataBits, Parity parity, StopBits stopBits,
+            FlowControl flowControl, byte xOn, byte xOff, Encoding encoding, string newLine,
+            bool defaultDtrState, bool defaultRtsState, CBusDirections defaultDirections, CBusValues defaultValues)
+            : base(baudRate, dataBits, parity, stopBits, flowControl, xOn, xOff, encoding, newLine,
+                defaultDtrState, defaultRtsState)
+        {
+            DefaultDirections = defaultDirections;
+            DefaultValues = defaultValues;
         }
     }
 }
