@@ -94,7 +94,7 @@ public class NotificationService
       public INotification Notify(Icon icon, string message, bool isCancellable, TimeSpan duration)
       {
          // The message is not included in the warning.
-         Trace.TraceWarning($"Attempted to show notification without registered NotificationBar.");
+         System.Diagnostics.Trace.TraceWarning($"Attempted to show notification without registered NotificationBar.");
          
          return new NullNotification();
       }

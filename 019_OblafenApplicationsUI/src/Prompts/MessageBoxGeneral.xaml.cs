@@ -26,6 +26,7 @@ internal partial class MessageBoxGeneral : Window
         // Hidden rather than Collapsed, so when details are empty the details area stays invisible
         // without resizing the window.
         TextDetailsEnabled = string.IsNullOrEmpty(details) ? Visibility.Hidden : Visibility.Visible;
+        Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new System.Uri("pack://application:,,,/Oblafen.Applications.UI;component/Prompts/MessageBoxIcons.xaml") });
         IconSrc = GetIcon(severity);
 
         InitializeComponent();
