@@ -49,7 +49,7 @@ public class LicenseHandler
             userId,
             parameters,
             LicenseType.Standard,
-            license_expire: DateTime.MaxValue
+            Expiration: DateTime.MaxValue
         );
 
         return await GetLicense(licenseInfo, cancellationToken);
@@ -74,7 +74,7 @@ public class LicenseHandler
             "Trial",
             parameters,
             LicenseType.Trial,
-            license_expire: DateTime.MaxValue
+            Expiration: DateTime.MaxValue
         );
         return await GetLicense(licenseInfo, cancellationToken);
     }

@@ -22,7 +22,11 @@ public sealed class UsbNotifyingService : IUsbNotifyingService
 		listener.DeviceArrived += DeviceArrived;
 		listener.DeviceRemoved += DeviceRemoved;
 
-		listener.StartListen(DeviceInterfaceIds.UsbDevice);
+		// The listener is Win32 only: elsewhere its thread would crash the process.
+		if (OperatingSystem.IsWindows())
+		{
+			listener.StartListen(DeviceInterfaceIds.UsbDevice);
+		}
 	}
 
 	public void Dispose()
@@ -39,9 +43,9 @@ public sealed class UsbNotifyingService : IUsbNotifyingService
 
 	public IDisposable Subscribe(IObserver<UsbEventArgs> observer) => usbAddRemoved.Subscribe(observer);
 
-	private void DeviceArrived(DeviceEventArgs args) => UsbNotifier_UsbEvent(args, UsbDeviceChangeStatus.Added);
+	private void DeviceArrived(DeviceEventArgs args) => UsbNotifier_UsbEvent(args, UsbDeviceChangeStatus.INSERTED);
 
-	private void DeviceRemoved(DeviceEventArgs args) => UsbNotifier_UsbEvent(args, UsbDeviceChangeStatus.Removed);
+	private void DeviceRemoved(DeviceEventArgs args) => UsbNotifier_UsbEvent(args, UsbDeviceChangeStatus.REMOVED);
 
 	private void UsbNotifier_UsbEvent(DeviceEventArgs deviceInfo, UsbDeviceChangeStatus usbDeviceChangeStatus)
 	{
