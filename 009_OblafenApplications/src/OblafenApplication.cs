@@ -39,6 +39,7 @@ namespace Oblafen.Applications
             ServiceCollection collection = new();
             services(collection);
             this.Services = collection.BuildServiceProvider();
+            Startup += App_Startup;
         }
 
         public T GetService<T>() where T : notnull => Services.GetRequiredService<T>();
@@ -71,7 +72,7 @@ namespace Oblafen.Applications
         protected virtual void SetLoggers()
         {
             IApplicationInfo appInfo = GetService<IApplicationInfo>();
-            LoggerFactory.ConfigureBasicLoggers();
+            // Basic loggers are configured with the logging services (ConfigureLoggingServices).
             LoggerFactory.AddLogger(new FileLogger(appInfo.LogFilePath.FullName));
             // WpfQueueLogger must be registered in the service collection, or startup throws here.
             LoggerFactory.AddLogger(GetService<WpfQueueLogger>());

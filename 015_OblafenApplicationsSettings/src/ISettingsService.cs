@@ -16,3 +16,10 @@ public interface ISettingsService
 	void Set<TValue>(TValue value, [CallerMemberName] string key = "");
 	void SetVolatile<TValue>(TValue value, [CallerMemberName] string key = "");
 }
+
+/// <summary>
+/// The settings service of one settings class; T names its section in the settings file.
+/// </summary>
+public interface ISettingsService<T> : ISettingsService where T : class
+{
+}

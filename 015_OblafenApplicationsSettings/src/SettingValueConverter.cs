@@ -51,8 +51,9 @@ public class SettingValueConverter : JsonConverter<SettingValue>
 			}
 			else
 			{
-				// An unknown type skips the value, and the resulting null result makes Read throw.
-				reader.TrySkip();
+				// An unknown type keeps its raw JSON, so the entry is written back unchanged and
+				// the rest of the file still loads.
+				result = new SettingValue(type ?? string.Empty, JsonElement.ParseValue(ref reader));
 			}
 
 			
@@ -66,7 +67,7 @@ public class SettingValueConverter : JsonConverter<SettingValue>
 	{
 		// Passing null options skips this converter, so there is no recursion, and the runtime
 		// type of the SettingValue is serialized.
-		JsonSerializer.Serialize<object>(writer, value, null);
+		JsonSerializer.Serialize<object>(writer, value, (JsonSerializerOptions?)null);
 	}
 
 	private static SettingValue? DeserializeObject(ref Utf8JsonReader reader, Type type, JsonSerializerOptions options)
@@ -108,11 +109,8 @@ public class SettingValueConverter : JsonConverter<SettingValue>
 			assembly = assemblies.FirstOrDefault(s => s.GetName().Name == assemblyString);
 		}
 
-		if (assembly is null)
-		{
-			return null;
-		}
-
-		return assembly.GetType(type);
+		// A type whose namespace names no assembly (System.Windows.Visibility lives in
+		// PresentationCore) is looked up in every loaded assembly.
+		return assembly?.GetType(type) ?? AppDomain.CurrentDomain.GetAssemblies().Select(s => s.GetType(type)).FirstOrDefault(t => t is not null);
 	}
 }

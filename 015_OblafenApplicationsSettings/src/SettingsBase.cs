@@ -20,9 +20,9 @@ public abstract class SettingsBase : ViewModelBase
 	/// The key defaults to the calling property's name, so a property named Top reads the key
 	/// "Top".
 	/// </summary>
-	protected TValue Get<TValue>([CallerMemberName] string key = "")
+	protected TValue Get<TValue>([CallerMemberName] string name = "")
 	{
-		return settingsService.Get<TValue>(key);
+		return settingsService.Get<TValue>(name);
 	}
 
 	protected TValue GetVolatile<TValue>([CallerMemberName] string key = "")
@@ -30,11 +30,11 @@ public abstract class SettingsBase : ViewModelBase
 		return settingsService.GetVolatile<TValue>(key);
 	}
 
-	protected void Set<TValue>(TValue value, [CallerMemberName] string key = "")
+	protected void Set<TValue>(TValue value, [CallerMemberName] string name = "")
 	{
 		// Every persistent Set writes the whole section to disk immediately.
-		settingsService.Set(value, key);
-		OnPropertyChanged(key);
+		settingsService.Set(value, name);
+		OnPropertyChanged(name);
 		settingsService.Save();
 	}
 

@@ -62,7 +62,7 @@ namespace Oblafen.Applications.SplashScreen
                 // arrive from any thread.
                 Application.Current.Dispatcher.Invoke(() =>
                 {
-                    this.splashWindow.SetText(string.Format(message, args));
+                    this.splashWindow.SetText(message.TryFormat(args));
                 });
             }
         }
@@ -95,10 +95,10 @@ namespace Oblafen.Applications.SplashScreen
         {
             using var activity = tracer.Start();
 
-            // No deployment was created in the constructor, so the update check is skipped.
+            // No deployment was created in the constructor, so the splash only runs the preload tasks.
             if(deployment == null)
             {
-                return SplashResult.NoUpdateAvailable;
+                return await this.splashWindow.ShowAsync(true, Task.FromResult(false), cts, preloadFunction);
             }
 
             var result = await this.splashWindow.ShowAsync(true, deployment.CheckForUpdate(cts.Token), cts, preloadFunction);
