@@ -99,8 +99,8 @@ namespace Oblafen.Applications.ControlObjects.Collections
             // see wired items. A second Add of the same instance throws here, before it reaches
             // the collection.
             dataSubscribedDevices.Add(item, item.DataToSend.Subscribe(DataToSend));
-            infoSubscribedDevices.Add(item, item.Error.Subscribe(ErrorPropagation));
-            errorSubscribedDevices.Add(item, item.Info.Subscribe(InfoPropagation));
+            infoSubscribedDevices.Add(item, item.Info.Subscribe(InfoPropagation));
+            errorSubscribedDevices.Add(item, item.Error.Subscribe(ErrorPropagation));
             base.Add(item);
         }
 
@@ -178,11 +178,11 @@ namespace Oblafen.Applications.ControlObjects.Collections
                     // Unsubscribe all disposables.
                     disposables.Dispose();
 
-                    // Dispose all error subscribed devices.
+                    // Dispose all data, info and error subscribed devices.
+                    dataSubscribedDevices.ForEach(kv => kv.Value.Dispose());
+                    infoSubscribedDevices.ForEach(kv => kv.Value.Dispose());
                     errorSubscribedDevices.ForEach(kv =>
                     {
-                        // This disposes the subscriptions held under this dictionary's name. Those
-                        // are the ones made on each item's Info stream.
                         kv.Value.Dispose();
                     });
 
@@ -235,7 +235,7 @@ namespace Oblafen.Applications.ControlObjects.Collections
         private void DeviceManager_StatusChanged(DeviceStatus e)
         {
             // Only this status is acted on. Other statuses never re-enable items.
-            if (e is DeviceStatus.Uninitialized)
+            if (e is DeviceStatus.Disconnected)
             {
                 Items.ForEach(item =>
                 {

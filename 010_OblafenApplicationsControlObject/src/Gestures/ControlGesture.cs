@@ -6,6 +6,12 @@ namespace Oblafen.Applications.ControlObjects.Gestures;
 
 public partial class ControlGesture : IGesture
 {
+    public ControlGesture(ICommand click, MultiKeyGesture gesture)
+    {
+        Click = click;
+        Gesture = gesture;
+    }
+
     public ICommand Click { get; }
     public MultiKeyGesture? Gesture { get; set; }
     public string GestureString => Gesture?.ToString() ?? "";

@@ -302,8 +302,8 @@ namespace TerminalCommons.Dashboard
 			get
 			{
 				// SingleOrDefault relies on unique keys, which AddValueInputBox enforces. A value
-				// with no label gives empty text.
-				var description = Values.SingleOrDefault(x => x.Key == (decimal)Value);
+				// with no label, NaN included, gives empty text.
+				var description = Values.SingleOrDefault(x => (double)x.Key == Value);
 
 				return description?.Value ?? string.Empty;
 			}

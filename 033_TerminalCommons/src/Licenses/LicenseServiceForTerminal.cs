@@ -41,11 +41,11 @@ namespace TerminalCommons.Licenses
 		/// Results carry DateTime.MaxValue as expiry and "Anyone" as holder. RequestLicense records
 		/// the given user id instead.
 		/// </summary>
-		public Task<ValidationResult> IsLocalLicenseValid(CancellationToken cancellationToken) => Task.FromResult(new ValidationResult(true, string.Empty, new MatchCollection(), new ParameterCollection(), LicenseType.Full, DateTime.MaxValue, "Anyone", applicationInfo.Name));
+		public Task<ValidationResult> IsLocalLicenseValid(CancellationToken cancellationToken) => Task.FromResult(new ValidationResult(true, string.Empty, new MatchCollection(), new ParameterCollection(), LicenseType.Standard, DateTime.MaxValue, "Anyone", applicationInfo.Name));
 
-		public Task<ValidationResult> RequestLicense(string userId, CancellationToken cancellationToken) => Task.FromResult(new ValidationResult(true, string.Empty, new MatchCollection(), new ParameterCollection(), LicenseType.Full, DateTime.MaxValue, userId, applicationInfo.Name));
+		public Task<ValidationResult> RequestLicense(string userId, CancellationToken cancellationToken) => Task.FromResult(new ValidationResult(true, string.Empty, new MatchCollection(), new ParameterCollection(), LicenseType.Standard, DateTime.MaxValue, userId, applicationInfo.Name));
 
-		public Task<ValidationResult> RequestTrialLicense(CancellationToken cancellationToken) => Task.FromResult(new ValidationResult(true, string.Empty, new MatchCollection(), new ParameterCollection(), LicenseType.Full, DateTime.MaxValue, "Anyone", applicationInfo.Name));
+		public Task<ValidationResult> RequestTrialLicense(CancellationToken cancellationToken) => Task.FromResult(new ValidationResult(true, string.Empty, new MatchCollection(), new ParameterCollection(), LicenseType.Standard, DateTime.MaxValue, "Anyone", applicationInfo.Name));
 
 		public IDisposable Subscribe(IObserver<bool> observer)
 		{

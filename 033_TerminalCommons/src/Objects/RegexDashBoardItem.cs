@@ -109,7 +109,7 @@ namespace TerminalCommons.Objects
 
 		public RegexDashBoardItem()
 		{
-			RegexString = string.Empty;
+			RegexString = Regex.ToString();
 
 			ContextCommands.Add(new ContextMenuForViewModel("Add value", AddValue));
 			ContextCommands.Add(new ContextMenuForViewModel("Remove value", RemoveValue));

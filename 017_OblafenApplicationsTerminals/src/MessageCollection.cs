@@ -1,0 +1,35 @@
+namespace Oblafen.Applications.Terminals {
+    using System;
+    using System.Collections.Generic;
+    using System.Reactive.Subjects;
+
+    /// <summary>
+    /// Keeps every added message and pushes it to the observers subscribed at that time.
+    /// </summary>
+    public class MessageCollection<TMessage> : IMessageCollection<TMessage> where TMessage : IMessage {
+        #region Fields
+
+        private readonly Subject<TMessage> messages = new Subject<TMessage>();
+
+        #endregion
+
+        #region Properties
+
+        public List<TMessage> Messages { get; } = [];
+
+        #endregion
+
+        #region Methods
+
+        public void Add(TMessage message) {
+            Messages.Add(message);
+            messages.OnNext(message);
+        }
+
+        public void ClearMessages() => Messages.Clear();
+
+        public IDisposable Subscribe(IObserver<TMessage> observer) => messages.Subscribe(observer);
+
+        #endregion
+    }
+}
