@@ -53,7 +53,7 @@ namespace Oblafen.Applications.Log
             // logged and pushed to observers.
             try
             {
-                // Seven days; only files with the "log" extension in the log folder are
+                // Seven days; only files with the "txt" extension in the log folder are
                 // considered.
                 await DeleteOldLogs(applicationInfo, fileService, new TimeSpan(7, 0, 0, 0), cancellationToken);
             }
@@ -87,12 +87,10 @@ namespace Oblafen.Applications.Log
                                           TimeSpan daysOld,
                                           CancellationToken cancellationToken)
         {
-            // Resolves to Documents\<application name>\Logs for the current user.
-            string logPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments),
-                                          applicationInfo.Name,
-                                          "Logs");
+            // The folder and extension the file logger writes to: LocalAppData\<application name>\Logs\*.txt.
+            string logPath = applicationInfo.LogDirectoryPath.FullName;
 
-            return fileService.DeleteFileOlderThan(logPath, daysOld, "log", cancellationToken);
+            return fileService.DeleteFileOlderThan(logPath, daysOld, "txt", cancellationToken);
         }
     }
 }

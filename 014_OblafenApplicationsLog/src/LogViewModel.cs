@@ -21,6 +21,7 @@ namespace Oblafen.Applications.Log
                 // Values live only in the settings service; no field caches them, so every get
                 // reads the stored setting.
                 settingsService.Set(value, nameof(DisplayLogLevel));
+                ShowFrom(value);
                 // Raised on every set, even when the value did not change.
                 NotifyPropertyChanged(nameof(DisplayLogLevel));
             }
@@ -43,6 +44,7 @@ namespace Oblafen.Applications.Log
             WpfLogger = wpfLogger;
 
             this.settingsService = settingsService;
+            ShowFrom(DisplayLogLevel);
         }
 
         /// <summary>
@@ -62,6 +64,17 @@ namespace Oblafen.Applications.Log
         public void NotifyPropertyChanged([CallerMemberName] string name = "")
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
+        }
+
+        /// <summary>
+        /// The queue keeps entries at or above the level; the global threshold is lowered (never
+        /// raised) so that such entries reach it.
+        /// </summary>
+        private void ShowFrom(Level level)
+        {
+            WpfLogger.MinimumLevel = level;
+            if (level < LoggerFactory.GlobalThreshold)
+                LoggerFactory.GlobalThreshold = level;
         }
     }
 }

@@ -13,7 +13,8 @@ public static class LoggingConfigurationExtension {
         // Runs eagerly, before the container exists, so basic loggers are configured even if no
         // service is resolved.
         LoggerFactory.ConfigureBasicLoggers();
-        return services.AddOblafenLogging();
+        return services.AddOblafenLogging()
+            .AddSingleton<ILogFileCleanupService, LogFileCleanupService>();
     }
     public static IServiceCollection ConfigureLogViewServices(this IServiceCollection services) {
         // The queue is built here, not by the container, so its capacity of 100 is fixed at

@@ -27,11 +27,17 @@ namespace Oblafen.Log.Windows
         /// </summary>
         public new event NotifyCollectionChangedEventHandler? CollectionChanged;
 
+        /// <summary>
+        /// Entries below this level are not queued (the message box still shows); set by the log view.
+        /// </summary>
+        public Level MinimumLevel { get; set; }
+
         public void Log(Level level, string module, string message, string arg) => Log(level, module, message, [arg]);
 
         public override void Log(Level level, string module, string message, object[] args)
         {
-            base.Log(level, module, message, args);
+            if (level >= MinimumLevel)
+                base.Log(level, module, message, args);
             if (args.Length >= 1 && args[0] is MessageBoxException exception)
             {
                 exception.Show(level, message.TryFormat(args));
