@@ -76,21 +76,21 @@ public abstract class ComDeviceBase
     {
         switch (dataEnding)
         {
-            case DataEndings.CarriageReturn:
+            case DataEndings.CR:
                 if (character == '\r')
                 {
                     DataReceived();
                 }
 
                 break;
-            case DataEndings.Linefeed:
+            case DataEndings.LF:
                 if (character == '\n')
                 {
                     DataReceived();
                 }
 
                 break;
-            case DataEndings.CarriageReturnLinefeed:
+            case DataEndings.CRLF:
                 if (character == '\r')
                 {
                     DetectCR = true;

@@ -44,10 +44,8 @@ public sealed class FtdiDevice : ComDeviceBase, IComDevice
     {
         Identifier = configuration.Identifier;
         this.configuration = configuration;
-        // The logger and tracer are requested under the SerialPortDevice type, so FTDI entries
-        // appear under that name.
-        logger = LoggerFactory.GetLogger<SerialPortDevice>();
-        tracing = TracingFactory.GetTracer<SerialPortDevice>();
+        logger = LoggerFactory.GetLogger<FtdiDevice>();
+        tracing = TracingFactory.GetTracer<FtdiDevice>();
         disposables = [];
         // A null port stands in until Open runs, so DTR, RTS, Close and Dispose can be used on a
         // device that has not been opened.

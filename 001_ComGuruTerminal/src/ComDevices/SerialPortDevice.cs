@@ -104,6 +104,7 @@ public sealed class SerialPortDevice : ComDeviceBase, IComDevice
         this.configuration = configuration;
         SerialPort = new SerialPort(configuration.Identifier, configuration.BaudRate, configuration.Parity,
             configuration.DataBits, configuration.StopBits);
+        SerialPort.Handshake = configuration.Handshake;
         SerialPort.DataReceived += SerialPort_DataReceived;
         SerialPort.ErrorReceived += SerialPort_ErrorReceived;
         SerialPort.PinChanged += SerialPort_PinChanged;
@@ -245,7 +246,7 @@ public sealed class SerialPortDevice : ComDeviceBase, IComDevice
     {
         var message = e.EventType switch
         {
-            SerialPinChange.BreakInterrupt => $"Break signal detected. Break state {SerialPort.BreakState}",
+            SerialPinChange.Break => $"Break signal detected. Break state {SerialPort.BreakState}",
             SerialPinChange.CDChanged => $"Carrier detect state has changed to {SerialPort.CDHolding}.",
             SerialPinChange.CtsChanged => $"Clear-to-send state has changed to {SerialPort.CtsHolding}.",
             SerialPinChange.DsrChanged => $"Data-set-ready state has changed to {SerialPort.DsrHolding}.",

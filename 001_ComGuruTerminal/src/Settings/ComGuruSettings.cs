@@ -88,16 +88,16 @@ public sealed class ComGuruSettings : SettingsBase {
 
     private void InitAppConfigFolder(ISettingsService settingsService,
                                      IFileService     fileService) {
-        using (tracer.Start(methodName: nameof(InitAppConfigFolder))) {
+        using (tracer.Start(name: nameof(InitAppConfigFolder))) {
             // GetDirectoryName returns null for a root or null path; then AppConfigPath is empty
             // and no folder is created.
             string? folder = Path.GetDirectoryName(path: settingsService.AppSettingPath);
             if (folder is not null && !string.IsNullOrWhiteSpace(value: folder)) {
-                fileService.CreateFolder(path: folder);
+                fileService.CreateFolder(folderName: folder);
             }
 
             AppConfigPath = folder ?? string.Empty;
-            logger.Trace(messageTemplate: $"Application configuration path: {AppConfigPath}");
+            logger.Trace(message: $"Application configuration path: {AppConfigPath}");
         }
     }
 }

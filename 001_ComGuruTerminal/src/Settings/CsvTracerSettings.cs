@@ -38,14 +38,14 @@ public sealed class CsvTracerSettings : SettingsBase {
     private void CreatePathIfNotExists(string path) {
         if (!Directory.Exists(path: path)) {
             var info = Directory.CreateDirectory(path: path);
-            logger.Information(messageTemplate: "Created directory: {Directory}",
-                               propertyValues: info.FullName);
+            logger.Information(message: "Created directory: {Directory}",
+                               args: info.FullName);
         }
     }
 
     public FileNamingPolicy CsvTraceFileNamingPolicy {
-        // An unset policy reads as IncrementalGlobal.
-        get => Get<FileNamingPolicy?>(name: nameof(CsvTraceFileNamingPolicy)) ?? FileNamingPolicy.IncrementalGlobal;
+        // An unset policy reads as Incremental.
+        get => Get<FileNamingPolicy?>(name: nameof(CsvTraceFileNamingPolicy)) ?? FileNamingPolicy.Incremental;
         set => Set(value: value,
                    name:  nameof(CsvTraceFileNamingPolicy));
     }

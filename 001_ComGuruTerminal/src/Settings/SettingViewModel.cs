@@ -10,6 +10,9 @@ using Oblafen.Log;
 using Oblafen.Log.Toast;
 using Oblafen.Strings;
 using System.Windows.Input;
+using FolderBrowserDialog = System.Windows.Forms.FolderBrowserDialog;
+using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
+using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
 
 namespace ComGuruTerminal.Settings;
 

@@ -74,7 +74,7 @@ public sealed class TracerSettings : SettingsBase, ITracerSettings
     }
     public FileNamingPolicy TraceFileNamingPolicy
     {
-        get => Get<FileNamingPolicy?>() ?? FileNamingPolicy.AutoSuffix;
+        get => Get<FileNamingPolicy?>() ?? FileNamingPolicy.Incremental;
         set => Set(value);
     }
 }

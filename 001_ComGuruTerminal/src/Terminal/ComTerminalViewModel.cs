@@ -74,7 +74,7 @@ public class ComTerminalViewModel : TerminalViewModel<Message>, IAutoConfigurabl
     public StickyEdge Edge
     {
         // Ascending order sticks the view to the bottom, so new messages stay in sight.
-        get => SortOrder == SortOrder.Ascending ? StickyEdge.Bottom : StickyEdge.Top;
+        get => SortOrder == SortOrder.OldestOnTop ? StickyEdge.Bottom : StickyEdge.Top;
     }
 
     private readonly Lazy<ICommand> dtrCommand;
@@ -98,7 +98,7 @@ public class ComTerminalViewModel : TerminalViewModel<Message>, IAutoConfigurabl
     public ICollectionView View { get; }
 
     public ListSortDirection SortDirection
-        => SortOrder == SortOrder.Ascending ? ListSortDirection.Ascending : ListSortDirection.Descending;
+        => SortOrder == SortOrder.OldestOnTop ? ListSortDirection.Ascending : ListSortDirection.Descending;
 
     public bool TerminalEnabled => devices.IsConnected;
 

@@ -23,32 +23,32 @@ namespace ComGuruTerminal.VirtualDevices
         private readonly Subject<Message> messages = new Subject<Message>();
 
         /// <inheritdoc/>
-        public bool CD => throw new NotSupportedException();
+        public bool CD => false;
         /// <inheritdoc/>
-        public bool CTS => throw new NotSupportedException();
+        public bool CTS => false;
         /// <inheritdoc/>
-        public bool DSR => throw new NotSupportedException();
+        public bool DSR => false;
         /// <inheritdoc/>
         public bool DTR
         {
-            // Modem and control lines do not exist on the virtual device, so reading or writing
-            // them throws.
-            get => throw new NotSupportedException();
-            set => throw new NotImplementedException();
+            // Modem and control lines do not exist on the virtual device side, so they read as
+            // off and writes are ignored.
+            get => false;
+            set { }
         }
         /// <inheritdoc/>
-        public bool DTREnabled => throw new NotSupportedException();
+        public bool DTREnabled => false;
         /// <inheritdoc/>
         public Handshake Handshaking => deviceManager.Handshaking;
         /// <inheritdoc/>
-        public bool RI => throw new NotSupportedException();
+        public bool RI => false;
         /// <inheritdoc/>
-        public bool RSTEnabled => throw new NotSupportedException();
+        public bool RSTEnabled => false;
         /// <inheritdoc/>
         public bool RTS
         {
-            get => throw new NotSupportedException();
-            set => throw new NotImplementedException();
+            get => false;
+            set { }
         }
         /// <inheritdoc/>
         public bool IsConnected => deviceManager.IsConnected;
@@ -94,7 +94,7 @@ namespace ComGuruTerminal.VirtualDevices
         /// <inheritdoc/>
         public void SendData(string command, string source)
         {
-            // The message is stored before it is handed to the device manager. The Outgoing echo
+            // The message is stored before it is handed to the device manager. The Incoming echo
             // that comes back through the subscription is then dropped, so it is not recorded a
             // second time.
             var message = new Message(command, MessageType.Outgoing, source);
@@ -116,9 +116,9 @@ namespace ComGuruTerminal.VirtualDevices
 
         private void DeviceManager_MessageReceived(Message e)
         {
-            // Outgoing messages from this service and Error messages would otherwise come back as
-            // incoming echoes and loop, so only the remaining types are mirrored.
-            if (e.Type is MessageType.Outgoing or MessageType.Error)
+            // What this service injected comes back as Incoming, and Error messages are not
+            // traffic, so only the remaining types, above all what the terminal sends, are mirrored.
+            if (e.Type is MessageType.Incoming or MessageType.Error)
             {
                 return;
             }

@@ -1,0 +1,8 @@
+namespace ComGuruTerminal.Devices;
+
+public enum ComDeviceType
+{
+    SerialPort,
+    FTDI,
+    Virtual
+}

@@ -1,0 +1,186 @@
+using System.IO.Ports;
+using System.Reactive.Disposables;
+using System.Reactive.Linq;
+using System.Reactive.Subjects;
+using ComGuruTerminal.ComDevices;
+using ComGuruTerminal.Messages;
+using ComGuruTerminal.Settings;
+using ComGuruTerminal.Tracers;
+using Oblafen.Applications.ControlObjects.Device;
+using Oblafen.Applications.Terminals;
+using Oblafen.Applications.UsbNotifying;
+using Oblafen.Log;
+using Oblafen.Metadata;
+using Oblafen.Telemetry.Tracing;
+using Oblafen.Usb.Notifier;
+
+namespace ComGuruTerminal.Devices;
+
+/// <summary>
+/// Holds the connected device. What it receives, its handshake changes and errors, what is sent to
+/// it and what the program reports become messages, which are kept, traced and pushed to the
+/// subscribers.
+/// </summary>
+public sealed class DeviceManager : IDeviceManager
+{
+    private static readonly ILogger logger = LoggerFactory.GetLogger<DeviceManager>();
+    private readonly ITracing tracer = TracingFactory.GetTracer<DeviceManager>();
+    private readonly ComGuruSettings settings;
+    private readonly IComTracer comTracer;
+    private readonly MessageCollection<Message> messages = new();
+    private readonly Subject<DeviceStatus> statusChanged = new();
+    private readonly IDisposable usbSubscription;
+    private CompositeDisposable deviceSubscriptions = [];
+    private IComDevice device = new NoDevice();
+
+    public DeviceManager(ComGuruSettings settings, IComTracer comTracer, IUsbNotifyingService usbNotifyingService)
+    {
+        using var span = tracer.Start(".ctor");
+        this.settings = settings;
+        this.comTracer = comTracer;
+        usbSubscription = usbNotifyingService.Subscribe(UsbDeviceChanged);
+    }
+
+    public bool CD => device.CD;
+    public bool CTS => device.CTS;
+    public bool DSR => device.DSR;
+    public bool RI => device.RI;
+    public bool DTR { get => device.DTR; set => device.DTR = value; }
+    public bool RTS { get => device.RTS; set => device.RTS = value; }
+    public bool DTREnabled => IsConnected;
+    public bool RSTEnabled => IsConnected && device.Handshaking is Handshake.None or Handshake.XOnXOff;
+    public Handshake Handshaking => device.Handshaking;
+    public bool IsConnected { get; private set; }
+    public bool VirtualDeviceConnected => IsConnected && device is VirtualDevice;
+    public string DeviceIdentifier => device.Identifier;
+    public Dictionary<string, string> DeviceMetadata => device.GetAllMetadata();
+    public ObservableCollection<ComDeviceConfiguration> AvailableDevices { get; } = [];
+    public List<Message> Messages => messages.Messages;
+    public IObservable<DeviceStatus> StatusChanged => statusChanged.AsObservable();
+
+    public void ConnectDevice(ComDeviceConfiguration configuration)
+    {
+        using var span = tracer.Start(nameof(ConnectDevice));
+        DisconnectDevice();
+        IComDevice opened = configuration.Type switch
+        {
+            ComDeviceType.SerialPort => new SerialPortDevice(configuration),
+            ComDeviceType.FTDI => new FtdiDevice(configuration),
+            ComDeviceType.Virtual => new VirtualDevice(configuration),
+            _ => new NoDevice(),
+        };
+        try
+        {
+            opened.Open();
+        }
+        catch (Exception ex)
+        {
+            // The devices log and rethrow a failed open; here it becomes a message in the terminal.
+            opened.Dispose();
+            AddMessage(new Message($"Unable to connect {configuration.Name}: {ex.Message}", MessageType.Error, configuration.Name));
+            return;
+        }
+        device = opened;
+        deviceSubscriptions.Add(device.MessageReceived.Subscribe(data =>
+            AddMessage(new Message(data, MessageType.Incoming, settings.UnprintableCharRepresentation, DeviceIdentifier))));
+        deviceSubscriptions.Add(device.HandshakeChanged.Subscribe(text =>
+            AddMessage(new Message(text, MessageType.Handshake, DeviceIdentifier))));
+        if (device is ComDeviceBase deviceBase)
+        {
+            deviceSubscriptions.Add(deviceBase.ErrorReceived.Subscribe(text =>
+                AddMessage(new Message(text, MessageType.Error, DeviceIdentifier))));
+        }
+        IsConnected = true;
+        settings.LastConnectedDevice = configuration.Identifier;
+        logger.Information("Connected to {0}", configuration.Name);
+        statusChanged.OnNext(DeviceStatus.Connected);
+    }
+
+    public void DisconnectDevice()
+    {
+        if (!IsConnected)
+        {
+            return;
+        }
+        using var span = tracer.Start(nameof(DisconnectDevice));
+        deviceSubscriptions.Dispose();
+        deviceSubscriptions = [];
+        device.Close();
+        device.Dispose();
+        device = new NoDevice();
+        IsConnected = false;
+        statusChanged.OnNext(DeviceStatus.Disconnected);
+    }
+
+    public void ReloadDevices()
+    {
+        using var span = tracer.Start(nameof(ReloadDevices));
+        AvailableDevices.Clear();
+        foreach (var configuration in SerialPortDevice.AvailablePorts)
+        {
+            AvailableDevices.Add(configuration);
+        }
+        try
+        {
+            foreach (var configuration in FtdiDevice.AvailablePorts)
+            {
+                AvailableDevices.Add(configuration);
+            }
+        }
+        catch (Exception ex)
+        {
+            // Without the FTDI driver the other devices are still listed.
+            logger.Warning("FTDI devices not listed: {0}", ex.Message);
+        }
+        AvailableDevices.Add(new ComDeviceConfiguration("Virtual device", ComDeviceType.Virtual, settings.BaudRates, settings.DefaultBaudRate));
+    }
+
+    public void UploadEditedDevices(IEnumerable<ComDeviceConfiguration> devices)
+    {
+        var edited = devices.ToList();
+        AvailableDevices.Clear();
+        edited.ForEach(AvailableDevices.Add);
+    }
+
+    public void SendData(string data, string source) => AddMessage(device.SendData(data, source));
+
+    public void SendData(char[] data, string source) =>
+        AddMessage(device.SendData(data, source, settings.UnprintableCharRepresentation));
+
+    public void ReceiveData(string data) => ReceiveData(data.ToCharArray());
+
+    public void ReceiveData(char[] data) =>
+        AddMessage(new Message(data, MessageType.Incoming, settings.UnprintableCharRepresentation, "Virtual device"));
+
+    public void PropagateInfo(string data, string source) => AddMessage(new Message(data, MessageType.Info, source));
+
+    public void PropagateException(Exception data, string source) =>
+        AddMessage(new Message(data.Message, MessageType.Error, source));
+
+    public void ClearMessages() => messages.ClearMessages();
+
+    public IDisposable Subscribe(IObserver<Message> observer) => messages.Subscribe(observer);
+
+    public void Dispose()
+    {
+        usbSubscription.Dispose();
+        DisconnectDevice();
+        statusChanged.Dispose();
+    }
+
+    private void AddMessage(Message message)
+    {
+        comTracer.Trace(message);
+        messages.Add(message);
+    }
+
+    /// <summary>
+    /// USB events come from the listener's thread; the list is bound to the view, so it is
+    /// reloaded on the UI thread.
+    /// </summary>
+    private void UsbDeviceChanged(UsbEventArgs e)
+    {
+        System.Windows.Application.Current?.Dispatcher.Invoke(ReloadDevices);
+        statusChanged.OnNext(e.UsbDeviceChangeStatus == UsbDeviceChangeStatus.INSERTED ? DeviceStatus.DeviceAdded : DeviceStatus.DeviceRemoved);
+    }
+}
