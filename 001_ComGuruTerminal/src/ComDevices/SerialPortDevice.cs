@@ -105,6 +105,8 @@ public sealed class SerialPortDevice : ComDeviceBase, IComDevice
         SerialPort = new SerialPort(configuration.Identifier, configuration.BaudRate, configuration.Parity,
             configuration.DataBits, configuration.StopBits);
         SerialPort.Handshake = configuration.Handshake;
+        // One byte per character both ways, so the hex terminal's bytes up to 255 pass unchanged.
+        SerialPort.Encoding = System.Text.Encoding.Latin1;
         SerialPort.DataReceived += SerialPort_DataReceived;
         SerialPort.ErrorReceived += SerialPort_ErrorReceived;
         SerialPort.PinChanged += SerialPort_PinChanged;
@@ -192,7 +194,7 @@ public sealed class SerialPortDevice : ComDeviceBase, IComDevice
         try
         {
             // Only characters up to 255 fit through this path without change. SerialPort.Write
-            // with a char array encodes using the port Encoding, which is ASCII by default.
+            // with a char array encodes using the port Encoding, Latin1.
             var sendData = AppendDataEnding(data);
             SerialPort.Write(sendData, 0, sendData.Length);
 

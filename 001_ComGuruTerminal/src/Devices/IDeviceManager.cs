@@ -39,7 +39,7 @@ public interface IDeviceManager : ISendingDevice<string>, IMessageCollection<Mes
     /// <summary>The devices that can be connected.</summary>
     ObservableCollection<ComDeviceConfiguration> AvailableDevices { get; }
 
-    /// <summary>Sends the characters as they are.</summary>
+    /// <summary>Sends the characters, with the line ending of the device.</summary>
     void SendData(char[] data, string source);
     /// <summary>Takes the text as data received from the device.</summary>
     void ReceiveData(string data);
