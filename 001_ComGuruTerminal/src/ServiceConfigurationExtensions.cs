@@ -17,7 +17,6 @@ using Oblafen.Applications.Terminals;
 using Oblafen.Applications.Terminals.History;
 using TerminalCommons.Licenses;
 using ComGuruTerminal.Devices;
-using ComGuruTerminal.EEPROM;
 using ComGuruTerminal.Files;
 using ComGuruTerminal.Responses;
 using ComGuruTerminal.Dashboards;
@@ -55,7 +54,6 @@ namespace ComGuruTerminal
             .AddSingleton<ILicenseServiceForTerminal, LicenseServiceForTerminal>()
             .AddSingleton<IStringHistoryProvider, CommandHistoryWithSetting>()
             .AddSingleton<IComTracer, TracerService>()
-            .AddSingleton<IEEPROMService, EEPROMService>()
             .AddTransient<FTDIDriversCheckService>();
 
         internal static IServiceCollection RegisterCollectionServices(this IServiceCollection services) => services

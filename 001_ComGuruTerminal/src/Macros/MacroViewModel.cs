@@ -2,7 +2,6 @@ using ComGuruTerminal.Devices;
 using ComGuruTerminal.Messages;
 using Oblafen.Applications.Terminals;
 using Oblafen.Applications.ViewModels;
-using Oblafen.DataTypes.Converters.Priority;
 using Oblafen.ViewModels.Hyperlinks;
 using System.Collections.ObjectModel;
 using TerminalCommons.ViewModel;

@@ -1,5 +1,5 @@
-using ComGuruTerminal.Log;
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace ComGuruTerminal.Macros
 {
@@ -9,11 +9,19 @@ namespace ComGuruTerminal.Macros
     public partial class MacroPage : Page
     {
         /// <summary>
-        /// Only loads the XAML-defined layout; the page has no code-behind logic.
+        /// Only loads the XAML-defined layout.
         /// </summary>
         public MacroPage()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Records the pressed keys as the edited macro's shortcut.
+        /// </summary>
+        private void Shortcut_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            ((sender as TextBox)?.DataContext as Macro)?.PreviewKeyDown(e);
         }
     }
 }
