@@ -53,6 +53,7 @@ namespace ComGuruTerminal.Files
             }
         }
 
+        [JsonIgnore]
         public ICommand LoadFile => loadFile.Value;
 
         private void LoadFileImplementation()
@@ -154,6 +155,7 @@ namespace ComGuruTerminal.Files
 
         private bool reachedEndOfFile = true;
 
+        [JsonIgnore]
         public override string ToolTip
         {
             get
@@ -198,6 +200,8 @@ namespace ComGuruTerminal.Files
             }
             catch (NotImplementedException)
             {
+                // No line was read, so the tooltip must not ask the null reader for one.
+                ReachedEndOfFile = true;
                 Stop();
                 SendError(new InvalidDataException("No file has been selected."));
                 logger.Error("No file has been selected.");
