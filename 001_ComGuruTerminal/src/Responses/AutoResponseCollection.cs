@@ -34,12 +34,12 @@ public sealed class AutoResponseCollection : SendingObjectCollection<string, Aut
     }
 
     /// <summary>
-    /// Outgoing messages are skipped so an automatic reply is never matched against data this
-    /// terminal sent.
+    /// Only received data is answered: what this terminal sent, and its own error, info and
+    /// handshake notes (a reply while no device is connected makes another error), are skipped.
     /// </summary>
     private void DeviceManager_MessageReceived(Message e)
     {
-        if (e.Type == MessageType.Outgoing)
+        if (e.Type != MessageType.Incoming)
         {
             return;
         }
