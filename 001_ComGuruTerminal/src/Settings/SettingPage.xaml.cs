@@ -7,7 +7,7 @@ namespace ComGuruTerminal.Settings;
 /// </summary>
 public partial class SettingPage : Page {
     /// <summary>
-    /// The page is an empty Grid.
+    /// The view model comes from the service provider (ViewModelProvider in the XAML).
     /// </summary>
     public SettingPage() {
         InitializeComponent();

@@ -119,12 +119,11 @@ public sealed class SettingViewModel : SettingViewModelBase
         {
             try
             {
-                // The confirmation is asked only when the folder already holds entries. Import is
-                // aborted only when the prompt returns true and the answer is No. Any other
-                // outcome continues.
+                // The confirmation is asked only when the folder already holds entries. Import goes
+                // on only when the answer is Yes; No and a cancelled prompt abort it.
                 if (System.IO.Directory.Exists(Settings.AppConfigPath) && System.IO.Directory.EnumerateFileSystemEntries(Settings.AppConfigPath).Any()
-                    && Prompt.Buttons(out YesNo result, "Importing settings will overwrite existing settings. Application will be restarted after importing. Do you want to continue? ", "Confirm Import")
-                    && result == YesNo.No)
+                    && (!Prompt.Buttons(out YesNo result, "Importing settings will overwrite existing settings. Application will be restarted after importing. Do you want to continue? ", "Confirm Import")
+                        || result == YesNo.No))
                 {
                     return;
                 }

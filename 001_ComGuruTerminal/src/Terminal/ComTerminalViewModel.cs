@@ -116,6 +116,7 @@ public class ComTerminalViewModel : TerminalViewModel<Message>, IAutoConfigurabl
             settings.SortOrder = value;
             RaisePropertyChange(nameof(SortOrder));
             RaisePropertyChange(nameof(TerminalMessages));
+            RaisePropertyChange(nameof(Edge));
         }
     }
     public delegate void UpdateSizeDelegate();
