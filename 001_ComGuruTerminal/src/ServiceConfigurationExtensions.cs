@@ -9,12 +9,14 @@ using Oblafen.Applications.About;
 using Oblafen.Applications.Files;
 using Oblafen.Applications.Help;
 using Oblafen.Applications.Json;
+using Oblafen.Applications.License;
 using Oblafen.Applications.Log;
 using Oblafen.Applications.Settings;
 using Oblafen.Applications.SplashScreen;
 using Oblafen.Applications.Telemetry;
 using Oblafen.Applications.Terminals;
 using Oblafen.Applications.Terminals.History;
+using Oblafen.Applications.ViewModels;
 using TerminalCommons.Licenses;
 using ComGuruTerminal.Devices;
 using ComGuruTerminal.Files;
@@ -22,6 +24,7 @@ using ComGuruTerminal.Responses;
 using ComGuruTerminal.Dashboards;
 using ComGuruTerminal.Toasts;
 using Objects = Oblafen.Applications.ControlObjects.Gestures;
+using ComGuruTerminal.Terminal;
 using ComGuruTerminal.Tracers;
 using Oblafen.Applications.UsbNotifying;
 
@@ -29,6 +32,30 @@ namespace ComGuruTerminal
 {
     internal static class ServiceConfigurationExtensions
     {
+        /// <summary>
+        /// Every registration of the application but <see cref="RegisterWindowServices"/>, in order.
+        /// </summary>
+        internal static readonly Func<IServiceCollection, IServiceCollection>[] Registrations =
+        [
+            RegisterLoggingAndTracingServices,
+            RegisterInformationServices,
+            RegisterBusinessLogicServices,
+            RegisterCollectionServices,
+            RegisterUnderlyingSettingServices,
+            RegisterSettingServices,
+            ViewModelsConfiguration.RegisterAutoConfigurables,
+        ];
+
+        internal static IServiceCollection RegisterServices(this IServiceCollection services)
+        {
+            foreach (var register in Registrations)
+            {
+                register(services);
+            }
+
+            return services;
+        }
+
         internal static IServiceCollection RegisterLoggingAndTracingServices(this IServiceCollection services) => services
             .ConfigureLoggingServices()
             .ConfigureLogViewServices()
@@ -38,9 +65,15 @@ namespace ComGuruTerminal
             .AddSingleton<IAboutService, AboutService>()
             .AddTransient<AboutViewModel>()
             .AddSingleton<IApplicationInfo, ComGuruAppInfo>()
-            .AddTransient<ReportIssueForm>()
-            .ConfigureSplashScreenService<App>()
             .ConfigureHelpServices();
+
+        /// <summary>
+        /// The registrations that name a WPF type, kept apart so the others can be built where WPF
+        /// does not run.
+        /// </summary>
+        internal static IServiceCollection RegisterWindowServices(this IServiceCollection services) => services
+            .AddTransient<ReportIssueForm>()
+            .ConfigureSplashScreenService<App>();
 
         /// <summary>
         /// Singletons share one device manager and one virtual device service across the app. The
@@ -51,7 +84,7 @@ namespace ComGuruTerminal
                     .AddSingleton<IUsbNotifyingService, UsbNotifyingService>()
             .AddSingleton<IDeviceManager, DeviceManager>()
             .AddSingleton<IVirtualDeviceService, VirtualDeviceService>()
-            .AddSingleton<ILicenseServiceForTerminal, LicenseServiceForTerminal>()
+            .AddSingleton<ILicenseServiceForTerminal, ILicenseService, LicenseServiceForTerminal>()
             .AddSingleton<IStringHistoryProvider, CommandHistoryWithSetting>()
             .AddSingleton<IComTracer, TracerService>()
             .AddTransient<FTDIDriversCheckService>();

@@ -5,6 +5,8 @@ using OpenTelemetry.Trace;
 
 namespace ComGuruTerminal.Tests;
 
+// The activity source is global, and StartTests sets it too.
+[Collection("Log")]
 public class TelemetryTests
 {
     [Fact]
