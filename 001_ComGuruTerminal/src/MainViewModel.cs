@@ -1,6 +1,8 @@
 using System.Windows.Input;
 using ComGuruTerminal.Devices;
+using ComGuruTerminal.Macros;
 using ComGuruTerminal.Settings;
+using ComGuruTerminal.Timers;
 using Oblafen.Applications.About;
 using Oblafen.Applications.ControlObjects.Device;
 using Oblafen.Applications.ControlObjects.Gestures;
@@ -33,13 +35,18 @@ namespace ComGuruTerminal
                              IDeviceManager deviceManager,
                              ILicenseServiceForTerminal licenseService,
                              ComGuruSettings settings,
-                             AboutViewModel about) : base(gestureControllers)
+                             AboutViewModel about,
+                             MacroViewModel macros,
+                             TimerViewModel timers) : base(gestureControllers)
         {
             this.deviceManager = deviceManager;
             About = about;
             // The licence decides first; then a device must be open or chosen.
             connect = LazyCommandFactory.Create(ConnectImplementation, _ => licenseService.ConnectButtonEnabled && (IsConnected || SelectedDevice != null));
             AddSubscription(deviceManager.StatusChanged.Subscribe(DeviceManager_StatusChanged));
+            // A macro or timer closed after editing may carry a newly recorded key gesture.
+            AddSubscription(macros.Edited.Subscribe(_ => LoadGestures()));
+            AddSubscription(timers.Edited.Subscribe(_ => LoadGestures()));
 
             deviceManager.ReloadDevices();
             // The device connected last is offered again.
