@@ -23,7 +23,6 @@ namespace ComGuruTerminal.Terminal;
 public class ComTerminalViewModel : TerminalViewModel<Message>, IAutoConfigurable
 {
     private static readonly ILogger logger = LoggerFactory.GetLogger<ComTerminalViewModel>();
-    private readonly CompositeDisposable disposables = [];
 
     private readonly Brush ActiveStateBrush = Brushes.YellowGreen;
     /// <summary>
@@ -136,8 +135,8 @@ public class ComTerminalViewModel : TerminalViewModel<Message>, IAutoConfigurabl
         // The span covers the whole constructor and ends when it leaves scope.
         using var span = tracer.Start();
         devices = deviceManager;
-        // Added to disposables, so the subscription is released with the view model.
-        disposables.Add(devices.StatusChanged.Subscribe(DeviceManager_StatusChanged));
+        // Added to the subscriptions, so it is released with the view model.
+        AddSubscription(devices.StatusChanged.Subscribe(DeviceManager_StatusChanged));
 
 
         this.fileExportSettings = fileExportSettings;
@@ -181,7 +180,9 @@ public class ComTerminalViewModel : TerminalViewModel<Message>, IAutoConfigurabl
         RaisePropertyChange(nameof(TerminalMessages));
         RaisePropertyChange(nameof(ClearMessages));
         RaisePropertyChange(nameof(SaveToFile));
-        _refresher.Request();
+        // The base constructor subscribes first, so a message from the port's thread can come
+        // before this constructor has made the refresher.
+        _refresher?.Request();
         UpdateSize?.Invoke();
         // The base handler runs last, after the indicators and view are refreshed.
         base.CollectionChanged(e);
