@@ -52,7 +52,8 @@ public sealed class SettingViewModel : SettingViewModelBase
 
         if (inputBox.ShowDialog() == true)
         {
-            Settings.BaudRates.Add(inputBox.BaudRate);
+            // A new list through the setter is saved and notifies the page bound to it.
+            Settings.BaudRates = [.. Settings.BaudRates, inputBox.BaudRate];
         }
 
         OnPropertyChanged(nameof(Settings.BaudRates));
@@ -157,7 +158,9 @@ public sealed class SettingViewModel : SettingViewModelBase
     private void RemoveValueImplementation()
     {
         int value = SelectedValue;
-        Settings.BaudRates.Remove(value);
+        List<int> rates = [.. Settings.BaudRates];
+        rates.Remove(value);
+        Settings.BaudRates = rates;
         OnPropertyChanged(nameof(Settings.BaudRates));
     }
 
