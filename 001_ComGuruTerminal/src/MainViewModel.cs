@@ -1,3 +1,4 @@
+using System.IO.Ports;
 using System.Windows.Input;
 using ComGuruTerminal.Devices;
 using ComGuruTerminal.Macros;
@@ -6,6 +7,7 @@ using ComGuruTerminal.Timers;
 using Oblafen.Applications.About;
 using Oblafen.Applications.ControlObjects.Device;
 using Oblafen.Applications.ControlObjects.Gestures;
+using Oblafen.DataTypes;
 using TerminalCommons.Licenses;
 
 namespace ComGuruTerminal
@@ -58,6 +60,15 @@ namespace ComGuruTerminal
         #region Properties
 
         public AboutViewModel About { get; }
+
+        public static IEnumerable<DataEndings> DataEndingList => Enum.GetValues<DataEndings>();
+        public static IEnumerable<Parity> ParityList => Enum.GetValues<Parity>();
+        public static IEnumerable<int> DataBitsList => [5, 6, 7, 8];
+        /// <summary>
+        /// StopBits.None is skipped: a serial port refuses it.
+        /// </summary>
+        public static IEnumerable<StopBits> StopBitsList => Enum.GetValues<StopBits>().Skip(1);
+        public static IEnumerable<Handshake> HandshakeList => Enum.GetValues<Handshake>();
 
         /// <summary>
         /// Connects the selected device, or disconnects the connected one.

@@ -81,6 +81,22 @@ public class SettingValueConverter : JsonConverter<SettingValue>
 		return null;
 	}
 
+	/// <summary>
+	/// An assembly named by the type's namespace is loaded when it is not loaded yet.
+	/// </summary>
+	private static Assembly? Load(string assemblyName)
+	{
+		try
+		{
+			return Assembly.Load(assemblyName);
+		}
+		catch (Exception)
+		{
+			// Not found or not loadable: the type is looked for elsewhere.
+			return null;
+		}
+	}
+
 	private Type? GetTypeFromString(string? type)
     {
 		if (string.IsNullOrWhiteSpace(type))
@@ -106,7 +122,7 @@ public class SettingValueConverter : JsonConverter<SettingValue>
             {
 				break;
             }
-			assembly = assemblies.FirstOrDefault(s => s.GetName().Name == assemblyString);
+			assembly = assemblies.FirstOrDefault(s => s.GetName().Name == assemblyString) ?? Load(assemblyString);
 		}
 
 		// A type whose namespace names no assembly (System.Windows.Visibility lives in

@@ -21,12 +21,22 @@ namespace Oblafen.Applications.Terminals {
 
         #region Methods
 
+        /// <summary>
+        /// The list is changed under its own lock, so a reader on another thread that takes the
+        /// lock sees it unchanged.
+        /// </summary>
         public void Add(TMessage message) {
-            Messages.Add(message);
+            lock (Messages) {
+                Messages.Add(message);
+            }
             messages.OnNext(message);
         }
 
-        public void ClearMessages() => Messages.Clear();
+        public void ClearMessages() {
+            lock (Messages) {
+                Messages.Clear();
+            }
+        }
 
         public IDisposable Subscribe(IObserver<TMessage> observer) => messages.Subscribe(observer);
 

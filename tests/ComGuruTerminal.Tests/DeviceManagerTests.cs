@@ -35,6 +35,20 @@ public class DeviceManagerTests : DeviceTestKit
         Assert.StartsWith("Unable to connect", Assert.Single(manager.Messages, m => m.Type == MessageType.Error).Text);
     }
 
+    [Fact]
+    public void BaudRatesAndTheDefaultChangedInTheSettingsReachTheListedDevices()
+    {
+        var manager = NewManager();
+        manager.UploadEditedDevices([Config("a", ComDeviceType.SerialPort), Config("Virtual device", ComDeviceType.Virtual)]);
+
+        Com.BaudRates = [9600, 250000];
+        Assert.All(manager.AvailableDevices, device => Assert.Equal([9600, 250000], device.BaudRates));
+        Assert.All(manager.AvailableDevices, device => Assert.Equal(9600, device.BaudRate));
+
+        Com.DefaultBaudRate = 250000;
+        Assert.All(manager.AvailableDevices, device => Assert.Equal(250000, device.BaudRate));
+    }
+
     [Theory]
     [InlineData(DataEndings.LF, "ab\ncd", "e\n", "ab[0A]", "cde[0A]")]
     [InlineData(DataEndings.CR, "x\ry", "\r", "x[0D]", "y[0D]")]

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using Oblafen.Applications;
 using Oblafen.Applications.Settings;
 using Xunit;
@@ -64,5 +65,20 @@ public class SettingsTests : IDisposable
         Assert.Contains("Gone.Type", saved);
         Assert.Contains("\"x\": 1", saved);
         Assert.Equal(7, Service<SectionA>().Get<int>("Count"));
+    }
+
+    [Fact]
+    public void AStoredTypeIsReadBackAsItselfInAProcessThatHasNotLoadedItsAssemblyYet()
+    {
+        var a = Service<SectionA>();
+        a.Set(Oblafen.Strings.UnprintableCharacterView.Hexadecimal, "View");
+        a.Save();
+
+        // The test assembly run as a program (see Program) reads the file in a fresh process.
+        var child = Process.Start(new ProcessStartInfo("dotnet", [typeof(Program).Assembly.Location, appInfo.UserSettingsPath, typeof(SectionA).FullName!, "View"])
+            { RedirectStandardOutput = true })!;
+        string type = child.StandardOutput.ReadToEnd();
+        child.WaitForExit();
+        Assert.Equal(typeof(Oblafen.Strings.UnprintableCharacterView).FullName, type);
     }
 }

@@ -87,6 +87,25 @@ public class TerminalJobTests : DeviceTestKit
     }
 
     [Fact]
+    public void SaveWhileMessagesArriveFromAnotherThreadWritesOneWholeSnapshot()
+    {
+        Tracer.MetadataOptions = MetadataOptions.Direction;
+        export.AppendStatistic = true;
+        string path = Path.Combine(folder, "out.txt");
+        var feeder = Task.Run(() => Enumerable.Range(0, 20000).ToList().ForEach(i => manager.ReceiveData($"{i}\n")));
+        Until(() => manager.Messages.Count > 0);
+        do
+        {
+            terminal.Save(path);
+            var text = File.ReadAllText(path);
+            var lines = text.Split(Environment.NewLine).Where(line => line.StartsWith("Incoming")).ToArray();
+            Assert.Equal(Enumerable.Range(0, lines.Length).Select(i => $"Incoming; {i}[0A];"), lines);
+            Assert.Contains($"\tType: Incoming, Count: {lines.Length}", text);
+        } while (!feeder.IsCompleted);
+        feeder.Wait();
+    }
+
+    [Fact]
     public void SaveWritesTheMessagesFramedByTheSectionsSwitchedOn()
     {
         Tracer.MetadataOptions = MetadataOptions.Direction;

@@ -40,7 +40,8 @@ public sealed class SerialPortDevice : ComDeviceBase, IComDevice
 
     /// <summary>
     /// This flag is set before SerialPort.Close so that a DataReceived handler already running on
-    /// the event thread stops reading from a port that is closing.
+    /// the event thread stops reading from a port that is closing, and ends quietly when a read
+    /// fails because the port closed under it.
     /// </summary>
     bool closing;
 
@@ -215,18 +216,26 @@ public sealed class SerialPortDevice : ComDeviceBase, IComDevice
     {
         // Reading one character at a time lets the ending be detected in the middle of a burst.
         // For "a\rb" in CR mode, "a\r" is published and 'b' stays buffered.
-        while (!closing && SerialPort.BytesToRead > 0)
+        try
         {
-            var intch = SerialPort.ReadChar();
-            var ch = (char)intch;
-            data.Add(ch);
-
-            // Only control characters are passed on, because every ending character is below a
-            // space.
-            if (intch < ' ')
+            while (!closing && SerialPort.BytesToRead > 0)
             {
-                DataEndingDetection(intch);
+                var intch = SerialPort.ReadChar();
+                var ch = (char)intch;
+                data.Add(ch);
+
+                // Only control characters are passed on, because every ending character is below a
+                // space.
+                if (intch < ' ')
+                {
+                    DataEndingDetection(intch);
+                }
             }
+        }
+        catch (Exception) when (closing)
+        {
+            // Close ran between the check and the read; the port is gone, so the handler ends.
+            return;
         }
 
 

@@ -7,14 +7,17 @@ namespace ComGuruTerminal.Devices;
 /// A device that can be connected, with the line settings to open it with. The name is the port
 /// name, the FTDI serial number or the virtual device's name, and identifies the device.
 /// </summary>
-public sealed class ComDeviceConfiguration
+public sealed class ComDeviceConfiguration : ViewModelBase
 {
+    private List<int> baudRates;
+    private int baudRate;
+
     public ComDeviceConfiguration(string name, ComDeviceType type, List<int> baudRates, int defaultBaudRate)
     {
         Name = name;
         Type = type;
-        BaudRates = baudRates;
-        BaudRate = defaultBaudRate;
+        this.baudRates = baudRates;
+        baudRate = defaultBaudRate;
     }
 
     public string Name { get; }
@@ -23,9 +26,28 @@ public sealed class ComDeviceConfiguration
 
     public ComDeviceType Type { get; }
 
-    public List<int> BaudRates { get; }
+    /// <summary>
+    /// The rates offered; the settings' list, replaced when the settings change it.
+    /// </summary>
+    public List<int> BaudRates
+    {
+        get => baudRates;
+        set
+        {
+            baudRates = value;
+            RaisePropertyChange(nameof(BaudRates));
+        }
+    }
 
-    public int BaudRate { get; set; }
+    public int BaudRate
+    {
+        get => baudRate;
+        set
+        {
+            baudRate = value;
+            RaisePropertyChange(nameof(BaudRate));
+        }
+    }
 
     public Parity Parity { get; set; } = Parity.None;
 

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.IO.Ports;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
@@ -39,6 +40,7 @@ public sealed class DeviceManager : IDeviceManager
         this.settings = settings;
         this.comTracer = comTracer;
         usbSubscription = usbNotifyingService.Subscribe(UsbDeviceChanged);
+        settings.PropertyChanged += Settings_PropertyChanged;
     }
 
     public bool CD => device.CD;
@@ -112,27 +114,35 @@ public sealed class DeviceManager : IDeviceManager
         statusChanged.OnNext(DeviceStatus.Disconnected);
     }
 
+    /// <summary>
+    /// Devices still present keep their configuration object, so the one chosen stays chosen with
+    /// what was chosen for it; gone devices are removed and new ones inserted in place.
+    /// </summary>
     public void ReloadDevices()
     {
         using var span = tracer.Start(nameof(ReloadDevices));
-        AvailableDevices.Clear();
-        foreach (var configuration in SerialPortDevice.AvailablePorts)
-        {
-            AvailableDevices.Add(configuration);
-        }
+        List<ComDeviceConfiguration> found = [.. SerialPortDevice.AvailablePorts];
         try
         {
-            foreach (var configuration in FtdiDevice.AvailablePorts)
-            {
-                AvailableDevices.Add(configuration);
-            }
+            found.AddRange(FtdiDevice.AvailablePorts);
         }
         catch (Exception ex)
         {
             // Without the FTDI driver the other devices are still listed.
             logger.Warning("FTDI devices not listed: {0}", ex.Message);
         }
-        AvailableDevices.Add(new ComDeviceConfiguration("Virtual device", ComDeviceType.Virtual, settings.BaudRates, settings.DefaultBaudRate));
+        found.Add(new ComDeviceConfiguration("Virtual device", ComDeviceType.Virtual, settings.BaudRates, settings.DefaultBaudRate));
+        foreach (var gone in AvailableDevices.Where(device => !found.Any(f => f.Identifier == device.Identifier)).ToList())
+        {
+            AvailableDevices.Remove(gone);
+        }
+        for (var index = 0; index < found.Count; index++)
+        {
+            if (!AvailableDevices.Any(device => device.Identifier == found[index].Identifier))
+            {
+                AvailableDevices.Insert(index, found[index]);
+            }
+        }
     }
 
     public void UploadEditedDevices(IEnumerable<ComDeviceConfiguration> devices)
@@ -164,6 +174,7 @@ public sealed class DeviceManager : IDeviceManager
     public void Dispose()
     {
         usbSubscription.Dispose();
+        settings.PropertyChanged -= Settings_PropertyChanged;
         DisconnectDevice();
         statusChanged.Dispose();
     }
@@ -172,6 +183,26 @@ public sealed class DeviceManager : IDeviceManager
     {
         comTracer.Trace(message);
         messages.Add(message);
+    }
+
+    /// <summary>
+    /// Rates added or removed, or a new default, reach the listed devices at once. A device keeps
+    /// its rate unless the default changed or its rate is no longer offered.
+    /// </summary>
+    private void Settings_PropertyChanged(object? sender, PropertyChangedEventArgs e)
+    {
+        if (e.PropertyName is not (nameof(ComGuruSettings.BaudRates) or nameof(ComGuruSettings.DefaultBaudRate)))
+        {
+            return;
+        }
+        foreach (var configuration in AvailableDevices)
+        {
+            configuration.BaudRates = settings.BaudRates;
+            if (e.PropertyName == nameof(ComGuruSettings.DefaultBaudRate) || !configuration.BaudRates.Contains(configuration.BaudRate))
+            {
+                configuration.BaudRate = settings.DefaultBaudRate;
+            }
+        }
     }
 
     /// <summary>

@@ -64,11 +64,20 @@ public abstract class TerminalViewModel<T> : MessageContainer<T> where T : IMess
 
     public void HistoryDown() => Command = history.GetNext();
 
+    /// <summary>
+    /// Messages arrive from the port's thread meanwhile; the collection adds them under the lock
+    /// of its list, so the header, the lines and the footer are written from one snapshot.
+    /// </summary>
     public void Save(string path)
     {
-        var text = new StringBuilder().Append(Header());
-        Messages.ForEach(message => text.AppendLine(TraceLine(message)));
-        File.WriteAllText(path, text.Append(Footer()).ToString());
+        var text = new StringBuilder();
+        lock (Messages)
+        {
+            text.Append(Header());
+            Messages.ForEach(message => text.AppendLine(TraceLine(message)));
+            text.Append(Footer());
+        }
+        File.WriteAllText(path, text.ToString());
     }
 
     protected void AddCommandToHistory() => history.Add(Command);
