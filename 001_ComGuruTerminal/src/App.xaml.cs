@@ -1,6 +1,9 @@
 using System.Windows;
+using ComGuruTerminal.Dashboards;
 using ComGuruTerminal.Devices;
+using ComGuruTerminal.Responses;
 using ComGuruTerminal.Settings;
+using ComGuruTerminal.Toasts;
 using Oblafen.Applications;
 using Oblafen.Applications.Log;
 using Oblafen.Applications.Settings;
@@ -37,6 +40,11 @@ namespace ComGuruTerminal
                     return;
                 }
 
+                // The collections fed by received data take it from the start, not only once their
+                // page has been opened.
+                GetService<IDashboardService>();
+                GetService<IResponseService>();
+                GetService<IToastService>();
                 MainWindow = new MainWindow(GetService<MainViewModel>(), GetService<MainViewSettings>(), GetService<RestoreBounds>());
                 ShutdownMode = ShutdownMode.OnMainWindowClose;
                 MainWindow.Show();

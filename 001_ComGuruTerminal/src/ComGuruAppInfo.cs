@@ -1,4 +1,6 @@
+using System.IO;
 using Oblafen.Applications;
+using Oblafen.Files.Windows;
 
 namespace ComGuruTerminal
 {
@@ -9,9 +11,11 @@ namespace ComGuruTerminal
     public class ComGuruAppInfo : AppInfoBase, IApplicationInfo
     {
         /// <summary>
-        /// No update server: the splash screen finds no deployment and only preloads.
+        /// The update server's address, the Url of the deployment.ini beside the program (which
+        /// also names the Branch); empty without one, and then the splash screen only preloads.
         /// </summary>
-        public override string DeploymentUrl => string.Empty;
+        public override string DeploymentUrl =>
+            new IniFile(new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "deployment.ini"))).Read("Deployment", "Url");
 
         public override string Name => "ComGuru Terminal";
     }

@@ -21,6 +21,8 @@ namespace Oblafen.Applications.Log
                 // Values live only in the settings service; no field caches them, so every get
                 // reads the stored setting.
                 settingsService.Set(value, nameof(DisplayLogLevel));
+                // Saved at once: the view model is made anew on each visit of the log view.
+                settingsService.Save();
                 ShowFrom(value);
                 // Raised on every set, even when the value did not change.
                 NotifyPropertyChanged(nameof(DisplayLogLevel));

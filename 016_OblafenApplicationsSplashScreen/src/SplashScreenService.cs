@@ -34,8 +34,12 @@ namespace Oblafen.Applications.SplashScreen
             try
             {
                 // If this throws, deployment stays null and update checks later report no update
-                // instead of failing.
-                this.deployment = new(appInfo.GetDeploymentBaseUrl());
+                // instead of failing. Without an update address (a copy not installed) there is
+                // no deployment and nothing to report.
+                if (!string.IsNullOrEmpty(appInfo.DeploymentUrl))
+                {
+                    this.deployment = new(appInfo.GetDeploymentBaseUrl());
+                }
             }
             catch (Exception ex)
             {

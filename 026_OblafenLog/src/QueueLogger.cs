@@ -35,7 +35,7 @@ namespace Oblafen.Log
 
         public int Capacity { get; }
 
-        public IEnumerator<LogEntry> GetEnumerator()
+        public virtual IEnumerator<LogEntry> GetEnumerator()
         {
             using (lockObject.EnterScope())
             {

@@ -87,12 +87,11 @@ namespace Oblafen.Wpf.Dashboard
         {
             InitializeComponent();
             Loaded += GraphInTime_Loaded;
+            // The graph samples only while it is loaded: Loaded starts the timer (through
+            // UpdateTimeInterval), Unloaded stops it, so a page left behind stops ticking.
+            Unloaded += (sender, e) => SampleTimer.Stop();
             SampleTimer.Interval = TimeSpan.FromMilliseconds(SampleRate);
             SampleTimer.Tick += SampleTimer_Tick;
-            // The timer starts in the constructor, before Loaded, so ticks may arrive before the
-            // axes are built.
-            if (IsOnlineGT)
-                SampleTimer.Start();
             // The context menu sits outside the visual tree, so it is given this control's name
             // scope to resolve names.
             NameScope.SetNameScope(GraphContextMenu, NameScope.GetNameScope(this));

@@ -10,6 +10,8 @@ namespace Oblafen.Log.Windows
     /// </summary>
     public sealed class WpfQueueLogger : QueueLogger, INotifyCollectionChanged
     {
+        private Level minimumLevel;
+
         public WpfQueueLogger(int capacity) : base(capacity)
         {
             base.CollectionChanged += (sender, e) =>
@@ -28,9 +30,35 @@ namespace Oblafen.Log.Windows
         public new event NotifyCollectionChangedEventHandler? CollectionChanged;
 
         /// <summary>
-        /// Entries below this level are not queued (the message box still shows); set by the log view.
+        /// Entries below this level are neither queued nor listed (the message box still shows);
+        /// set by the log view. A raised level also hides the entries queued before.
         /// </summary>
-        public Level MinimumLevel { get; set; }
+        public Level MinimumLevel
+        {
+            get => minimumLevel;
+            set
+            {
+                minimumLevel = value;
+                if (CollectionChanged is not null)
+                {
+                    RaiseOnDispatcher();
+                }
+            }
+        }
+
+        public override IEnumerator<LogEntry> GetEnumerator()
+        {
+            List<LogEntry> shown = [];
+            using var entries = base.GetEnumerator();
+            while (entries.MoveNext())
+            {
+                if (entries.Current.Level >= MinimumLevel)
+                {
+                    shown.Add(entries.Current);
+                }
+            }
+            return shown.GetEnumerator();
+        }
 
         public void Log(Level level, string module, string message, string arg) => Log(level, module, message, [arg]);
 

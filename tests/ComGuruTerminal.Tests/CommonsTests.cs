@@ -17,13 +17,16 @@ public class CommonsTests
     }
 
     [Fact]
-    public void ValueTextGivesTheLabelOfTheValueAndNothingForNaN()
+    public void ValueTextGivesTheLabelOfTheValueChangesWithItAndIsEmptyForNaN()
     {
         var item = new RegexDashBoardItem { RegexString = @"T=(\w+)" };
         item.Values.Add(new ValueDescriptor(42, "hot"));
+        var raised = new List<string?>();
+        item.PropertyChanged += (_, e) => raised.Add(e.PropertyName);
 
         item.TryDisplay("T=42");
         Assert.Equal("hot", item.ValueText);
+        Assert.Contains(nameof(item.ValueText), raised);
 
         item.TryDisplay("T=abc");
         Assert.True(double.IsNaN(item.Value));

@@ -6,7 +6,7 @@ using Oblafen.Log.Windows;
 namespace ComGuruTerminal.Tests;
 
 [Collection("Log")]
-public class LogViewTests
+public class LogViewTests : DeviceTestKit
 {
     private sealed class MemorySettings : ISettingsService<LogViewModel>
     {
@@ -47,5 +47,18 @@ public class LogViewTests
             LoggerFactory.GlobalThreshold = oldGlobal;
         }
         Assert.Equal(["error", "debug"], queue.Select(e => e.Message));
+    }
+
+    [Fact]
+    public void ARaisedLevelHidesTheLowerEntriesShownAndIsReadBackByTheNextView()
+    {
+        var queue = new WpfQueueLogger(10);
+        queue.Log(Level.Information, "Module", "info", "");
+        queue.Log(Level.Error, "Module", "error", "");
+
+        Settings<LogViewModel>(s => new(queue, s)).DisplayLogLevel = Level.Warning;
+
+        Assert.Equal(["error"], queue.Select(e => e.Message));
+        Assert.Equal(Level.Warning, Settings<LogViewModel>(s => new(queue, s)).DisplayLogLevel);
     }
 }

@@ -1,4 +1,7 @@
 using System.Diagnostics;
+using System.IO.Compression;
+using ComGuruTerminal.Settings;
+using Oblafen.Applications.Files;
 using Oblafen.Applications;
 using Oblafen.Applications.Settings;
 using Xunit;
@@ -65,6 +68,24 @@ public class SettingsTests : IDisposable
         Assert.Contains("Gone.Type", saved);
         Assert.Contains("\"x\": 1", saved);
         Assert.Equal(7, Service<SectionA>().Get<int>("Count"));
+    }
+
+    [Fact]
+    public void AnExportedArchiveImportedOverChangedSettingsBringsTheExportedValuesBack()
+    {
+        ComGuruSettings Com() => new(Service<ComGuruSettings>(), new FileService());
+        Com().DefaultBaudRate = 9600;
+        string archive = folder + ".comgts";
+        try
+        {
+            // The calls of SettingViewModel's export and import.
+            ZipFile.CreateFromDirectory(Com().AppConfigPath, archive, CompressionLevel.Optimal, true);
+            Com().DefaultBaudRate = 300;
+            ZipFile.ExtractToDirectory(archive, Path.GetDirectoryName(Com().AppConfigPath)!, overwriteFiles: true);
+
+            Assert.Equal(9600, Com().DefaultBaudRate);
+        }
+        finally { File.Delete(archive); }
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using Oblafen.Applications;
 using Oblafen.Applications.SplashScreen;
 using Oblafen.Msi;
 
@@ -40,7 +41,7 @@ public sealed class UpdateTests : IDisposable
                 var context = await listener.GetContextAsync();
                 var path = context.Request.Url!.AbsolutePath;
                 lock (requests) requests.Add(path);
-                if (path == "/ComGuru/beta/deploy.json")
+                if (path.EndsWith("/beta/deploy.json"))
                 {
                     var json = $"{{\"Branch\":\"beta\",\"Url\":\"{root}ComGuru/beta/ComGuru.msi\",\"Version\":\"{servedVersion}\"}}";
                     await context.Response.OutputStream.WriteAsync(Encoding.UTF8.GetBytes(json));
@@ -98,5 +99,16 @@ public sealed class UpdateTests : IDisposable
 
         await deployment.CheckAndUpdate(check => Task.FromResult(SplashResult.UpdateRequested), default);
         Assert.Contains("/ComGuru/beta/ComGuru.msi", requests);
+    }
+
+    [Fact]
+    public async Task TheApplicationInfoReadsTheUpdateAddressFromDeploymentIniForTheUpdateCheck()
+    {
+        servedVersion = new Version(current.Major + 1, 0).ToString();
+        File.WriteAllText(ini, $"[Deployment]\nBranch=beta\nUrl={root}\n");
+        var appInfo = new ComGuruAppInfo();
+
+        Assert.Equal(root, appInfo.DeploymentUrl);
+        Assert.True(await new MsiDeployment<UpdateTests>(appInfo.GetDeploymentBaseUrl()).CheckForUpdate(default));
     }
 }

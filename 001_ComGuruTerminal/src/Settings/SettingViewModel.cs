@@ -129,17 +129,27 @@ public sealed class SettingViewModel : SettingViewModelBase
                     return;
                 }
 
-                // Existing files with the same names are overwritten. Files that are not in the
-                // archive stay in place.
-                System.IO.Compression.ZipFile.ExtractToDirectory(openFileDialog.FileName, Settings.AppConfigPath, overwriteFiles: true);
+                // The archive holds the configuration folder itself (see export), so it is
+                // extracted into that folder's parent. Existing files with the same names are
+                // overwritten. Files that are not in the archive stay in place.
+                string archive = openFileDialog.FileName;
+                string parent = System.IO.Path.GetDirectoryName(Settings.AppConfigPath)!;
+                // An archive that cannot be read is reported here, before the shutdown.
+                System.IO.Compression.ZipFile.OpenRead(archive).Dispose();
 
                 logger.ToastInfo("Setting import", "Application settings imported successfully. Appliactionrestarting.");
 
-                // Shutdown runs first on the UI dispatcher, then Restart starts a new process.
+                // Shutdown runs first on the UI dispatcher. The collections save their files
+                // when the services are disposed on exit, so the archive is extracted after that,
+                // then Restart starts a new process.
+                System.Windows.Application.Current.Exit += (_, _) =>
+                {
+                    System.IO.Compression.ZipFile.ExtractToDirectory(archive, parent, overwriteFiles: true);
+                    System.Windows.Forms.Application.Restart();
+                };
                 System.Windows.Application.Current.Dispatcher.Invoke(() =>
                 {
                     System.Windows.Application.Current.Shutdown();
-                    System.Windows.Forms.Application.Restart();
                 });
             }
             catch (Exception ex)

@@ -317,11 +317,13 @@ namespace TerminalCommons.Dashboard
 			get => valueToShow;
 			set
 			{
-				// Raises only on change. Because NaN != NaN, assigning NaN always raises.
+				// Raises only on change. Because NaN != NaN, assigning NaN always raises. The
+				// value's label follows it.
 				if (valueToShow != value)
 				{
 					valueToShow = value;
 					RaisePropertyChange(nameof(Value));
+					RaisePropertyChange(nameof(ValueText));
 				}
 			}
 		}
