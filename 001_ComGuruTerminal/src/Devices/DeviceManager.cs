@@ -116,7 +116,8 @@ public sealed class DeviceManager : IDeviceManager
 
     /// <summary>
     /// Devices still present keep their configuration object, so the one chosen stays chosen with
-    /// what was chosen for it; gone devices are removed and new ones inserted in place.
+    /// what was chosen for it; gone devices are removed and new ones inserted in place. A name
+    /// found twice (a port listed again, FTDI devices with no serial number) is listed once.
     /// </summary>
     public void ReloadDevices()
     {
@@ -132,6 +133,7 @@ public sealed class DeviceManager : IDeviceManager
             logger.Warning("FTDI devices not listed: {0}", ex.Message);
         }
         found.Add(new ComDeviceConfiguration("Virtual device", ComDeviceType.Virtual, settings.BaudRates, settings.DefaultBaudRate));
+        found = [.. found.DistinctBy(f => f.Identifier)];
         foreach (var gone in AvailableDevices.Where(device => !found.Any(f => f.Identifier == device.Identifier)).ToList())
         {
             AvailableDevices.Remove(gone);
