@@ -266,7 +266,8 @@ namespace Oblafen.Wpf.Dashboard
             }
             AxisYGT = geom;
             GenerateYAxisLabels();
-            GenerateHorizontalGrid();
+            if (ShowHorizontalGridGT)
+                GenerateHorizontalGrid();
         }
         private void GenerateYAxisLabels()
         {
@@ -350,6 +351,13 @@ namespace Oblafen.Wpf.Dashboard
             // MaxYValueGT.
             MinYValueCalcGT = up < MinYValueGT ? MinYValueGT : up;
             MaxYValueCalcGT = low > MaxYValueGT ? MaxYValueGT : low;
+            // Data wholly above or below the user range leaves no overlap to narrow to, so the
+            // user range is shown and the values are clamped to its edge.
+            if (MinYValueCalcGT >= MaxYValueCalcGT)
+            {
+                MinYValueCalcGT = MinYValueGT;
+                MaxYValueCalcGT = MaxYValueGT;
+            }
             GenerateYAxisLabels();
             GenerateGraph();
         }

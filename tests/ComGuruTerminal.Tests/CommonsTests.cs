@@ -17,7 +17,7 @@ public class CommonsTests
     }
 
     [Fact]
-    public void ValueTextGivesTheLabelOfTheValueChangesWithItAndIsEmptyForNaN()
+    public void ValueTextAndBulbStateFollowTheValueAndTheLabelIsEmptyForNaN()
     {
         var item = new RegexDashBoardItem { RegexString = @"T=(\w+)" };
         item.Values.Add(new ValueDescriptor(42, "hot"));
@@ -27,6 +27,8 @@ public class CommonsTests
         item.TryDisplay("T=42");
         Assert.Equal("hot", item.ValueText);
         Assert.Contains(nameof(item.ValueText), raised);
+        Assert.Contains("IsTrue", raised);
+        Assert.Contains("IsFalse", raised);
 
         item.TryDisplay("T=abc");
         Assert.True(double.IsNaN(item.Value));

@@ -197,7 +197,8 @@ public sealed class FtdiDevice : ComDeviceBase, IComDevice
 
     /// <summary>
     /// The count argument is ignored. In None mode everything buffered is published at once, and
-    /// otherwise one line is read for each notification.
+    /// otherwise everything buffered is read and each ending found publishes one line; a partial
+    /// line waits for the next notification.
     /// </summary>
     void SerialPort_DataReceived(uint e)
     {
@@ -209,9 +210,11 @@ public sealed class FtdiDevice : ComDeviceBase, IComDevice
         }
         else
         {
-            var line = Port.ReadLine();
-            data.AddRange(line);
-            DataReceived();
+            foreach (var character in Port.ReadAllBytes())
+            {
+                data.Add(Convert.ToChar(character));
+                DataEndingDetection(character);
+            }
         }
     }
 

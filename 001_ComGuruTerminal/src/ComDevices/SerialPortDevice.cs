@@ -224,12 +224,9 @@ public sealed class SerialPortDevice : ComDeviceBase, IComDevice
                 var ch = (char)intch;
                 data.Add(ch);
 
-                // Only control characters are passed on, because every ending character is below a
-                // space.
-                if (intch < ' ')
-                {
-                    DataEndingDetection(intch);
-                }
+                // Every character is passed on: an ending character ends the line, and in CR LF
+                // mode any other character between CR and LF breaks the pair.
+                DataEndingDetection(intch);
             }
         }
         catch (Exception) when (closing)

@@ -11,6 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 
 namespace ComGuruTerminal.EEPROM
@@ -43,10 +44,11 @@ namespace ComGuruTerminal.EEPROM
         private void ReceiveMessage(Message value)
         {
             // Only the message type is checked; any error message is logged, not only ones for
-            // this request.
+            // this request, and fails a pending load.
             if (value.Type == MessageType.Error)
             {
                 logger.Error("Error occurred when receiving EEPROM data from device!");
+                tcs?.TrySetException(new InvalidOperationException("Error occurred when receiving EEPROM data from device!"));
             }
             else if (value.Data is not null)
             {
@@ -55,8 +57,9 @@ namespace ComGuruTerminal.EEPROM
                 // unlike the space-stripped form used for files.
                 if (data?.StartsWith("{ \"org\"", StringComparison.Ordinal) == true)
                 {
-                    // With no pending request, the null-conditional drops the reply.
-                    tcs?.SetResult(new(data.AsSpan()));
+                    // With no pending request, the null-conditional drops the reply; a reply after
+                    // the load has completed is dropped too.
+                    tcs?.TrySetResult(new(data.AsSpan()));
                 }
             }
         }
@@ -205,18 +208,20 @@ namespace ComGuruTerminal.EEPROM
         }
 
         /// <summary>
-        /// Removes newlines, backslashes and every space, including any inside string values.
-        /// Example: "{ \"org\": 1 }" becomes "{\"org\":1}".
+        /// Removes the whitespace between JSON tokens; string values, with their spaces and
+        /// escapes, are kept as they are.
+        /// Example: "{ \"org\": \"a b\" }" becomes "{\"org\":\"a b\"}".
         /// </summary>
         private static string UnformatJson(string json)
-            => json.Replace("\n", string.Empty, comparisonType: StringComparison.Ordinal)
-            .Replace("\r", string.Empty, comparisonType: StringComparison.Ordinal)
-            .Replace("\\", string.Empty, comparisonType: StringComparison.Ordinal)
-            .Replace(" ", string.Empty, comparisonType: StringComparison.Ordinal);
+            => Regex.Replace(json, "(\"(?:\\\\.|[^\"\\\\])*\")|\\s+", "$1");
 
         /// <summary>
-        /// Stops receiving device messages; a pending load is not completed.
+        /// Stops receiving device messages; a pending load is cancelled.
         /// </summary>
-        public void Dispose() => _subscription.Dispose();
+        public void Dispose()
+        {
+            _subscription.Dispose();
+            tcs?.TrySetCanceled();
+        }
     }
 }

@@ -85,6 +85,9 @@ public sealed class SettingViewModel : SettingViewModelBase
         {
             try
             {
+                // The dialog has asked before an existing file is overwritten, and the archive
+                // cannot be created over one.
+                System.IO.File.Delete(saveFileDialog.FileName);
                 // The final true stores the folder itself as the root entry of the archive, not
                 // just the files inside it.
                 System.IO.Compression.ZipFile.CreateFromDirectory(Settings.AppConfigPath,

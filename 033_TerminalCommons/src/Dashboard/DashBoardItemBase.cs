@@ -318,12 +318,14 @@ namespace TerminalCommons.Dashboard
 			set
 			{
 				// Raises only on change. Because NaN != NaN, assigning NaN always raises. The
-				// value's label follows it.
+				// value's label and bulb state follow it.
 				if (valueToShow != value)
 				{
 					valueToShow = value;
 					RaisePropertyChange(nameof(Value));
 					RaisePropertyChange(nameof(ValueText));
+					RaisePropertyChange(nameof(IsTrue));
+					RaisePropertyChange(nameof(IsFalse));
 				}
 			}
 		}
