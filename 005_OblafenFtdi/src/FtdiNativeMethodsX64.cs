@@ -101,13 +101,11 @@ namespace Oblafen.Ftdi
         [LibraryImport(DllName, EntryPoint = "FT_GetDeviceInfo")]
         internal static partial Status GetDeviceInfo(
             FtdiHandle handle,
-            ref UInt32 flags,
             ref UInt32 type,
             ref UInt32 id,
-            ref UInt32 locationId,
             [Out] Byte[] serialNumber,
             [Out] Byte[] description,
-            ref IntPtr ftHandle);
+            IntPtr dummy);
 
         /// <summary>
         /// Return the device information

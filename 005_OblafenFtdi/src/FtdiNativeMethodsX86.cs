@@ -47,7 +47,7 @@ namespace Oblafen.Ftdi
         internal static partial Status GetComPortNumber(FtdiHandle handle, ref uint comPortNumber);
 
         [LibraryImport("ftd2xx.dll", EntryPoint = "FT_GetDeviceInfo")]
-        internal static partial Status GetDeviceInfo(FtdiHandle handle, ref uint flags, ref uint type, ref uint id, ref uint locationId, [Out] byte[] serialNumber, [Out] byte[] description, ref nint ftHandle);
+        internal static partial Status GetDeviceInfo(FtdiHandle handle, ref uint type, ref uint id, [Out] byte[] serialNumber, [Out] byte[] description, nint dummy);
 
         /// <summary>
         /// The index must be below the count from the most recent CreateDeviceInfoList call. The

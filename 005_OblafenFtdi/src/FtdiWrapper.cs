@@ -128,12 +128,13 @@ namespace Oblafen.Ftdi
         /// </summary>
         public static byte[] Read(this FtdiHandle handle, uint bytesToRead)
         {
-            // The buffer is always bytesToRead long, even when the driver returns fewer bytes. The
-            // bytesRead count is dropped, so trailing bytes stay zero after a short read. A zero
-            // request allocates an empty array and still calls the driver.
+            // The buffer is cut to the bytesRead count, so a short read (a timeout) returns only
+            // the bytes received. A zero request allocates an empty array and still calls the
+            // driver.
             byte[] buffer = new byte[bytesToRead];
             uint bytesRead = 0;
             FtdiException.ThrowIfError(FtdiNativeMethods.Read(handle, buffer, bytesToRead, ref bytesRead));
+            Array.Resize(ref buffer, (int)bytesRead);
 
             return buffer;
         }
@@ -412,6 +413,8 @@ namespace Oblafen.Ftdi
         public static DataTypes.DeviceInfo GetDeviceInfo(this FtdiHandle ftHandle)
         {
             uint deviceType = 0;
+            // FT_GetDeviceInfo reports no flags or location, so both stay 0; its last, reserved
+            // argument is passed as null.
             uint flags = 0;
             uint id = 0;
             uint locationId = 0;
@@ -422,8 +425,8 @@ namespace Oblafen.Ftdi
 
             // The result is kept rather than thrown at once. The buffers are still converted
             // before the status check, so a failure throws only after trimming.
-            Status result = FtdiNativeMethods.GetDeviceInfo(ftHandle, ref flags, ref deviceType,
-                ref id, ref locationId, serialNumBuffer, descriptionBuffer, ref handle);
+            Status result = FtdiNativeMethods.GetDeviceInfo(ftHandle, ref deviceType,
+                ref id, serialNumBuffer, descriptionBuffer, handle);
 
             // The raw type code is cast without validation. An unknown code yields an unnamed enum
             // value.

@@ -167,12 +167,12 @@ namespace Oblafen.Ftdi
     public class NullSerialPortWithHandshakesAndCBus : NullSerialPortWithCBus, IHandshakes, ID2xxDevice
     {
         public bool DtrEnable { 
-            get => throw new NotSupportedException(exceptionString); 
+            get => false; 
             set => throw new NotImplementedException(exceptionString); 
         }
         public IObservable<ModemStatus> ModemPinChanged => new BehaviorSubject<ModemStatus>(new());
         public bool RtsEnable { 
-            get => throw new NotSupportedException(exceptionString); 
+            get => false; 
             set => throw new NotImplementedException(exceptionString); 
         }
 

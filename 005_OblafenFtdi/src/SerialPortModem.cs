@@ -217,15 +217,14 @@ namespace Oblafen.Ftdi
         protected virtual void EventHandler(DeviceStatus status)
         {
             // ModemStatus events are requested but ignored here; SerialPortWithHandshakes handles
-            // them.
-            switch (status.EventStatus)
+            // them. One wake-up can carry several event flags, so each is tested on its own.
+            if (status.EventStatus.HasFlag(EventType.RxChar))
             {
-                case EventType.RxChar:
-                    dataReceivedSubject.OnNext(FtdiWrapper.BytesInRxQueue(deviceHandle));
-                    break;
-                case EventType.LineStatus:
-                    lineStatusSubject.OnNext(GetLineStatus());
-                    break;
+                dataReceivedSubject.OnNext(FtdiWrapper.BytesInRxQueue(deviceHandle));
+            }
+            if (status.EventStatus.HasFlag(EventType.LineStatus))
+            {
+                lineStatusSubject.OnNext(GetLineStatus());
             }
         }
 

@@ -28,10 +28,11 @@ namespace Oblafen.Ftdi
 
         /// <summary>
         /// All public constructors end here. The CBus settings are passed to the base as plain
-        /// null-modem settings for line setup.
+        /// null-modem settings for line setup, then the CBus pins are driven to their defaults.
         /// </summary>
         private SerialPortWithCBus(FtdiHandle handle, INullModemWithCBusSettings settings) : base(handle, settings)
         {
+            SetCbus(settings.DefaultDirections, settings.DefaultValues);
         }
 
         public byte GetBitMode()

@@ -77,10 +77,9 @@ namespace Oblafen.Ftdi
         /// </summary>
         protected override void EventHandler(DeviceStatus status)
         {
-            if (status.EventStatus == EventType.ModemStatus)
+            if (status.EventStatus.HasFlag(EventType.ModemStatus))
             {
                 modemStatusSubject.OnNext(FtdiWrapper.GetModemStatus(deviceHandle));
-                return;
             }
 
             base.EventHandler(status);

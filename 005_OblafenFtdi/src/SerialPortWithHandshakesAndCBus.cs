@@ -28,12 +28,13 @@ namespace Oblafen.Ftdi
 
         /// <summary>
         /// The base constructor has already applied these defaults. Here they are set again from
-        /// the CBus settings instance.
+        /// the CBus settings instance, and the CBus pins are driven to their defaults.
         /// </summary>
         private SerialPortWithHandshakesAndCBus(FtdiHandle handle, ISerialPortWithCBusSettings settings) : base(handle, settings)
         {
             DtrEnable = settings.DefaultDtrState;
             RtsEnable = settings.DefaultRtsState;
+            SetCbus(settings.DefaultDirections, settings.DefaultValues);
         }
 
         public byte GetBitMode()

@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using Oblafen.Ftdi;
 using Oblafen.Ftdi.DataTypes;
@@ -57,6 +59,21 @@ public class FtdiTests
 
         Assert.Equal(0x35, mask);
         Assert.Equal((dirs, vals), (CBusDirections.FromByte(mask), CBusValues.FromByte(mask)));
+    }
+
+    [Fact]
+    public void NativeDeviceInfoMatchesTheSixArgumentsOfFtGetDeviceInfoAndOpenExSends8BitText()
+    {
+        // FT_GetDeviceInfo(FT_HANDLE, FT_DEVICE*, LPDWORD id, PCHAR serial, PCHAR description, LPVOID dummy)
+        Type[] deviceInfo = [typeof(FtdiHandle), typeof(uint).MakeByRefType(), typeof(uint).MakeByRefType(),
+            typeof(byte[]), typeof(byte[]), typeof(nint)];
+        foreach (var natives in new[] { typeof(FtdiNativeMethodsX64), typeof(FtdiNativeMethodsX86) })
+        {
+            var flags = BindingFlags.NonPublic | BindingFlags.Static;
+            Assert.Equal(deviceInfo, natives.GetMethod("GetDeviceInfo", flags)!.GetParameters().Select(p => p.ParameterType));
+            Assert.Equal(StringMarshalling.Utf8,
+                natives.GetMethod("OpenEx", flags)!.GetCustomAttribute<LibraryImportAttribute>()!.StringMarshalling);
+        }
     }
 
     [Fact]

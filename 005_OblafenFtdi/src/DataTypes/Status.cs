@@ -23,5 +23,6 @@ public enum Status : int
   EepromNotPresent,
   EepromIsBlank,
   InvalidArguments,
+  NotSupported,
   OtherError,
 }

@@ -90,13 +90,13 @@ public static class FtdiNativeMethods
 	/// serialNumber and description are caller-owned buffers that the driver fills, so they must be
 	/// allocated large enough before the call.
 	/// </summary>
-	public static Status GetDeviceInfo(FtdiHandle handle, ref uint flags, ref uint type, ref uint id, ref uint locationId, byte[] serialNumber, byte[] description, ref IntPtr ftHandle)
+	public static Status GetDeviceInfo(FtdiHandle handle, ref uint type, ref uint id, byte[] serialNumber, byte[] description, IntPtr dummy)
 	{
 		if (!Environment.Is64BitProcess)
 		{
-			return FtdiNativeMethodsX86.GetDeviceInfo(handle, ref flags, ref type, ref id, ref locationId, serialNumber, description, ref ftHandle);
+			return FtdiNativeMethodsX86.GetDeviceInfo(handle, ref type, ref id, serialNumber, description, dummy);
 		}
-		return FtdiNativeMethodsX64.GetDeviceInfo(handle, ref flags, ref type, ref id, ref locationId, serialNumber, description, ref ftHandle);
+		return FtdiNativeMethodsX64.GetDeviceInfo(handle, ref type, ref id, serialNumber, description, dummy);
 	}
 
 	/// <summary>
