@@ -57,7 +57,8 @@ public class FtdiTests
         var vals = new CBusValues(Value.High, Value.High, Value.Low, Value.Low);
         byte mask = (byte)(dirs.ToByte() | vals.ToByte());
 
-        Assert.Equal(0x35, mask);
+        // FT_SetBitMode in CBUS bit bang mode: directions in the high nibble, levels in the low one
+        Assert.Equal(0x53, mask);
         Assert.Equal((dirs, vals), (CBusDirections.FromByte(mask), CBusValues.FromByte(mask)));
     }
 

@@ -1,7 +1,7 @@
 namespace Oblafen.Ftdi.DataTypes;
 
 /// <summary>
-/// The direction nibble for CBUS pins 0 to 3; it pairs with CBusValues, which uses the high nibble.
+/// The direction nibble for CBUS pins 0 to 3; it pairs with CBusValues, which uses the low nibble.
 /// </summary>
 public struct CBusDirections
 {
@@ -51,23 +51,23 @@ public struct CBusDirections
 	}
 
 	/// <summary>
-	/// Only bits 0 to 3 are read and bits 4 to 7 are ignored; for example 0b0101 gives pins 0 and 2
-	/// set to whatever Direction value 1 is.
+	/// Only bits 4 to 7 are read and bits 0 to 3 are ignored; for example 0b0101_0000 gives pins 0
+	/// and 2 set to whatever Direction value 1 is.
 	/// </summary>
 	public static CBusDirections FromByte(byte directions)
 	{
-		return new CBusDirections((Direction)(directions & 1), (Direction)((directions >> 1) & 1), (Direction)((directions >> 2) & 1), (Direction)((directions >> 3) & 1));
+		return new CBusDirections((Direction)((directions >> 4) & 1), (Direction)((directions >> 5) & 1), (Direction)((directions >> 6) & 1), (Direction)((directions >> 7) & 1));
 	}
 
 	/// <summary>
-	/// Writes only the low nibble, so ORing with CBusValues.ToByte() gives the full mask byte, for
-	/// example 0x0F | 0x30.
+	/// Writes only the high nibble, as FT_SetBitMode reads the CBUS directions there, so ORing with
+	/// CBusValues.ToByte() gives the full mask byte, for example 0xF0 | 0x03.
 	/// </summary>
 	public readonly byte ToByte()
 	{
 		// This assumes each Direction value is 0 or 1; any other value would spill into the
 		// neighbouring bits.
-		return (byte)((byte)Pin0 | ((byte)Pin1 << 1) | ((byte)Pin2 << 2) | ((byte)Pin3 << 3));
+		return (byte)(((byte)Pin0 << 4) | ((byte)Pin1 << 5) | ((byte)Pin2 << 6) | ((byte)Pin3 << 7));
 	}
 
 	#endregion Methods

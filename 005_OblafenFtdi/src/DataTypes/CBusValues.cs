@@ -1,7 +1,7 @@
 namespace Oblafen.Ftdi.DataTypes;
 
 /// <summary>
-/// The pin levels for CBUS pins 0 to 3, stored in bits 4 to 7 so they do not overlap the direction
+/// The pin levels for CBUS pins 0 to 3, stored in bits 0 to 3 so they do not overlap the direction
 /// nibble in CBusDirections.
 /// </summary>
 public struct CBusValues
@@ -52,18 +52,18 @@ public struct CBusValues
 	}
 
 	/// <summary>
-	/// Only bits 4 to 7 are read; for example 0x30 gives pins 0 and 1 set to Value 1 and pins 2 and
+	/// Only bits 0 to 3 are read; for example 0x03 gives pins 0 and 1 set to Value 1 and pins 2 and
 	/// 3 set to Value 0.
 	/// </summary>
 	public static CBusValues FromByte(byte values)
 	{
-		return new CBusValues((Value)((values >> 4) & 1), (Value)((values >> 5) & 1), (Value)((values >> 6) & 1), (Value)((values >> 7) & 1));
+		return new CBusValues((Value)(values & 1), (Value)((values >> 1) & 1), (Value)((values >> 2) & 1), (Value)((values >> 3) & 1));
 	}
 
 	public readonly byte ToByte()
 	{
-		// The low nibble stays zero, so the result can be ORed with CBusDirections.ToByte().
-		return (byte)(((byte)Pin0 << 4) | ((byte)Pin1 << 5) | ((byte)Pin2 << 6) | ((byte)Pin3 << 7));
+		// The high nibble stays zero, so the result can be ORed with CBusDirections.ToByte().
+		return (byte)((byte)Pin0 | ((byte)Pin1 << 1) | ((byte)Pin2 << 2) | ((byte)Pin3 << 3));
 	}
 
 	#endregion Methods
