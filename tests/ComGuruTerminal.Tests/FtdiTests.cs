@@ -78,6 +78,17 @@ public class FtdiTests
     }
 
     [Fact]
+    public void LineErrorsAreReadFromTheSecondByteOfTheModemStatus()
+    {
+        // FT_GetModemStatus: CTS 0x10 (bit 0 of the low byte is reserved), framing error 0x08 << 8
+        var status = (StatusFlags)0x0811;
+        var line = new LineStatus(status);
+
+        Assert.Equal((true, false, false, false), (line.FramingError, line.BreakInterrupt, line.OverrunError, line.ParityError));
+        Assert.True(new ModemStatus(status).CTS);
+    }
+
+    [Fact]
     public void NullPortReportsNoDeviceReadsFalseAndRefusesWrites()
     {
         var port = new NullSerialPortWithHandshakes();
