@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using Oblafen.Ftdi;
 using Oblafen.Ftdi.DataTypes;
@@ -55,8 +57,35 @@ public class FtdiTests
         var vals = new CBusValues(Value.High, Value.High, Value.Low, Value.Low);
         byte mask = (byte)(dirs.ToByte() | vals.ToByte());
 
-        Assert.Equal(0x35, mask);
+        // FT_SetBitMode in CBUS bit bang mode: directions in the high nibble, levels in the low one
+        Assert.Equal(0x53, mask);
         Assert.Equal((dirs, vals), (CBusDirections.FromByte(mask), CBusValues.FromByte(mask)));
+    }
+
+    [Fact]
+    public void NativeDeviceInfoMatchesTheSixArgumentsOfFtGetDeviceInfoAndOpenExSends8BitText()
+    {
+        // FT_GetDeviceInfo(FT_HANDLE, FT_DEVICE*, LPDWORD id, PCHAR serial, PCHAR description, LPVOID dummy)
+        Type[] deviceInfo = [typeof(FtdiHandle), typeof(uint).MakeByRefType(), typeof(uint).MakeByRefType(),
+            typeof(byte[]), typeof(byte[]), typeof(nint)];
+        foreach (var natives in new[] { typeof(FtdiNativeMethodsX64), typeof(FtdiNativeMethodsX86) })
+        {
+            var flags = BindingFlags.NonPublic | BindingFlags.Static;
+            Assert.Equal(deviceInfo, natives.GetMethod("GetDeviceInfo", flags)!.GetParameters().Select(p => p.ParameterType));
+            Assert.Equal(StringMarshalling.Utf8,
+                natives.GetMethod("OpenEx", flags)!.GetCustomAttribute<LibraryImportAttribute>()!.StringMarshalling);
+        }
+    }
+
+    [Fact]
+    public void LineErrorsAreReadFromTheSecondByteOfTheModemStatus()
+    {
+        // FT_GetModemStatus: CTS 0x10 (bit 0 of the low byte is reserved), framing error 0x08 << 8
+        var status = (StatusFlags)0x0811;
+        var line = new LineStatus(status);
+
+        Assert.Equal((true, false, false, false), (line.FramingError, line.BreakInterrupt, line.OverrunError, line.ParityError));
+        Assert.True(new ModemStatus(status).CTS);
     }
 
     [Fact]
