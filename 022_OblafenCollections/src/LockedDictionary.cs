@@ -55,10 +55,10 @@ public class LockedDictionary<TKey, TValue>: Dictionary<TKey, TValue>
     /// </summary>
     public void SetLocked(TKey key, TValue value)
     {
-        // Only existing keys are updated; a missing key throws KeyNotFoundException.
-        if (!ContainsKey(key)) throw new KeyNotFoundException();
         lock (this)
         {
+            // Only existing keys are updated; a missing key throws KeyNotFoundException.
+            if (!ContainsKey(key)) throw new KeyNotFoundException();
             this[key] = value;
         }
     }

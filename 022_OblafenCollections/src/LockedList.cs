@@ -91,7 +91,8 @@ public class LockedList<T>: IList<T>, IReadOnlyList<T>, INotifyCollectionChanged
 
     public IEnumerator<T> GetEnumerator()
     {
-        return list.GetEnumerator();
+        // Enumerates a snapshot taken under the lock, so writers can go on while a caller iterates.
+        using (syncObject.EnterScope()) return list.ToList().GetEnumerator();
     }
 
     IEnumerator IEnumerable.GetEnumerator()
@@ -219,9 +220,10 @@ public class LockedList<T>: IList<T>, IReadOnlyList<T>, INotifyCollectionChanged
     /// <returns>Index that the old item was store in</returns>
     public virtual int Replace(T oldItem, T newItem)
     {
-        var index = list.IndexOf(oldItem);
+        int index;
         using (syncObject.EnterScope())
         {
+            index = list.IndexOf(oldItem);
             // Throws ArgumentException when oldItem is absent. Only the first occurrence is
             // replaced.
             if (index < 0 || index >= list.Count) throw new ArgumentException($"Can not find object {oldItem} in {list}");

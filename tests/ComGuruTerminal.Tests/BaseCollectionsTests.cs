@@ -46,6 +46,14 @@ public class BaseCollectionsTests
     }
 
     [Fact]
+    public void LockedListEnumeratesASnapshotWhileItIsChanged()
+    {
+        var list = new LockedList<int>([1, 2]);
+        foreach (int item in list) list.Add(item + 2);
+        Assert.Equal([1, 2, 3, 4], list);
+    }
+
+    [Fact]
     public void FixedSizedQueueAnnouncesAddThenTrimsOldest()
     {
         var queue = new FixedSizedQueue<string>(["a", "b"]);
