@@ -24,7 +24,7 @@ namespace Oblafen.Log
                 throw new ArgumentNullException(nameof(filePath));
             }
 
-            var dir = Path.GetDirectoryName(filePath) ?? filePath;
+            var dir = Path.GetDirectoryName(Path.GetFullPath(filePath)) ?? filePath;
             if (!Directory.CreateDirectory(dir).Exists)
             {
                 throw new DirectoryNotFoundException($"Failed to create directory {dir}");

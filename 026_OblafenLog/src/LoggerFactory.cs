@@ -23,9 +23,15 @@ namespace Oblafen.Log
         /// </summary>
         public static Level GlobalThreshold { get; set; } = Level.Information;
 
-        public static void AddLogger(ILoggerEngine logger) => loggers.Add(logger);
+        public static void AddLogger(ILoggerEngine logger)
+        {
+            lock (loggers) loggers.Add(logger);
+        }
 
-        public static void RemoveLogger(ILoggerEngine logger) => loggers.Remove(logger);
+        public static void RemoveLogger(ILoggerEngine logger)
+        {
+            lock (loggers) loggers.Remove(logger);
+        }
 
         /// <summary>
         /// Add common devices to transport log messages.
@@ -74,8 +80,11 @@ namespace Oblafen.Log
                 return;
             }
             // Engines run synchronously on the caller's thread; an exception from one stops
-            // delivery to the rest.
-            foreach (var logger in loggers)
+            // delivery to the rest. They run from a copy taken under the lock, so engines may be
+            // added or removed meanwhile.
+            ILoggerEngine[] engines;
+            lock (loggers) engines = [.. loggers];
+            foreach (var logger in engines)
             {
                 logger.Log(level, module, message, args);
             }

@@ -50,6 +50,7 @@ namespace Oblafen.Log
             using (lockObject.EnterScope())
             {
                 queue.Clear();
+                this.CollectionChanged?.Invoke(this, new(NotifyCollectionChangedAction.Reset));
             }
         }
 

@@ -78,6 +78,41 @@ public class BaseLogTests
     }
 
     [Fact]
+    public void FileLoggerTakesABareFileNameInTheCurrentFolder()
+    {
+        string name = Guid.NewGuid().ToString("N") + ".txt";
+        new FileLogger(name).Dispose();
+        Assert.True(File.Exists(name));
+        File.Delete(name);
+    }
+
+    private sealed class OneShotEngine : ILoggerEngine
+    {
+        public int Calls;
+        public void Log(Level level, string module, string message, object[] args) { Calls++; LoggerFactory.RemoveLogger(this); }
+    }
+
+    [Fact]
+    public void AnEngineRemovedDuringDeliveryLeavesTheOthersReceiving()
+    {
+        var once = new OneShotEngine();
+        var queue = new QueueLogger(5);
+        WithEngines(() => LoggerFactory.GetLogger(Module).Error("a"), once, queue);
+        Assert.Equal((1, 1), (once.Calls, queue.Count));
+    }
+
+    [Fact]
+    public void QueueLoggerClearAnnouncesAReset()
+    {
+        var queue = new QueueLogger(2);
+        queue.Log(Level.Trace, Module, "a", []);
+        var actions = new List<NotifyCollectionChangedAction>();
+        queue.CollectionChanged += (_, e) => actions.Add(e.Action);
+        queue.Clear();
+        Assert.Equal([NotifyCollectionChangedAction.Reset], actions);
+    }
+
+    [Fact]
     public void QueueLoggerKeepsTheNewestEntriesAndAnnouncesEachAdd()
     {
         var queue = new QueueLogger(2);
