@@ -99,8 +99,9 @@ namespace Oblafen.Msi
 
         public async Task Update(CancellationToken cts)
         {
+            // The fresh check sets AvailableVersion, so the newest installer is the one downloaded.
+            var update = await CheckForUpdate(cts);
             var availableVersion = AvailableVersion;
-            var update = availableVersion is not null && await CheckForUpdate(cts);
             if (update)
             {
                 try

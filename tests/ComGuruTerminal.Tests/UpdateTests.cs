@@ -102,6 +102,13 @@ public sealed class UpdateTests : IDisposable
     }
 
     [Fact]
+    public async Task UpdateWithoutAnEarlierCheckFetchesTheNewestInstaller()
+    {
+        await Deploy(new Version(current.Major + 1, 0).ToString()).Update(default);
+        Assert.Contains("/ComGuru/beta/ComGuru.msi", requests);
+    }
+
+    [Fact]
     public async Task TheApplicationInfoReadsTheUpdateAddressFromDeploymentIniForTheUpdateCheck()
     {
         servedVersion = new Version(current.Major + 1, 0).ToString();
