@@ -221,10 +221,9 @@ namespace Oblafen.Strings
         {
             (string outputData, int numeralSystemBase) = input.GetTrimmedStringAndNumeralBase(numericSystem);
 
-            // The value is read as a 32-bit unsigned number and then narrowed. In an unchecked
-            // context only the low 16 bits survive, so "0x10041" gives 'A' (0x0041) without any
-            // error.
-            return (char)Convert.ToUInt32(outputData, numeralSystemBase);
+            // The value is read as a 32-bit unsigned number and then narrowed in a checked
+            // context, so a value above 0xFFFF, such as "0x10041", throws an OverflowException.
+            return checked((char)Convert.ToUInt32(outputData, numeralSystemBase));
         }
 
         /// <summary>
@@ -437,7 +436,7 @@ namespace Oblafen.Strings
         /// <summary>
         /// Gets or sets the default separator characters to use when parsing shorts.
         /// </summary>
-        public static char[] DefaultSeparators { get; set; } = [' ', ',', '|', ';', '-', '_'];
+        public static char[] DefaultSeparators { get; set; } = [' ', ',', '|', ';', '_'];
 
         /// <summary>
         /// Converts the given number into a short with the specified base
@@ -671,7 +670,7 @@ namespace Oblafen.Strings
         /// <summary>
         /// Gets or sets the default separator characters to use when parsing ints.
         /// </summary>
-        public static char[] DefaultSeparators { get; set; } = [' ', ',', '|', ';', '-', '_'];
+        public static char[] DefaultSeparators { get; set; } = [' ', ',', '|', ';', '_'];
 
         /// <summary>
         /// Converts the given number into an int with the specified base
@@ -904,7 +903,7 @@ namespace Oblafen.Strings
         /// <summary>
         /// Gets or sets the default separator characters to use when parsing longs.
         /// </summary>
-        public static char[] DefaultSeparators { get; set; } = [' ', ',', '|', ';', '-', '_'];
+        public static char[] DefaultSeparators { get; set; } = [' ', ',', '|', ';', '_'];
 
         /// <summary>
         /// Converts the given number into an long with the specified base

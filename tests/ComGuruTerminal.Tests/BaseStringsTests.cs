@@ -53,7 +53,7 @@ public class BaseStringsTests
     [Theory]
     [InlineData("12", NumericParserOption.Hexadecimal, typeof(InvalidDataException))]
     [InlineData("0x1F", NumericParserOption.Decimal, typeof(InvalidDataException))]
-    [InlineData("0b111111111", NumericParserOption.Binary, typeof(ArgumentException))]
+    [InlineData("0b111111111", NumericParserOption.Binary, typeof(InvalidDataException))]
     public void NumericParserRejectsUnmatchedOrTooLongInput(string input, NumericParserOption option, Type expected)
         => Assert.Throws(expected, () => ByteParser.Parse(input, option));
 

@@ -36,8 +36,8 @@ namespace Oblafen.Strings.Parsers
             // 8 is the bit width of a byte and is passed to the binary helper as its limit.
             if (NumericParser.TryGetBinTrimmedData(data, option, 8, out string result))
             {
-                // Base 2 parsing of the trimmed digits can still throw on bad or too many digits,
-                // because no TryParse is used here.
+                // The helper passes only one to eight zeros and ones, so base 2 parsing cannot
+                // fail here.
                 value = Convert.ToByte(result, 2);
                 return true;
             }

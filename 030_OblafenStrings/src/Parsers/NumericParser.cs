@@ -31,12 +31,16 @@ public static class NumericParser
     {
         if (option.HasFlag(NumericParserOption.Binary) && data.StartsWith("0b", StringComparison.OrdinalIgnoreCase))
         {
-            // Replace removes every "0b" occurrence, not only the prefix, and ignores case.
-            trimmedData = data.Replace("0b", string.Empty, StringComparison.OrdinalIgnoreCase);
+            // Only the prefix is removed.
+            trimmedData = data[2..];
 
-            // Digits beyond the type's bit count are rejected here rather than left to Convert.
-            if (trimmedData.Length > totalLength)
-                throw new ArgumentException("Input data length exceeded parsed data type capacity.");
+            // No digits, digits other than 0 and 1, or more digits than the type's bit count are
+            // rejected here rather than left to Convert.
+            if (trimmedData.Length == 0 || trimmedData.Length > totalLength || trimmedData.Trim('0', '1').Length != 0)
+            {
+                trimmedData = string.Empty;
+                return false;
+            }
 
             // Padding to the full width makes a leading 1 act as the sign bit for signed types.
             trimmedData = trimmedData.PadLeft(totalLength, '0');
@@ -52,8 +56,8 @@ public static class NumericParser
     {
         if (option.HasFlag(NumericParserOption.Hexadecimal) && data.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
         {
-            // As with binary, every "0x" occurrence is removed, not just the leading one.
-            trimmedData = data.Replace("0x", string.Empty, StringComparison.OrdinalIgnoreCase);
+            // As with binary, only the prefix is removed.
+            trimmedData = data[2..];
             return true;
         }
 

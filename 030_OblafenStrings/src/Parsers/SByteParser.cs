@@ -29,7 +29,7 @@ public static class SByteParser
         // -128.
         if (NumericParser.TryGetBinTrimmedData(data, option, 8, out string trimmedData))
         {
-            // Non-binary digits make Convert throw instead of returning false.
+            // Non-binary digits were already rejected by the helper, so Convert cannot throw.
             value = System.Convert.ToSByte(trimmedData, 2);
             return true;
         }

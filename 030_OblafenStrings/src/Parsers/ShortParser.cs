@@ -27,7 +27,7 @@ public static class ShortParser
         // Sixteen digits fill the short, so "0b1" gives 1 and sixteen ones give -1.
         if (NumericParser.TryGetBinTrimmedData(data, option, 16, out string trimmedData))
         {
-            // Characters other than 0 and 1 make Convert throw, not return false.
+            // Characters other than 0 and 1 were already rejected by the helper.
             value = System.Convert.ToInt16(trimmedData, 2);
             return true;
         }

@@ -24,10 +24,10 @@ public static class UIntParser
 
     public static bool TryBin(string data, NumericParserOption option, out uint value)
     {
-        // Up to 32 binary digits are accepted, and 33 or more throw ArgumentException.
+        // Up to 32 binary digits are accepted, and 33 or more return false.
         if (NumericParser.TryGetBinTrimmedData(data, option, 32, out string trimmedData))
         {
-            // Any character other than 0 or 1 makes Convert throw instead of returning false.
+            // Any character other than 0 or 1 was already rejected by the helper.
             value = System.Convert.ToUInt32(trimmedData, 2);
             return true;
         }

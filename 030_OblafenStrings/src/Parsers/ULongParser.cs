@@ -24,11 +24,10 @@ public static class ULongParser
 
     public static bool TryBin(string data, NumericParserOption option, out ulong value)
     {
-        // Up to 64 binary digits are accepted, and longer input throws ArgumentException instead
-        // of returning false.
+        // Up to 64 binary digits are accepted, and longer input returns false.
         if (NumericParser.TryGetBinTrimmedData(data, option, 64, out string trimmedData))
         {
-            // Invalid binary digits make Convert throw instead of returning false.
+            // Invalid binary digits were already rejected by the helper.
             value = System.Convert.ToUInt64(trimmedData, 2);
             return true;
         }

@@ -24,11 +24,10 @@ public static class UShortParser
 
     public static bool TryBin(string data, NumericParserOption option, out ushort value)
     {
-        // Sixteen digits is the limit, so "0b" followed by seventeen digits throws
-        // ArgumentException.
+        // Sixteen digits is the limit, so "0b" followed by seventeen digits returns false.
         if (NumericParser.TryGetBinTrimmedData(data, option, 16, out string trimmedData))
         {
-            // Any character other than 0 or 1 makes Convert throw instead of returning false.
+            // Any character other than 0 or 1 was already rejected by the helper.
             value = System.Convert.ToUInt16(trimmedData, 2);
             return true;
         }
