@@ -20,12 +20,18 @@ public sealed class UsbAdapter : IUsbAdapter
         this.Serial = this.device.Descriptor.SerialNumber;
         // Pipes come from interface 0, so a device without interfaces cannot be used.
         if (!this.device.Interfaces.Any())
+        {
+            this.device.Dispose();
             throw new IOException("Device does not report any interface.");
+        }
         this.writePipe = this.device.Interfaces[0].OutPipe;
         this.readPipe = this.device.Interfaces[0].InPipe;
 
         if (this.writePipe == null || this.readPipe == null)
+        {
+            this.device.Dispose();
             throw new IOException("Device does not support required interfaces.");
+        }
 
         // Clears data left in the read pipe before the first read.
         this.readPipe.Flush();
@@ -71,8 +77,8 @@ public sealed class UsbAdapter : IUsbAdapter
 
     /// <summary>
     /// Scans from the last device to the first, keeping the match and disposing each rejected one.
-    /// If no serial matches, the last opened device, index 0, is returned anyway; if every open
-    /// fails, the last exception is thrown.
+    /// If no serial matches, the device at index 0 is returned anyway; if it cannot be opened, the
+    /// last exception is thrown.
     /// </summary>
     private static USBDevice GetDeviceFromSerialNumber(USBDeviceInfo[] devices, string serial)
     {
@@ -86,6 +92,7 @@ public sealed class UsbAdapter : IUsbAdapter
                 {
                     // Releases the previous candidate before opening the next one.
                     device?.Dispose();
+                    device = null;
                     device = new USBDevice(devices[i]);
                     if (device.Descriptor.SerialNumber == serial) break;
                 }

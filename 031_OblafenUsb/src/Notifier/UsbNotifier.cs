@@ -49,10 +49,15 @@ namespace Oblafen.Usb.Notifier
         {
             if (!disposedValue)
             {
-                listener.StopListen(null);
                 listener.DeviceArrived -= this.DeviceArrived;
                 listener.DeviceRemoved -= this.DeviceRemoved;
-                listener.Dispose();
+                // The static listener is shared by every notifier and the filters, so only the
+                // static Instance may stop and release it.
+                if (this == Instance)
+                {
+                    listener.StopListen(null);
+                    listener.Dispose();
+                }
                 // Set last, so a repeat Dispose does nothing.
                 disposedValue = true;
             }
