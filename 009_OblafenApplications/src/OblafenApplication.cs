@@ -128,17 +128,18 @@ namespace Oblafen.Applications
             }
 
             Activity? activity = tracer.StartMethodActivity("Parallel preloading of services");
+            Task preloads = Task.WhenAll(services.Select(service => service.Preload(cancellationToken)));
             try
             {
-                // WhenAll rethrows only the first failure, so one failure is counted even when
-                // several services fail.
-                await Task.WhenAll(services.Select(service => service.Preload(cancellationToken))).ConfigureAwait(true);
+                await preloads.ConfigureAwait(true);
                 tracer.TraceSuccess(activity);
             }
             catch (PreLoadingException loadingException)
             {
                 tracer.TraceException(activity, loadingException);
-                ExceptionOccurred(loadingException);
+                // The await rethrows only the first failure; the task holds every one, so each
+                // failed service is counted.
+                preloads.Exception!.InnerExceptions.OfType<PreLoadingException>().ToList().ForEach(ExceptionOccurred);
             }
             EvaluateErrors();
         }

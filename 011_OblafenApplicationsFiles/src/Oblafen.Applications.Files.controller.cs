@@ -101,7 +101,7 @@ public sealed class FileService : IFileService
     public Task DeleteFileOlderThan(string path, TimeSpan timeSpan, string extensionWithoutDot, CancellationToken cancellationToken)
     {
         using var activity = tracer.Start();
-        logger.Trace($"Deleting files older than {timeSpan.Days} days from {path} with extension {extensionWithoutDot}.");
+        logger.Trace($"Deleting files older than {timeSpan.TotalDays} days from {path} with extension {extensionWithoutDot}.");
 
         var deletedFiles = 0;
         var directoryInfo = new DirectoryInfo(path);
@@ -115,11 +115,9 @@ public sealed class FileService : IFileService
                 foreach (var fileInfo in directoryInfo.GetFiles())
                 {
                     cancellationToken.ThrowIfCancellationRequested();
-                    // Only whole days count: a span of 36 hours compares against one day back, and
-                    // a span under a day compares against the current time. Matching is
-                    // case-sensitive, so "log" does not match ".LOG"; an empty extension matches
-                    // every file.
-                    if (fileInfo.LastWriteTime < DateTime.Now.AddDays(-timeSpan.Days) && (string.IsNullOrEmpty(extensionWithoutDot) || fileInfo.FullName.EndsWith("." + extensionWithoutDot, StringComparison.Ordinal)))
+                    // The whole span counts, hours included. Matching is case-sensitive, so "log"
+                    // does not match ".LOG"; an empty extension matches every file.
+                    if (fileInfo.LastWriteTime < DateTime.Now - timeSpan && (string.IsNullOrEmpty(extensionWithoutDot) || fileInfo.FullName.EndsWith("." + extensionWithoutDot, StringComparison.Ordinal)))
                     {
                         fileInfo.Delete();
                         deletedFiles++;
@@ -224,10 +222,9 @@ public sealed class FileService : IFileService
 
 
     /// <summary>
-    /// Async void: callers cannot await it, and an exception rethrown after the first await is not
-    /// returned to the caller.
+    /// The returned task ends when the file is written, or carries the exception that stopped it.
     /// </summary>
-    public async void SaveFile(string fileName, string fileContent)
+    public async Task SaveFile(string fileName, string fileContent)
     {
         using var activity = tracer.Start();
 
@@ -258,10 +255,10 @@ public sealed class FileService : IFileService
 
     static private void CreateDirectoryIfDoesNotExists(string fileName)
     {
-        // GetDirectoryName returns null for a root path. A bare file name gives an empty string,
-        // which Directory.CreateDirectory rejects.
+        // GetDirectoryName returns null for a root path. A bare file name gives an empty string:
+        // the file goes into the current folder, which exists.
         string directory = Path.GetDirectoryName(fileName) ?? throw new DirectoryNotFoundException("Unable to read directory information from path " + fileName + ".");
-        if (!Directory.Exists(directory) && !Directory.CreateDirectory(directory).Exists)
+        if (directory.Length > 0 && !Directory.Exists(directory) && !Directory.CreateDirectory(directory).Exists)
             throw new DirectoryNotFoundException("Failed to create directory " + directory);
     }
 }

@@ -17,7 +17,7 @@ public interface IFileService
     Task<string> LoadFileAsync(string fileName, CancellationToken cancellationToken);
     FileStream LoadFileStream(string fileName);
     /// <summary>
-    /// Creates any missing parent folder; the write finishes after this returns.
+    /// Creates any missing parent folder; the returned task ends when the write has finished.
     /// </summary>
-    void SaveFile(string fileName, string value);
+    Task SaveFile(string fileName, string value);
 }

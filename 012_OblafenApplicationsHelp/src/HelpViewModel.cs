@@ -174,6 +174,10 @@ namespace Oblafen.Applications.Help
             // keeps the later ones. The command runs only when CanGoForward holds, which keeps the
             // index in range.
             mdSource = Histories[++ReferenceIdx];
+            // The page shown becomes the selected one, so the tree follows it.
+            file = markdownFiles.FirstOrDefault(x => new Uri(x.Path) == mdSource) ?? file;
+            NotifyPropertyChanged(nameof(File));
+            NotifyPropertyChanged(nameof(PreviewFile));
             NotifyPropertyChanged(nameof(MdSource));
         }
 
@@ -189,8 +193,12 @@ namespace Oblafen.Applications.Help
         /// </summary>
         public void PrevPage()
         {
-            // Same as NextPage: no entry is added, and CanGoBack keeps the index at zero or above.
+            // Same as NextPage: no entry is added, the tree follows, and CanGoBack keeps the index
+            // at zero or above.
             mdSource = Histories[--ReferenceIdx];
+            file = markdownFiles.FirstOrDefault(x => new Uri(x.Path) == mdSource) ?? file;
+            NotifyPropertyChanged(nameof(File));
+            NotifyPropertyChanged(nameof(PreviewFile));
             NotifyPropertyChanged(nameof(MdSource));
         }
     }

@@ -21,7 +21,7 @@ public interface IJsonService {
 
   void SaveJson<T>(T value, string fileName);
 
-  void SaveJsonAsync<T>(T value, string fileName);
+  Task SaveJsonAsync<T>(T value, string fileName);
 
   /// <summary>
   /// Writes one file per object, named after its Name.

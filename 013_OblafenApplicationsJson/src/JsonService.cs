@@ -107,7 +107,7 @@ public class JsonService : IJsonService {
     }
   }
 
-  public async void SaveJsonAsync<T>(T obj, string fileName) {
+  public async Task SaveJsonAsync<T>(T obj, string fileName) {
     using var activity = tracer.Start(nameof(SaveJsonAsync));
     try {
       using var stream = fileService.CreateSaveStream(fileName);
@@ -122,12 +122,13 @@ public class JsonService : IJsonService {
 
   /// <summary>
   /// Each file name comes from obj.Name: folder "data", name "a" and extension "json" give
-  /// "data\a.json". Objects with the same Name target the same file.
+  /// "data\a.json". Objects with the same Name target the same file; files are written one after
+  /// another, and the first failure ends the call.
   /// </summary>
   public void SaveJsonFiles<T>(IEnumerable<T> namedObjects, string folder, string extension) where T : IName {
     using (tracer.Start(nameof(SaveJsonFiles))) {
       foreach (var obj in namedObjects) {
-        SaveJsonAsync(obj, $"{folder}\\{obj.Name}.{extension}");
+        SaveJson(obj, $"{folder}\\{obj.Name}.{extension}");
       }
     }
   }

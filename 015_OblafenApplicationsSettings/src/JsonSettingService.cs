@@ -52,11 +52,11 @@ public sealed class JsonSettingService : JsonService, IJsonSettingService
         Dictionary<string, Dictionary<string, SettingValue>> fullSettings;
         try
         {
-            // If the file cannot be read, the save starts over from an empty set, so the other
-            // sections in that file are lost.
+            // Only a missing file starts over from an empty set; a file that cannot be read fails
+            // the save, so the other sections in that file are kept.
             fullSettings = LoadJson<Dictionary<string, Dictionary<string, SettingValue>>>(UserSettingsPath);
         }
-        catch (Exception)
+        catch (Exception e) when (e is FileNotFoundException or DirectoryNotFoundException)
         {
             fullSettings = new Dictionary<string, Dictionary<string, SettingValue>>();
         }

@@ -56,8 +56,9 @@ public abstract class SettingViewModelBase : DisposableViewModelBase, IAutoConfi
 					}
 					if (result is null)
 					{
-						Process.Start(new ProcessStartInfo { FileName = "explorer.exe", Arguments = "\"" + AppCurrentLogPath + "\"", UseShellExecute = true });
+						Process.Start(new ProcessStartInfo { FileName = "explorer.exe", Arguments = "\"" + AppCurrentLogPath + "\"", UseShellExecute = true })?.Dispose();
 					}
+					result?.Dispose();
 
 					logger.Trace("Open AppCurrentLogPath: " + AppCurrentLogPath);
 				}

@@ -252,14 +252,14 @@ public sealed class SettingsService : ISettingsService
                 logger.Error($"Failed to get setting '{key}'. Exception: {ex.Message}");
             }
         }
-        else if (defaultSettingsStorage.TryGetValue(key, out var defaultValue))
+        else if (defaultSettingsStorage.TryGetValue(key, out var defaultValue) && defaultValue.Value is T typedDefault)
         {
             // The default is copied into this store on first read, so a later Save writes it to
-            // the user file. The stored type name comes from object, not from the default's own
-            // type.
-            SetCore(settings, key, defaultValue.Value);
+            // the user file. The stored type name comes from T; a default of another type falls
+            // through to return default.
+            SetCore(settings, key, typedDefault);
 
-            return (T?)defaultValue.Value;
+            return typedDefault;
         }
 
         return default;

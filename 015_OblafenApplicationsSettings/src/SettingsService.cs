@@ -83,7 +83,8 @@ public sealed class SettingsService<TSetting> : ISettingsService<TSetting> where
 		catch (Exception e)
 		{
 			logger.Error("Failed to load settings. Exception: " + e.Message, e.Message);
-			// An unreadable user file is overwritten with the defaults.
+			// The section starts from the defaults. A missing user file is written with them; an
+			// unreadable one fails that save and is kept as it is.
 			InitializeDefaultSettings();
 		}
 	}
@@ -158,11 +159,12 @@ public sealed class SettingsService<TSetting> : ISettingsService<TSetting> where
 				logger.Error("Failed to get setting '" + key + "'. Exception: " + e.Message);
 			}
 		}
-		else if (defaultSettingsStorage.TryGetValue(key, out var defaultSetting))
+		else if (defaultSettingsStorage.TryGetValue(key, out var defaultSetting) && defaultSetting.Value is TValue defaultValue)
 		{
-			// Copies the default into the live store, so the next Save writes it out.
-			SetCore<TValue>(settings, key, (TValue)defaultSetting.Value);
-			return (TValue)defaultSetting.Value;
+			// Copies the default into the live store, so the next Save writes it out. A default of
+			// another type falls through to return default.
+			SetCore<TValue>(settings, key, defaultValue);
+			return defaultValue;
 		}
 
 		return default!;

@@ -21,6 +21,32 @@ public class BaseApplicationsFilesTests
     }
 
     [Fact]
+    public void CreateSaveStreamTakesAPlainFileNameInTheCurrentFolder()
+    {
+        string file = Guid.NewGuid().ToString("N") + ".txt";
+        try
+        {
+            using (new FileService().CreateSaveStream(file)) { }
+            Assert.True(File.Exists(file));
+        }
+        finally { File.Delete(file); }
+    }
+
+    [Fact]
+    public async Task SaveFileEndsWhenWrittenAndHandsAFailureToItsCaller()
+    {
+        string folder = Directory.CreateTempSubdirectory().FullName;
+        string file = Path.Combine(folder, "f.txt");
+        try
+        {
+            await new FileService().SaveFile(file, "text");
+            Assert.Equal("text", File.ReadAllText(file));
+            await Assert.ThrowsAnyAsync<IOException>(() => new FileService().SaveFile(Path.Combine(file, "g.txt"), "text"));
+        }
+        finally { Directory.Delete(folder, true); }
+    }
+
+    [Fact]
     public async Task DeleteFileOlderThanRemovesOnlyOldFilesWithTheExactExtension()
     {
         string folder = Directory.CreateTempSubdirectory().FullName;
@@ -38,6 +64,9 @@ public class BaseApplicationsFilesTests
             await new FileService().DeleteFileOlderThan(folder, TimeSpan.FromHours(60), "log", CancellationToken.None);
             Assert.False(File.Exists(removed));
             Assert.All(kept, p => Assert.True(File.Exists(p)));
+            // The hours of a span count, not only its whole days.
+            await new FileService().DeleteFileOlderThan(folder, TimeSpan.FromHours(36), "log", CancellationToken.None);
+            Assert.True(File.Exists(kept[0]));
         }
         finally { Directory.Delete(folder, true); }
     }

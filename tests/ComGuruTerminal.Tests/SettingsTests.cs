@@ -71,6 +71,19 @@ public class SettingsTests : IDisposable
     }
 
     [Fact]
+    public void AFileThatCannotBeReadIsKeptWhenAnotherSectionIsSaved()
+    {
+        string stored = $$"""{ "{{typeof(SectionA).FullName}}": { "Count": { "TypeFullName": "System.Int32", "Value": "seven" } } }""";
+        File.WriteAllText(appInfo.UserSettingsPath, stored);
+
+        var b = Service<SectionB>();
+        b.Set(1, "Count");
+        b.Save();
+
+        Assert.Equal(stored, File.ReadAllText(appInfo.UserSettingsPath));
+    }
+
+    [Fact]
     public void AnExportedArchiveImportedOverChangedSettingsBringsTheExportedValuesBack()
     {
         ComGuruSettings Com() => new(Service<ComGuruSettings>(), new FileService());

@@ -19,6 +19,7 @@ namespace Oblafen.Applications.ControlObjects.Collections
         private readonly string configFilePath;
         private readonly IJsonService jsonService;
         private bool disposedValue;
+        private bool loadFailed;
 
         protected abstract string ConfigFileName { get; }
 
@@ -31,9 +32,9 @@ namespace Oblafen.Applications.ControlObjects.Collections
             using var span = tracer.Start(".ctor");
             this.jsonService = jsonService;
             // The file sits in the directory of the settings path. When that has no directory
-            // part, the per-user roaming configuration path is used instead.
+            // part, the directory of the per-user roaming configuration file is used instead.
             var configDir = Path.GetDirectoryName(settings.AppSettingPath)
-                ?? ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoaming).FilePath;
+                ?? Path.GetDirectoryName(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoaming).FilePath)!;
 
             // ConfigFileName is an override called from the base constructor, so it must not
             // depend on derived-class fields.
@@ -42,11 +43,12 @@ namespace Oblafen.Applications.ControlObjects.Collections
             try
             {
                 // A missing or unreadable file only logs a warning. The collection then starts
-                // empty and construction still succeeds.
+                // empty and construction still succeeds; an unreadable file is not saved over.
                 jsonService.LoadJson<List<TReceiver>>(configFilePath).ForEach(Add);
             }
             catch (Exception ex)
             {
+                loadFailed = File.Exists(configFilePath);
                 logger.Warning("Unable to load configuration of {0} due to: {1}", typeof(TReceiver).Name, ex.Message);
             }
 
@@ -73,8 +75,8 @@ namespace Oblafen.Applications.ControlObjects.Collections
             if (!disposedValue)
             {
                 // Only the first explicit Dispose saves. The whole current list then overwrites
-                // the file.
-                if (disposing)
+                // the file, unless that file could not be read.
+                if (disposing && !loadFailed)
                     SaveConfigurations();
 
                 disposedValue = true;

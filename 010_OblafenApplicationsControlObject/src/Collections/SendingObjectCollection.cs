@@ -38,6 +38,7 @@ namespace Oblafen.Applications.ControlObjects.Collections
         private readonly Dictionary<TSendingObject, IDisposable> infoSubscribedDevices = [];
         private readonly Dictionary<TSendingObject, IDisposable> errorSubscribedDevices = [];
         private bool disposedValue;
+        private bool loadFailed;
 
         /// <inheritdoc cref="ObservableCollection{T}" />
         public IList<TSendingObject> Items => this;
@@ -67,7 +68,7 @@ namespace Oblafen.Applications.ControlObjects.Collections
             this.jsonService = jsonService;
             // The fallback applies only when the settings path yields no directory, for example a
             // null or root path.
-            string? configDir = Path.GetDirectoryName(settings.AppSettingPath) ?? ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath;
+            string? configDir = Path.GetDirectoryName(settings.AppSettingPath) ?? Path.GetDirectoryName(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath);
             configFilePath = Path.Combine(configDir!, ConfigFileName);
             // A missing file is first written from the still-empty collection, so the load below
             // reads an empty list instead of failing on first run.
@@ -80,11 +81,12 @@ namespace Oblafen.Applications.ControlObjects.Collections
             {
                 // Items go through the new Add so each loaded item is wired to the device. If
                 // loading or adding throws, the warning is logged, items added before the failure
-                // stay, and construction still completes.
+                // stay, construction still completes, and Dispose leaves the file as it is.
                 jsonService.LoadJson<List<TSendingObject>>(configFilePath).ForEach(Add);
             }
             catch (Exception ex)
             {
+                loadFailed = true;
                 logger.Warning("Unable to load configuration of {0} due to: {1}", typeof(TSendingObject).Name, ex.Message);
             }
         }
@@ -157,7 +159,7 @@ namespace Oblafen.Applications.ControlObjects.Collections
 
         private static void DisposeSubscription(Dictionary<TSendingObject, IDisposable> subscriptions, TSendingObject item)
         {
-            if (subscriptions.TryGetValue(item, out IDisposable? subscription))
+            if (subscriptions.Remove(item, out IDisposable? subscription))
             {
                 subscription.Dispose();
             }
@@ -192,8 +194,9 @@ namespace Oblafen.Applications.ControlObjects.Collections
                         item.Dispose();
                     });
 
-                    // Save the current configurations.
-                    SaveConfigurations();
+                    // Save the current configurations, unless they were not read from the file.
+                    if (!loadFailed)
+                        SaveConfigurations();
                 }
                 disposedValue = true;
             }

@@ -35,23 +35,25 @@ public abstract class CancelableObject<TData> : SendingObject<TData>
             if (isEnabled)
             {
                 // Start a new token
-                cancellationTokenSource = new CancellationTokenSource();
+                var source = cancellationTokenSource = new CancellationTokenSource();
 
                 // The continuation runs on the captured synchronization context, so this setter
                 // must be called from a thread that has one, typically the UI thread.
-                Run(cancellationTokenSource.Token).ContinueWith(t =>
+                Run(source.Token).ContinueWith(t =>
                     {
                         if (t.IsFaulted && t.Exception != null)
                         {
                             SendError(t.Exception);
                         }
 
-                        // Clears the backing field directly, so no property change is raised when
-                        // Run completes on its own and bindings keep showing the enabled state.
-                        isEnabled = false;
-                        // Disposes whichever source is current when Run finishes, which may be a
-                        // newer one if the object was re-enabled meanwhile.
-                        cancellationTokenSource.Dispose();
+                        // Only the current run, still enabled, goes idle through the property, so
+                        // bindings follow; a run replaced by a newer one leaves that one alone.
+                        if (source == cancellationTokenSource && isEnabled)
+                        {
+                            IsEnabled = false;
+                        }
+                        // Disposes only this run's own source.
+                        source.Dispose();
                     }, TaskScheduler.FromCurrentSynchronizationContext()
                 );
             }
@@ -70,7 +72,7 @@ public abstract class CancelableObject<TData> : SendingObject<TData>
     }
 
     [JsonIgnore]
-    public virtual string ToolTip => IsEnabled ? "Click to run" : "Click to cancel";
+    public virtual string ToolTip => IsEnabled ? "Click to cancel" : "Click to run";
     
     public override void Disable()
     {

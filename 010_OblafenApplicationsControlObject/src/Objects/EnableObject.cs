@@ -37,7 +37,7 @@ public abstract class EnableObject<TData> : SendingObject<TData>
     }
     
     [JsonIgnore]
-    public virtual string ToolTip => IsEnabled ? "Click to enable" : "Click to disable";
+    public virtual string ToolTip => IsEnabled ? "Click to disable" : "Click to enable";
 
     public override void Disable()
     {
