@@ -29,7 +29,7 @@ public abstract class SettingViewModelBase : DisposableViewModelBase, IAutoConfi
 					Arguments = AppConfigPath,
 					UseShellExecute = true
 				};
-				Process.Start(psi);
+				Process.Start(psi)?.Dispose();
 				logger.Trace("Open AppConfigPath: " + AppConfigPath);
 			}, obj => true);
 		}
@@ -84,7 +84,7 @@ public abstract class SettingViewModelBase : DisposableViewModelBase, IAutoConfi
 					Arguments = AppLogPath,
 					UseShellExecute = true
 				};
-				Process.Start(psi);
+				Process.Start(psi)?.Dispose();
 				logger.Trace("Open AppLogPath: " + AppLogPath);
 			}, obj => true);
 		}
