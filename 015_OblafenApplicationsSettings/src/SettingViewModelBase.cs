@@ -29,7 +29,7 @@ public abstract class SettingViewModelBase : DisposableViewModelBase, IAutoConfi
 					Arguments = AppConfigPath,
 					UseShellExecute = true
 				};
-				Process.Start(psi);
+				Process.Start(psi)?.Dispose();
 				logger.Trace("Open AppConfigPath: " + AppConfigPath);
 			}, obj => true);
 		}
@@ -56,8 +56,9 @@ public abstract class SettingViewModelBase : DisposableViewModelBase, IAutoConfi
 					}
 					if (result is null)
 					{
-						Process.Start(new ProcessStartInfo { FileName = "explorer.exe", Arguments = "\"" + AppCurrentLogPath + "\"", UseShellExecute = true });
+						Process.Start(new ProcessStartInfo { FileName = "explorer.exe", Arguments = "\"" + AppCurrentLogPath + "\"", UseShellExecute = true })?.Dispose();
 					}
+					result?.Dispose();
 
 					logger.Trace("Open AppCurrentLogPath: " + AppCurrentLogPath);
 				}
@@ -83,7 +84,7 @@ public abstract class SettingViewModelBase : DisposableViewModelBase, IAutoConfi
 					Arguments = AppLogPath,
 					UseShellExecute = true
 				};
-				Process.Start(psi);
+				Process.Start(psi)?.Dispose();
 				logger.Trace("Open AppLogPath: " + AppLogPath);
 			}, obj => true);
 		}
