@@ -146,10 +146,10 @@ public abstract class TracerBase : IDisposable
 		foreach (ReadOnlyMemory<char> chunk in this.stringBuilder.GetChunks())
 		{
 			using IMemoryOwner<byte> memoryOwner = MemoryPool<byte>.Shared.Rent(Encoding.UTF8.GetMaxByteCount(chunk.Length));
-			// flush: true resets the encoder after each chunk, so a surrogate pair split across
-			// chunks is not carried over. The rented buffer is sized for the worst case, e.g. 10
-			// chars need at most 33 bytes.
-			int byteCount = this.utf8Encoder.GetBytes(chunk.Span, memoryOwner.Memory.Span, flush: true);
+			// flush: false keeps a high surrogate that ends a chunk for the next one; the line ends
+			// with a newline, so nothing is left over after the last chunk. The rented buffer is sized
+			// for the worst case, e.g. 10 chars need at most 33 bytes.
+			int byteCount = this.utf8Encoder.GetBytes(chunk.Span, memoryOwner.Memory.Span, flush: false);
 			this.textStream?.Write(memoryOwner.Memory.Span.Slice(0, byteCount));
 		}
 		// Flushing after every line keeps the file current for readers, since the stream is opened
@@ -161,6 +161,8 @@ public abstract class TracerBase : IDisposable
 
 	private void CompleteTraceFile()
 	{
+		// Closed and nulled under the lock (WriteLine re-enters it), so no writer meets a closed stream.
+		using Lock.Scope scope = this.locker.EnterScope();
 		this.WriteLine("Trace ended " + DateTime.Now.ToString(CultureInfo.CreateSpecificCulture("en-US")));
 		this.textStream?.Close();
 		this.textStream = null;
@@ -170,13 +172,14 @@ public abstract class TracerBase : IDisposable
 	{
 		if (!this.disposedValue)
 		{
-			// Only a running tracer is stopped and has its subjects disposed; disposing a stopped
-			// tracer leaves both subjects and the timer alive.
-			if (disposing && this.Tracing)
+			// Only a running tracer is stopped; the subjects and the timer are disposed either way.
+			if (disposing)
 			{
-				this.StopTrace();
+				if (this.Tracing)
+					this.StopTrace();
 				this.status.Dispose();
 				this.traceTime.Dispose();
+				this.updateTimer.Dispose();
 			}
 			this.disposedValue = true;
 			this.logger.Information("Trace service disposed");
@@ -221,8 +224,8 @@ public abstract class TracerBase : IDisposable
 	private void TickIncrement(object? sender, EventArgs e)
 	{
 		TimeSpan timeSpan = DateTime.Now - this.traceStart;
-		// Hours excludes whole days, so 25 hours 3 minutes 4 seconds shows as "1:03:04".
-		this.TraceTime = $"{timeSpan.Hours}:{timeSpan.Minutes:00}:{timeSpan.Seconds:00}";
+		// TotalHours keeps whole days, so 25 hours 3 minutes 4 seconds shows as "25:03:04".
+		this.TraceTime = $"{(int)timeSpan.TotalHours}:{timeSpan.Minutes:00}:{timeSpan.Seconds:00}";
 		this.traceTime.OnNext(timeSpan);
 	}
 }

@@ -56,4 +56,30 @@ public class BaseTraceTests
             Directory.Delete(folder, true);
         }
     }
+
+    [Fact]
+    public void StopWhileAnotherThreadWritesThrowsNothing()
+    {
+        string folder = Directory.CreateTempSubdirectory().FullName;
+        var tracer = new TestTracer(new Settings { LastTraceFolderPath = folder });
+        try
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                tracer.Start();
+                bool stopped = false;
+                using var writing = new ManualResetEventSlim();
+                var writer = Task.Run(() => { while (!Volatile.Read(ref stopped)) { tracer.Write("line"); writing.Set(); } });
+                writing.Wait();
+                tracer.StopTrace();
+                Volatile.Write(ref stopped, true);
+                writer.Wait();
+            }
+        }
+        finally
+        {
+            tracer.Dispose();
+            Directory.Delete(folder, true);
+        }
+    }
 }
