@@ -15,8 +15,9 @@ public static class ManagementHelper
     /// </returns>
     public static string GetProperty(string query)
     {
-        // Disposing the result collection releases the underlying WMI objects.
-        using (var queryCollection = new ManagementObjectSearcher(query).Get())
+        // Disposing the searcher and the result collection releases the underlying WMI objects.
+        using (var searcher = new ManagementObjectSearcher(query))
+        using (var queryCollection = searcher.Get())
         {
             var item = queryCollection.Cast<ManagementObject>().FirstOrDefault();
 

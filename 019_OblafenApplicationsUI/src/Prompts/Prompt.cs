@@ -66,7 +66,7 @@ public static class Prompt
             var window = new ComboBoxWindow(description, values)
             {
                 Title = title,
-                SelectedObject = (defaultValue != null && values.Any(x => x == defaultValue)) ? defaultValue : values.First()
+                SelectedObject = (defaultValue != null && values.Any(x => Equals(x, defaultValue))) ? defaultValue : values.First()
             };
 
             window.ShowDialog();
@@ -88,7 +88,7 @@ public static class Prompt
     public static bool ComboPrompt(List<string> values, [NotNullWhen(true)] out string? value, string description, string title, string defaultValue = "")
     {
         ComboBoxWindow window = Invoker.Invoke(() => {
-            var window = new ComboBoxWindow(description, values)
+            var window = new ComboBoxWindow(description, [.. values])
             {
                 Title = title,
                 SelectedObject = (!string.IsNullOrWhiteSpace(defaultValue) && values.Any(x => x == defaultValue)) ? defaultValue : values.First()
@@ -119,7 +119,7 @@ public static class Prompt
 
         ComboBoxWindow window = Invoker.Invoke(() =>
         {
-            var window = new ComboBoxWindow(description, list)
+            var window = new ComboBoxWindow(description, [.. list])
             {
                 Title = title
             };

@@ -16,8 +16,8 @@ namespace Oblafen.Applications.UI.Prompts
 
         public string? Description { get; set; }
         /// <summary>
-        /// The text box starts empty whatever defaultValue is. UserInput keeps defaultValue until a
-        /// parse succeeds, so Cancel returns it unchanged.
+        /// The text box starts with defaultValue in the current culture, as OK parses it. UserInput
+        /// keeps defaultValue until a parse succeeds, so Cancel returns it unchanged.
         /// </summary>
         public string UserInputStr { get; set; } = string.Empty;
 
@@ -35,6 +35,7 @@ namespace Oblafen.Applications.UI.Prompts
         public PromptBoxDouble(string title, double defaultValue = 0, string? description = "Insert number (double).")
         {
             UserInput = defaultValue;
+            UserInputStr = defaultValue.ToString();
             Description = description;
 
             DataContext = this;

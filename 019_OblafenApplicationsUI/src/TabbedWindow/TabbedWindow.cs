@@ -37,8 +37,8 @@ namespace Oblafen.Applications.UI.TabbedWindow
             DependencyProperty.Register(nameof(MenuWidth), typeof(double), typeof(TabbedWindow), new PropertyMetadata(200.0));
 
         /// <summary>
-        /// The default list is one shared instance for every window that does not assign its own
-        /// Tabs, so items added to it show up in all such windows.
+        /// The default list would be one instance shared by every window, so the constructor gives
+        /// each window a list of its own.
         /// </summary>
         public static readonly DependencyProperty TabsProperty =
             DependencyProperty.Register(nameof(Tabs), typeof(List<TabWindowItem>), typeof(TabbedWindow), new FrameworkPropertyMetadata(new List<TabWindowItem>(), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
@@ -77,6 +77,7 @@ namespace Oblafen.Applications.UI.TabbedWindow
             // SetBackground.
             dwmNative = new DwmNative(this);
             this.Style = (Style)this.Resources[typeof(TabbedWindow)];
+            SetValue(TabsProperty, new List<TabWindowItem>());
 
             Loaded += TabbedWindow_Loaded;
             themeWatcher.ThemeChanged += ThemeWatcher_ThemeChanged;
@@ -148,6 +149,7 @@ namespace Oblafen.Applications.UI.TabbedWindow
         protected override void OnClosed(EventArgs e)
         {
             dwmNative.Dispose();
+            themeWatcher.Dispose();
             base.OnClosed(e);
         }
 

@@ -16,7 +16,7 @@ namespace Oblafen.Applications.UI.TabbedWindow
     /// dynamically adjust their user interface to match the current system theme. Theme change detection relies on
     /// Windows registry notifications and may require appropriate user and system permissions to function
     /// correctly.</remarks>
-    public class ThemeWatcher
+    public class ThemeWatcher : IDisposable
     {
         /// <summary>
         /// Path under HKEY_CURRENT_USER; the watcher reaches the same key through HKEY_USERS by
@@ -24,14 +24,14 @@ namespace Oblafen.Applications.UI.TabbedWindow
         /// </summary>
         private const string RegistryKeyPath = @"Software\Microsoft\Windows\CurrentVersion\Themes\Personalize";
         private const string RegistryValueName = "AppsUseLightTheme";
+        private ManagementEventWatcher? watcher;
 
         /// <summary>
         /// Initializes a new instance of the ThemeWatcher class.
         /// </summary>
         public ThemeWatcher()
         {
-            // Watching begins as soon as the object is built; the watcher is never stopped or
-            // disposed here.
+            // Watching begins as soon as the object is built and lasts until Dispose.
             StartThemeWatching();
         }
 
@@ -44,6 +44,15 @@ namespace Oblafen.Applications.UI.TabbedWindow
         /// Gets the current Windows theme.
         /// </summary>
         public static WindowsTheme Theme => GetWindowsTheme();
+
+        /// <summary>
+        /// Stops watching and releases the WMI event subscription.
+        /// </summary>
+        public void Dispose()
+        {
+            watcher?.Stop();
+            watcher?.Dispose();
+        }
 
         /// <summary>
         /// Determines the current Windows theme setting for the application.
@@ -89,7 +98,7 @@ namespace Oblafen.Applications.UI.TabbedWindow
         /// Exceptions encountered during setup are handled internally and do not propagate to the caller.</remarks>
         private void StartThemeWatching()
         {
-            WindowsIdentity currentUser = WindowsIdentity.GetCurrent();
+            using WindowsIdentity currentUser = WindowsIdentity.GetCurrent();
             // WMI registry events cannot watch HKEY_CURRENT_USER, so the query uses HKEY_USERS
             // with the SID prefixed to the path; backslashes are doubled for WQL string literals.
             string keyPath = string.Format(
@@ -103,7 +112,7 @@ namespace Oblafen.Applications.UI.TabbedWindow
             // changes are ever reported.
             try
             {
-                var watcher = new ManagementEventWatcher(keyPath);
+                watcher = new ManagementEventWatcher(keyPath);
                 watcher.EventArrived += Watcher_EventArrived;
                 watcher.Start();
             }
