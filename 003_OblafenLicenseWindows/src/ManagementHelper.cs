@@ -15,9 +15,8 @@ public static class ManagementHelper
     /// </returns>
     public static string GetProperty(string query)
     {
-        // Disposing the searcher and the result collection releases the underlying WMI objects.
-        using (var searcher = new ManagementObjectSearcher(query))
-        using (var queryCollection = searcher.Get())
+        // Disposing the result collection releases the underlying WMI objects.
+        using (var queryCollection = new ManagementObjectSearcher(query).Get())
         {
             var item = queryCollection.Cast<ManagementObject>().FirstOrDefault();
 
