@@ -32,12 +32,12 @@ namespace Oblafen.Strings
         {
             // Trim drops outer whitespace, and spaces and hyphens are removed anywhere, so "0000
             // 0101-1111 1111" and "00000101-11111111" give the same digits.
-            string trimmedHexString = binaryString.Trim().Replace(" ", "", StringComparison.Ordinal).Replace("-", "", StringComparison.Ordinal);
+            string trimmedBinaryString = binaryString.Trim().Replace(" ", "", StringComparison.Ordinal).Replace("-", "", StringComparison.Ordinal);
 
             // Eight binary digits make one byte. A length that is not a multiple of eight is
             // padded with zeros on the left, so "101" becomes "00000101", which is 5. An empty
             // string gives an empty array.
-            return trimmedHexString.FromStringToByteArray(2, 8);
+            return trimmedBinaryString.FromStringToByteArray(2, 8);
         }
     }
 }
