@@ -28,15 +28,15 @@ public enum NumericParserOption
     /// <summary>
     /// Either decimal or binary types are considered.
     /// </summary>
-    DecadicOrBinary = 1 | 4,
+    DecadicOrBinary = Decimal | Binary,
 
     /// <summary>
     /// Either decimal or hexadecimal types are considered.
     /// </summary>
-    DecadicOrHexadecimal = 1 | 2,
+    DecadicOrHexadecimal = Decimal | Hexadecimal,
 
     /// <summary>
     /// Any value type is considered.
     /// </summary>
-    DecadicOrHexadecimalOrBinary = 1 | 2 | 4,
+    DecadicOrHexadecimalOrBinary = Decimal | Hexadecimal | Binary,
 }
