@@ -43,13 +43,13 @@ public sealed class UsbNotifyingService : IUsbNotifyingService
 
 	public IDisposable Subscribe(IObserver<UsbEventArgs> observer) => usbAddRemoved.Subscribe(observer);
 
-	private void DeviceArrived(DeviceEventArgs args) => UsbNotifier_UsbEvent(args, UsbDeviceChangeStatus.INSERTED);
+	private void DeviceArrived(DeviceEventArgs args) => PublishUsbEvent(args, UsbDeviceChangeStatus.INSERTED);
 
-	private void DeviceRemoved(DeviceEventArgs args) => UsbNotifier_UsbEvent(args, UsbDeviceChangeStatus.REMOVED);
+	private void DeviceRemoved(DeviceEventArgs args) => PublishUsbEvent(args, UsbDeviceChangeStatus.REMOVED);
 
-	private void UsbNotifier_UsbEvent(DeviceEventArgs deviceInfo, UsbDeviceChangeStatus usbDeviceChangeStatus)
+	private void PublishUsbEvent(DeviceEventArgs args, UsbDeviceChangeStatus usbDeviceChangeStatus)
 	{
-		var usbArgs = new UsbEventArgs(new(deviceInfo.SymLink), usbDeviceChangeStatus);
+		var usbArgs = new UsbEventArgs(new(args.SymLink), usbDeviceChangeStatus);
 
 		// The last non-empty segment after splitting on backslashes is used as the name; an id
 		// with no non-empty segment would make Last throw.
