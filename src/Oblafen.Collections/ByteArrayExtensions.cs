@@ -13,8 +13,8 @@ public static class ByteArrayExtensions
     {
         byte[] dstBytes = Enumerable.Repeat(padValue, len).ToArray();
 
-        int mid = dstBytes.Length - input.Length;
-        Array.Copy(input, 0, dstBytes, mid, input.Length);
+        int offset = dstBytes.Length - input.Length;
+        Array.Copy(input, 0, dstBytes, offset, input.Length);
 
         return dstBytes;
     }

@@ -9,10 +9,10 @@ namespace Oblafen.Collections;
 /// </summary>
 public class CollectionsItemPropertyChangedEventArgs : EventArgs
 {
-    public CollectionsItemPropertyChangedEventArgs(PropertyChangedEventArgs propertyName, object sender)
+    public CollectionsItemPropertyChangedEventArgs(PropertyChangedEventArgs propertyChangedArgs, object sender)
     {
         // A null property name is stored as an empty string, so PropertyName is never null.
-        PropertyName = propertyName.PropertyName ?? string.Empty;
+        PropertyName = propertyChangedArgs.PropertyName ?? string.Empty;
         Sender = sender;
     }
 

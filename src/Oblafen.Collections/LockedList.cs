@@ -131,7 +131,7 @@ public class LockedList<T>: IList<T>, IReadOnlyList<T>, INotifyCollectionChanged
         {
             // Matches the exact runtime type, so subclasses of insertBefore do not match. Null
             // elements never match.
-            var first = list.FirstOrDefault(x => (x?.GetType() as Type) == insertBefore);
+            var first = list.FirstOrDefault(x => x?.GetType() == insertBefore);
             if (first is null) throw new ArgumentException($"Can not find object in {list}.");
             // Inserts before the first element of that type.
             list.Insert(list.IndexOf(first), item);
@@ -146,12 +146,12 @@ public class LockedList<T>: IList<T>, IReadOnlyList<T>, INotifyCollectionChanged
     /// <returns>True if removed, otherwise false.</returns>
     public virtual bool Remove(T item)
     {
-        bool value;
+        bool removed;
         // Reset is raised only when an item was actually removed.
-        using (syncObject.EnterScope()) value = list.Remove(item);
-        if (value)
+        using (syncObject.EnterScope()) removed = list.Remove(item);
+        if (removed)
             CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
-        return value;
+        return removed;
     }
 
     /// <summary>
@@ -161,13 +161,13 @@ public class LockedList<T>: IList<T>, IReadOnlyList<T>, INotifyCollectionChanged
     /// <returns>True if the item was removed; otherwise, false.</returns>
     public virtual bool Remove(Predicate<T> condition)
     {
-        bool value;
+        bool removed;
         // RemoveAll returns the number removed, so any nonzero count means at least one item
         // matched.
-        using (syncObject.EnterScope()) value = list.RemoveAll(condition) != 0;
-        if (value)
+        using (syncObject.EnterScope()) removed = list.RemoveAll(condition) != 0;
+        if (removed)
             CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
-        return value;
+        return removed;
     }
 
     /// <summary>
@@ -177,25 +177,25 @@ public class LockedList<T>: IList<T>, IReadOnlyList<T>, INotifyCollectionChanged
     /// <returns>True if the item was removed; otherwise, false.</returns>
     public virtual bool RemoveAndDispose(Func<T, bool> condition)
     {
-        bool value;
+        bool removed;
         using (syncObject.EnterScope())
         {
-            value = false;
+            removed = false;
             // Matches are copied first, so the list is not changed while being enumerated. Each
             // item is disposed right after removal, while the lock is still held.
             foreach (var item in list.Where(condition).ToList())
             {
                 list.Remove(item);
-                value = true;
+                removed = true;
                 if (item is IDisposable disposable)
                 {
                     disposable.Dispose();
                 }
             }
         }
-        if (value)
+        if (removed)
             CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
-        return value;
+        return removed;
     }
 
     /// <summary>

@@ -10,10 +10,10 @@ public class ObservableKeyValuePair<TKey, TValue>: INotifyPropertyChanged
     
     public event PropertyChangedEventHandler? PropertyChanged;
 
-    public ObservableKeyValuePair(TKey k, TValue v)
+    public ObservableKeyValuePair(TKey key, TValue value)
     {
-        key = k;
-        value = v;
+        this.key = key;
+        this.value = value;
     }
     
     public TKey Key
