@@ -64,8 +64,8 @@ namespace Oblafen.Log
                     // GetMaxByteCount gives the worst-case UTF-8 size, e.g. 10 chars give 33
                     // bytes, so a chunk always fits the rented buffer.
                     using var bufferManager = MemoryPool<byte>.Shared.Rent(System.Text.Encoding.UTF8.GetMaxByteCount(chunk.Length));
-                    var byteCount = this.utf8Encoder.GetBytes(chunk.Span, bufferManager!.Memory.Span, true);
-                    this.fileStream.Write(bufferManager!.Memory.Span[..byteCount]);
+                    var byteCount = this.utf8Encoder.GetBytes(chunk.Span, bufferManager.Memory.Span, true);
+                    this.fileStream.Write(bufferManager.Memory.Span[..byteCount]);
                 }
                 // Flushing on every message puts each line on disk before the lock is released.
                 this.fileStream.Flush();

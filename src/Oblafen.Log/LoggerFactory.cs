@@ -67,9 +67,9 @@ namespace Oblafen.Log
         {
             // A module with its own entry is judged only by that level, e.g. an entry of Debug
             // lets Debug through even when the global threshold is Warning.
-            if (moduleSpecificLevels.TryGetValue(module, out var thresHodd))
+            if (moduleSpecificLevels.TryGetValue(module, out var threshold))
             {
-                if (level < thresHodd)
+                if (level < threshold)
                 {
                     return;
                 }
