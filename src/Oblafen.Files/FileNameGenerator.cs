@@ -82,7 +82,7 @@ public static class FileNameGenerator
     }
   }
 
-  public static string GetPathPath(string folderPath, string fileName, string extension, FileNamingPolicy fileNamingPolicy, string customFormat, int incrementor)
+  public static string GetFilePath(string folderPath, string fileName, string extension, FileNamingPolicy fileNamingPolicy, string customFormat, int incrementor)
   {
     return Path.Combine(folderPath, GetFileName(fileName, extension, fileNamingPolicy, customFormat, incrementor));
   }

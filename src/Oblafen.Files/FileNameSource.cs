@@ -47,11 +47,11 @@ public class FileNameSource
   {
     // The configured base name is used here, while the overload below replaces it and keeps the
     // other settings.
-    return FileNameGenerator.GetPathPath(FolderPath, FileName, Extension, FileNamingPolicy, CustomFormat, Incrementor);
+    return FileNameGenerator.GetFilePath(FolderPath, FileName, Extension, FileNamingPolicy, CustomFormat, Incrementor);
   }
 
   public string GetFilePath(string fileName)
   {
-    return FileNameGenerator.GetPathPath(FolderPath, fileName, Extension, FileNamingPolicy, CustomFormat, Incrementor);
+    return FileNameGenerator.GetFilePath(FolderPath, fileName, Extension, FileNamingPolicy, CustomFormat, Incrementor);
   }
 }
