@@ -6,15 +6,15 @@ namespace Oblafen.Metadata
     /// </summary>
     public static class MetadataFluentExtensions
     {
-        public static MetadataContainer WithBoundMetadata( this MetadataContainer obj, string key, object value)
+        public static MetadataContainer WithBoundMetadata( this MetadataContainer container, string key, object value)
         {
-            obj.BoundMetadata(key, value);
-            return obj;
+            container.BoundMetadata(key, value);
+            return container;
         }
-        public static MetadataContainer WithMetadata(this MetadataContainer obj, string key, string value)
+        public static MetadataContainer WithMetadata(this MetadataContainer container, string key, string value)
         {
-            obj.AddMetadata(key, value);
-            return obj;
+            container.AddMetadata(key, value);
+            return container;
         }
     }
 }
