@@ -17,7 +17,6 @@ public sealed class FileService : IFileService
 
     public FileService()
     {
-        return;
     }
 
 
@@ -44,8 +43,6 @@ public sealed class FileService : IFileService
             logger.Error($"Unable to create folder {folderName} due to: \n\t{exception.Message}.");
             throw;
         }
-
-        return;
     }
 
 
@@ -90,8 +87,6 @@ public sealed class FileService : IFileService
             logger.Error($"Unable to delete file {fileName} due to: \n\t{exception.Message}.");
             throw;
         }
-
-        return;
     }
 
 
@@ -248,8 +243,6 @@ public sealed class FileService : IFileService
         {
             semaphoreSlim.Release();
         }
-
-        return;
     }
 
 
