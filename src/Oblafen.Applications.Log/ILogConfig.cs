@@ -8,5 +8,5 @@ namespace Oblafen.Applications.Log;
 public interface ILogConfig {
     public Level DisplayLogLevel { get; set; }
     public double VerticalOffsetValue { get; set; }
-    T GetValue<T>(string v);
+    T GetValue<T>(string key);
 }
