@@ -92,29 +92,29 @@ namespace Oblafen.Msi
             return string.Empty;
         }
 
-        public async Task<bool> CheckForUpdate(CancellationToken cts)
+        public async Task<bool> CheckForUpdate(CancellationToken cancellationToken)
         {
-            return IsDeployed && await TryCheckForUpdatesOfDeployedApp(cts).ConfigureAwait(false);
+            return IsDeployed && await TryCheckForUpdatesOfDeployedApp(cancellationToken).ConfigureAwait(false);
         }
 
-        public async Task Update(CancellationToken cts)
+        public async Task Update(CancellationToken cancellationToken)
         {
             // The fresh check sets AvailableVersion, so the newest installer is the one downloaded.
-            var update = await CheckForUpdate(cts);
+            var update = await CheckForUpdate(cancellationToken);
             var availableVersion = AvailableVersion;
             if (update)
             {
                 try
                 {
-                    var tempFileUri = Path.ChangeExtension(Path.GetTempFileName(), ".msi");
+                    var tempFilePath = Path.ChangeExtension(Path.GetTempFileName(), ".msi");
                     {
-                        await using var remoteStream = await httpClient.GetStreamAsync(availableVersion!.Url, cts);
-                        await using var fs = new FileStream(tempFileUri, FileMode.CreateNew);
-                        await remoteStream.CopyToAsync(fs, cts);
+                        await using var remoteStream = await httpClient.GetStreamAsync(availableVersion!.Url, cancellationToken);
+                        await using var fs = new FileStream(tempFilePath, FileMode.CreateNew);
+                        await remoteStream.CopyToAsync(fs, cancellationToken);
                     }
                     // Start MSI in passive mode, delete it and relaunch the application
                     var cmd =
-                        $"/C \"start /w \"\"\"\" \"\"\"{tempFileUri}\"\"\" /norestart /passive && del /f \"\"\"{tempFileUri}\"\"\" && start \"\"\"\" \"\"\"{LaunchURI}\"\"\" \"";
+                        $"/C \"start /w \"\"\"\" \"\"\"{tempFilePath}\"\"\" /norestart /passive && del /f \"\"\"{tempFilePath}\"\"\" && start \"\"\"\" \"\"\"{LaunchURI}\"\"\" \"";
                     Process.Start(new ProcessStartInfo("cmd.exe", cmd)
                                       { UseShellExecute = true, CreateNoWindow = true, WindowStyle = ProcessWindowStyle.Hidden });
                     logger.Information($"Successfully downloaded and started '{availableVersion.Url}'");
@@ -126,15 +126,15 @@ namespace Oblafen.Msi
             }
         }
 
-        private async Task<bool> TryCheckForUpdatesOfDeployedApp(CancellationToken cts)
+        private async Task<bool> TryCheckForUpdatesOfDeployedApp(CancellationToken cancellationToken)
         {
             var result = false;
             try
             {
-                var response = await httpClient.GetAsync($"{baseUri}/{branch}/deploy.json", cts).ConfigureAwait(false);
+                var response = await httpClient.GetAsync($"{baseUri}/{branch}/deploy.json", cancellationToken).ConfigureAwait(false);
                 if (response.IsSuccessStatusCode)
                 {
-                    var version = JsonSerializer.Deserialize<DeployVersion>(await response.Content.ReadAsStringAsync(cts), jsonOptions);
+                    var version = JsonSerializer.Deserialize<DeployVersion>(await response.Content.ReadAsStringAsync(cancellationToken), jsonOptions);
                     AvailableVersion = version;
                     if (version is not null && Version.Parse(version.Version) > Version)
                     {
