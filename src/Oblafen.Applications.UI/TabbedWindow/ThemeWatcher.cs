@@ -101,7 +101,7 @@ namespace Oblafen.Applications.UI.TabbedWindow
             using WindowsIdentity currentUser = WindowsIdentity.GetCurrent();
             // WMI registry events cannot watch HKEY_CURRENT_USER, so the query uses HKEY_USERS
             // with the SID prefixed to the path; backslashes are doubled for WQL string literals.
-            string keyPath = string.Format(
+            string query = string.Format(
                 CultureInfo.InvariantCulture,
                 "SELECT * FROM RegistryValueChangeEvent WHERE Hive = 'HKEY_USERS' AND KeyPath = '{0}\\\\{1}' AND ValueName = '{2}'",
                 currentUser.User?.Value,
@@ -112,7 +112,7 @@ namespace Oblafen.Applications.UI.TabbedWindow
             // changes are ever reported.
             try
             {
-                watcher = new ManagementEventWatcher(keyPath);
+                watcher = new ManagementEventWatcher(query);
                 watcher.EventArrived += Watcher_EventArrived;
                 watcher.Start();
             }
