@@ -39,11 +39,11 @@ namespace Oblafen.Applications.UI.Prompts
         /// Only the type of content matters. Every value of that enum is offered, in Enum.GetValues
         /// order, and the passed value is not preselected.
         /// </summary>
-        public DynamicButtonsWindow(Enum content, string description) : this(description, XtoY(content))
+        public DynamicButtonsWindow(Enum content, string description) : this(description, GetEnumValues(content))
         {
         }
 
-        private static List<object> XtoY(Enum content)
+        private static List<object> GetEnumValues(Enum content)
         {
             var enumArray = Enum.GetValues(content.GetType());
             List<object> list = [];
