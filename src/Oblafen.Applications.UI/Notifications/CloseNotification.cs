@@ -32,14 +32,14 @@ public class CloseNotification : MarkupExtension, ICommand
     {
         // An instance not tied to an element, or whose data context is not a notification, can
         // never execute.
-        return (element?.DataContext is INotification x) && x.IsCancellable;
+        return (element?.DataContext is INotification notification) && notification.IsCancellable;
     }
 
     public void Execute(object? parameter)
     {
-        if (element?.DataContext is INotification x)
+        if (element?.DataContext is INotification notification)
         {
-            x.Close();
+            notification.Close();
         }
     }
 

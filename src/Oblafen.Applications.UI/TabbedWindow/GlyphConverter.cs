@@ -13,10 +13,10 @@ namespace Oblafen.Applications.UI.TabbedWindow
     {
         public object? Convert(object? value, Type targetType, object? parameter, CultureInfo culture)
         {
-            if (value is not Glyph g) return null;
+            if (value is not Glyph glyph) return null;
             // ConvertFromUtf32 throws for values outside the valid Unicode range or in the
             // surrogate range.
-            return char.ConvertFromUtf32((int)g);
+            return char.ConvertFromUtf32((int)glyph);
         }
 
         public object? ConvertBack(object? value, Type targetType, object? parameter, CultureInfo culture)
