@@ -43,7 +43,7 @@ namespace Oblafen.Applications.UI.TabbedWindow
             Marshal.ThrowExceptionForHR(DwmExtendFrameIntoClientArea(windowHandle, ref margins));
         }
 
-        public void SetBackgroundType(Applications.UI.TabbedWindow.BackgroundType backgroundType)
+        public void SetBackgroundType(BackgroundType backgroundType)
         {
             // The backdrop attribute is applied only on builds 22621 and later; on earlier builds
             // this method does nothing.
@@ -97,7 +97,7 @@ namespace Oblafen.Applications.UI.TabbedWindow
         private static unsafe partial int DwmSetBackgroundType(
             IntPtr hwnd,
             int dwAttribute,
-            ref Applications.UI.TabbedWindow.BackgroundType pvAttribute,
+            ref BackgroundType pvAttribute,
             int cbAttribute);
 
         [LibraryImport("dwmapi.dll", EntryPoint = "DwmSetWindowAttribute")]

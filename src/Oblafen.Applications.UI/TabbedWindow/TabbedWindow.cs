@@ -272,7 +272,7 @@ namespace Oblafen.Applications.UI.TabbedWindow
         {
             return Theme switch
             {
-                WindowsTheme.Auto => ThemeWatcher.Theme == ThemeWatcher.WindowsTheme.Dark ? true : false,
+                WindowsTheme.Auto => ThemeWatcher.Theme == ThemeWatcher.WindowsTheme.Dark,
                 WindowsTheme.Dark => true,
                 WindowsTheme.Light => false,
                 _ => false
