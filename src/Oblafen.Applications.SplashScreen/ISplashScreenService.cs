@@ -9,6 +9,6 @@ namespace Oblafen.Applications.SplashScreen
         /// <summary>
         /// Returns false when startup should stop, either on shutdown request or on an error.
         /// </summary>
-        Task<bool> ShowSplashScreen(bool requireUpdate, params Task[] preloadFunction);
+        Task<bool> ShowSplashScreen(bool requireUpdate, params Task[] preloadTasks);
     }
 }

@@ -71,7 +71,7 @@ namespace Oblafen.Applications.SplashScreen
             }
         }
 
-        public async Task<bool> ShowSplashScreen(bool requireUpdate, params Task[] preloadFunction)
+        public async Task<bool> ShowSplashScreen(bool requireUpdate, params Task[] preloadTasks)
         {
             using var activity = tracer.Start();
 
@@ -80,8 +80,8 @@ namespace Oblafen.Applications.SplashScreen
                 CancellationTokenSource cts = new();
                 var result = requireUpdate switch
                 {
-                    true => await SplashShowUpdate(cts, preloadFunction),
-                    _ => await this.splashWindow.ShowAsync(true, Task.FromResult(false), cts, preloadFunction)
+                    true => await SplashShowUpdate(cts, preloadTasks),
+                    _ => await this.splashWindow.ShowAsync(true, Task.FromResult(false), cts, preloadTasks)
                 };
                 // Every result except ShutdownRequested lets startup continue, including a skipped
                 // or applied update.
@@ -95,17 +95,17 @@ namespace Oblafen.Applications.SplashScreen
             }
         }
 
-        private async Task<SplashResult> SplashShowUpdate(CancellationTokenSource cts, Task[] preloadFunction)
+        private async Task<SplashResult> SplashShowUpdate(CancellationTokenSource cts, Task[] preloadTasks)
         {
             using var activity = tracer.Start();
 
             // No deployment was created in the constructor, so the splash only runs the preload tasks.
             if(deployment == null)
             {
-                return await this.splashWindow.ShowAsync(true, Task.FromResult(false), cts, preloadFunction);
+                return await this.splashWindow.ShowAsync(true, Task.FromResult(false), cts, preloadTasks);
             }
 
-            var result = await this.splashWindow.ShowAsync(true, deployment.CheckForUpdate(cts.Token), cts, preloadFunction);
+            var result = await this.splashWindow.ShowAsync(true, deployment.CheckForUpdate(cts.Token), cts, preloadTasks);
 
             if(result == SplashResult.UpdateRequested)
             {
