@@ -78,7 +78,7 @@ public partial class SplashWindow : Window, System.ComponentModel.INotifyPropert
 
         // If updateTask faults or is cancelled, reading Result throws, so the await below enters
         // the catch and returns ShutdownRequested.
-        var updateCheckTask = updateTask.ContinueWith((result) => updateAvailable = result.Result);
+        var updateCheckTask = updateTask.ContinueWith((task) => updateAvailable = task.Result);
 
         try
         {
@@ -90,12 +90,12 @@ public partial class SplashWindow : Window, System.ComponentModel.INotifyPropert
             else
                 taskCompletionSource.TrySetResult(SplashResult.NoUpdateAvailable);
 
-               // With IsLoading false the buttons show, so this waits for the user's choice. A
-               // close during loading has already fixed ShutdownRequested.
-               var preloadResult = await taskCompletionSource.Task;
+            // With IsLoading false the buttons show, so this waits for the user's choice. A
+            // close during loading has already fixed ShutdownRequested.
+            var splashResult = await taskCompletionSource.Task;
 
             Close();
-            return preloadResult;
+            return splashResult;
         }
         catch
         {
