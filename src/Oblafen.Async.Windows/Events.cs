@@ -8,11 +8,11 @@ public static class Events
     /// <summary>
     /// By ref so the caller's field is cleared; a null timer is a no-op.
     /// </summary>
-    public static void UnsubscribeTimer(ref DispatcherTimer dispatcherTimer, EventHandler eventHandle)
+    public static void UnsubscribeTimer(ref DispatcherTimer dispatcherTimer, EventHandler eventHandler)
     {
         if (dispatcherTimer != null)
         {
-            dispatcherTimer.Tick -= eventHandle;
+            dispatcherTimer.Tick -= eventHandler;
             dispatcherTimer.Stop();
             dispatcherTimer = null;
         }
