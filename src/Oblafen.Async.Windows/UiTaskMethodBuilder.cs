@@ -53,7 +53,7 @@ public class UiTaskMethodBuilder
         Task.Promise.SetResult(null);
     }
 
-    public void SetStateMachine(IAsyncStateMachine i)
+    public void SetStateMachine(IAsyncStateMachine stateMachine)
     {
     }
 
@@ -112,7 +112,7 @@ public class UiTaskMethodBuilderGeneric<T>
         Task.Promise.SetResult(result);
     }
 
-    public void SetStateMachine(IAsyncStateMachine i)
+    public void SetStateMachine(IAsyncStateMachine stateMachine)
     {
     }
 
