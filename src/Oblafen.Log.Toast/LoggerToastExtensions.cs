@@ -3,8 +3,6 @@ using Windows.UI.Notifications;
 
 using Microsoft.Toolkit.Uwp.Notifications;
 
-using Oblafen.Log.Toast;
-
 #pragma warning disable CA1416
 // This call site is reachable on all platforms
 // areNotificationsSupported ensures that notifications never get sent on unsupported platforms
