@@ -15,13 +15,13 @@ namespace Oblafen.Applications.SplashScreen
         /// Hands the update check to <paramref name="splash"/>, which asks the user, and updates only
         /// when the user requested it.
         /// </summary>
-        public static async Task<SplashResult> CheckAndUpdate<T>(this MsiDeployment<T> deployment, Func<Task<bool>, Task<SplashResult>> splash, CancellationToken cts)
+        public static async Task<SplashResult> CheckAndUpdate<T>(this MsiDeployment<T> deployment, Func<Task<bool>, Task<SplashResult>> splash, CancellationToken cancellationToken)
             where T : class
         {
-            var result = await splash(deployment.CheckForUpdate(cts));
+            var result = await splash(deployment.CheckForUpdate(cancellationToken));
             if (result == SplashResult.UpdateRequested)
             {
-                await deployment.Update(cts);
+                await deployment.Update(cancellationToken);
             }
 
             return result;
