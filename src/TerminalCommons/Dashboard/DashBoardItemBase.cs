@@ -303,9 +303,7 @@ namespace TerminalCommons.Dashboard
 			{
 				// SingleOrDefault relies on unique keys, which AddValueInputBox enforces. A value
 				// with no label, NaN included, gives empty text.
-				var description = Values.SingleOrDefault(x => (double)x.Key == Value);
-
-				return description?.Value ?? string.Empty;
+				return Values.SingleOrDefault(x => (double)x.Key == Value)?.Value ?? string.Empty;
 			}
 		}
 

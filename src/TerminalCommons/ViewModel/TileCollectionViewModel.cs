@@ -55,9 +55,9 @@ namespace TerminalCommons.ViewModel
 		{
 			get
 			{
-				return new RelayCommand<TValidable>(macro =>
+				return new RelayCommand<TValidable>(item =>
 				{
-					SelectedItem = macro;
+					SelectedItem = item;
 				});
 			}
 		}
@@ -89,12 +89,12 @@ namespace TerminalCommons.ViewModel
 		{
 			get
 			{
-				return new RelayCommand<TValidable>(timer =>
+				return new RelayCommand<TValidable>(item =>
 				{
 					// Clearing the selection before removal collapses the edit pane, so it never
 					// shows a removed item.
 					SelectedItem = default;
-					Collection.Remove(timer);
+					Collection.Remove(item);
 				});
 			}
 		}
