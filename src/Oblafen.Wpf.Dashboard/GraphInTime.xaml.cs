@@ -75,7 +75,7 @@ namespace Oblafen.Wpf.Dashboard
         private const double stepY = 20;
         private const double tickCountX = 6;
         private const double tickCountY = 5;
-        private int SampleRate { get; set; } = 125;
+        private int SamplePeriodMs { get; set; } = 125;
         /// <summary>
         /// One sample per horizontal pixel: 192 slots, one per pixel of lengthX, so the polyline
         /// spans the plot width exactly. Prefilled with zeros, so Min/Max are defined from the
@@ -90,7 +90,7 @@ namespace Oblafen.Wpf.Dashboard
             // The graph samples only while it is loaded: Loaded starts the timer (through
             // UpdateTimeInterval), Unloaded stops it, so a page left behind stops ticking.
             Unloaded += (sender, e) => SampleTimer.Stop();
-            SampleTimer.Interval = TimeSpan.FromMilliseconds(SampleRate);
+            SampleTimer.Interval = TimeSpan.FromMilliseconds(SamplePeriodMs);
             SampleTimer.Tick += SampleTimer_Tick;
             // The context menu sits outside the visual tree, so it is given this control's name
             // scope to resolve names.
@@ -105,14 +105,14 @@ namespace Oblafen.Wpf.Dashboard
             // 100 gives 10 and span 250 gives 100. Max equal to min makes Log10 return negative
             // infinity, which lands in the "0" branch and gives 1.
             var powExp = flExp < 1 ? flExp < 0 ? 0 : 1 : exp == 1 ? 1 : exp == flExp ? flExp - 1 : flExp;
-            return Math.Pow(axisOverlay10, powExp);
+            return Math.Pow(10, powExp);
         }
         private static bool IsModuloOne(double low, double high)
         {
             // Tests whether the positive part is a whole number of tenths of the full span. For
             // example, high 60 and low 40 give 60 / 100 * 10 = 6, which passes. A passing range
             // lets the zero line fall on a tenth of the axis height.
-            var value = high / (high + Math.Abs(low)) * axisOverlay10;
+            var value = high / (high + Math.Abs(low)) * 10;
             return value % 1 == 0;
         }
         private static string YAxisLabelConvertor(double value)
@@ -130,12 +130,12 @@ namespace Oblafen.Wpf.Dashboard
             if (value < 100000)
                 return $"{value:0}";
             // from 100k to more
-            var v1 = (int)(value / 1000);
+            var thousands = (int)(value / 1000);
             // Keeps the leading digits of the remainder, scaled by the digit count of the
-            // thousands. For example, 125000 gives v1 125 and v2 0, so "125k", while 150500 gives
-            // "150k5".
-            var v2 = (int)((value - v1 * 1000) / Math.Pow(axisOverlay10, (v1.ToString().Length - 1)));
-            return $"{v1}k{(v2 != 0 ? v2.ToString() : "")}";
+            // thousands. For example, 125000 gives thousands 125 and remainder 0, so "125k", while
+            // 150500 gives "150k5".
+            var remainder = (int)((value - thousands * 1000) / Math.Pow(10, (thousands.ToString().Length - 1)));
+            return $"{thousands}k{(remainder != 0 ? remainder.ToString() : "")}";
         }
 
         private void CheckOutOfRangeValues()
@@ -156,32 +156,32 @@ namespace Oblafen.Wpf.Dashboard
             if (Math.Abs(MinYValueCalcGT) == Math.Abs(MaxYValueCalcGT))
                 return;
             double high, low;
-            bool changed;
+            bool highIsMax;
             if (Math.Abs(MaxYValueCalcGT) > Math.Abs(MinYValueCalcGT))
             {
                 high = MaxYValueCalcGT;
                 low = Math.Abs(MinYValueCalcGT);
-                changed = true;
+                highIsMax = true;
             }
             else
             {
                 high = Math.Abs(MinYValueCalcGT);
                 low = MaxYValueCalcGT;
-                changed = false;
+                highIsMax = false;
             }
             if (IsModuloOne(low, high))
                 return;
             var delta = GetRangeDecimals(MinYValueCalcGT, MaxYValueCalcGT);
-            var revised = Math.Ceiling(Math.Abs(low) / delta) * delta;
-            var rh = Math.Abs(high);
+            var revisedLow = Math.Ceiling(Math.Abs(low) / delta) * delta;
+            var revisedHigh = Math.Abs(high);
             // The 3x cap bounds the loop when no step ever satisfies IsModuloOne. In that case the
             // range stops at the cap and zero may not fall on a tenth.
-            while (!IsModuloOne(revised, rh) && rh < 3 * (changed ? MaxYValueCalcGT : Math.Abs(MinYValueCalcGT)))
-                rh = delta == 1 ? Math.Round(rh + Math.Round(delta / axisOverlay10, 1), 1) : Math.Round(rh + (delta / axisOverlay10));
-            // "changed" records which side was larger, so the revised values go back to the
+            while (!IsModuloOne(revisedLow, revisedHigh) && revisedHigh < 3 * (highIsMax ? MaxYValueCalcGT : Math.Abs(MinYValueCalcGT)))
+                revisedHigh = delta == 1 ? Math.Round(revisedHigh + Math.Round(delta / 10, 1), 1) : Math.Round(revisedHigh + (delta / 10));
+            // "highIsMax" records which side was larger, so the revised values go back to the
             // correct signs.
-            MinYValueCalcGT = changed ? -1 * revised : -1 * rh;
-            MaxYValueCalcGT = changed ? rh : revised;
+            MinYValueCalcGT = highIsMax ? -1 * revisedLow : -1 * revisedHigh;
+            MaxYValueCalcGT = highIsMax ? revisedHigh : revisedLow;
         }
         private void CheckScaleGraph()
         {
@@ -228,14 +228,14 @@ namespace Oblafen.Wpf.Dashboard
             // One grid line every 40 px from the top to just above the X axis, i.e. at every other
             // Y tick.
             for (int i = 20; i < minY; i += 40)
-                gGroup.Children.Add(new LineGeometry(new Point(minX, i), new Point(maxX + 5, i)));
+                gGroup.Children.Add(new LineGeometry(new Point(minX, i), new Point(maxX + axisOverlay5, i)));
             HorizontalGridGT = gGroup;
         }
         private void GenerateXAxis()
         {
             canXLabels.Children.Clear();
             var gGroup = new GeometryGroup();
-            gGroup.Children.Add(new LineGeometry(new Point(minX - 10, minY), new Point(maxX + 5, minY)));
+            gGroup.Children.Add(new LineGeometry(new Point(minX - axisOverlay10, minY), new Point(maxX + axisOverlay5, minY)));
             for (double i = 82; i <= maxX; i += stepX)
                 gGroup.Children.Add(new LineGeometry(new Point(i, 213), new Point(i, 227)));
             AxisXGT = gGroup;
@@ -287,7 +287,7 @@ namespace Oblafen.Wpf.Dashboard
                 // draws its own "0".
                 if (value == "0")
                     hasZero = true;
-                DrawLabel(canYLabels, value, new Point(15, 20 + (lengthY - (i * (lengthY / tickCountY)))), HorizontalAlignment.Center, VerticalAlignment.Center);
+                DrawLabel(canYLabels, value, new Point(15, maxY + (lengthY - (i * (lengthY / tickCountY)))), HorizontalAlignment.Center, VerticalAlignment.Center);
             }
             if (MinYValueCalcGT < 0 && MaxYValueCalcGT > 0)
                 // No labels if zero present by design
@@ -299,9 +299,9 @@ namespace Oblafen.Wpf.Dashboard
         {
             // Zero's position is proportional to the positive share of the span, measured down
             // from the top (Y 20).
-            var position = 20 + (lengthY * (MaxYValueCalcGT / (MaxYValueCalcGT + Math.Abs(MinYValueCalcGT))));
+            var position = maxY + (lengthY * (MaxYValueCalcGT / (MaxYValueCalcGT + Math.Abs(MinYValueCalcGT))));
             var geom = new GeometryGroup();
-            geom.Children.Add(new LineGeometry(new Point(minX - axisOverlay10, position), new Point(maxX + 5, position)));
+            geom.Children.Add(new LineGeometry(new Point(minX - axisOverlay10, position), new Point(maxX + axisOverlay5, position)));
             ZeroLineGT = geom;
             if (!includeZero)
                 DrawLabel(canYLabels, "0", new Point(labelZeroFromAxis, position), HorizontalAlignment.Center, VerticalAlignment.Center);
@@ -328,7 +328,7 @@ namespace Oblafen.Wpf.Dashboard
         {
             GenerateXAxis();
             GenerateYAxis();
-            // Called with default args purely to rebuild the sample rate, queue and X axis. The
+            // Called with default args purely to rebuild the sample period, queue and X axis. The
             // callbacks ignore the args.
             UpdateTimeInterval(this, default);
             UpdateSize(this, default);
@@ -338,19 +338,18 @@ namespace Oblafen.Wpf.Dashboard
         {
             var delta = GetRangeDecimals(min, max);
             // Pads the data range by span/delta on each side and rounds outward to multiples of
-            // delta. For example, min 12 and max 87 give delta 10, so up = floor((12 - 7.5) / 10)
-            // * 10 = 0 and low = ceil(94.5 / 10) * 10 = 100. Despite their names, "up" is the
-            // lower bound and "low" the upper.
-            var up = Math.Floor((min - (max - min) / delta) / delta) * delta;
-            var low = Math.Ceiling((max + (max - min) / delta) / delta) * delta;
+            // delta. For example, min 12 and max 87 give delta 10, so lower = floor((12 - 7.5) / 10)
+            // * 10 = 0 and upper = ceil(94.5 / 10) * 10 = 100.
+            var lower = Math.Floor((min - (max - min) / delta) / delta) * delta;
+            var upper = Math.Ceiling((max + (max - min) / delta) / delta) * delta;
             // Guards a zero-height range, which would divide by zero in GenerateGraph and
             // GenerateYAxisLabels.
-            if (up == low)
-                up -= axisOverlay10;
+            if (lower == upper)
+                lower -= 10;
             // Autoscaling may only narrow the user range, never extend past MinYValueGT or
             // MaxYValueGT.
-            MinYValueCalcGT = up < MinYValueGT ? MinYValueGT : up;
-            MaxYValueCalcGT = low > MaxYValueGT ? MaxYValueGT : low;
+            MinYValueCalcGT = lower < MinYValueGT ? MinYValueGT : lower;
+            MaxYValueCalcGT = upper > MaxYValueGT ? MaxYValueGT : upper;
             // Data wholly above or below the user range leaves no overlap to narrow to, so the
             // user range is shown and the values are clamped to its edge.
             if (MinYValueCalcGT >= MaxYValueCalcGT)
@@ -423,13 +422,13 @@ namespace Oblafen.Wpf.Dashboard
                 // Tick period so that 192 samples cover the chosen window, e.g. 30 s gives 1000 /
                 // (192 / 30) = 156 ms, 6 s gives 31 ms and 60 s gives 312 ms. Integer truncation
                 // makes the window slightly shorter than nominal.
-                gitInstance.SampleRate = (int)(1000d / (lengthX / (int)gitInstance.TimeIntervalGT));
+                gitInstance.SamplePeriodMs = (int)(1000d / (lengthX / (int)gitInstance.TimeIntervalGT));
                 gitInstance.SampleTimer.Stop();
                 // The queue is replaced rather than kept, because samples taken at the old rate
                 // would be stretched or squeezed on the new time axis. The timer is stopped first
                 // so no tick enqueues into the old queue mid-swap.
                 gitInstance.ValuesQueue = new FixedSizedQueue<double>(new double[(int)lengthX]);
-                gitInstance.SampleTimer.Interval = TimeSpan.FromMilliseconds(gitInstance.SampleRate);
+                gitInstance.SampleTimer.Interval = TimeSpan.FromMilliseconds(gitInstance.SamplePeriodMs);
                 // Restarts the timer even when IsOnlineGT is false; SampleTimer_Tick then returns
                 // early, so nothing is plotted while offline.
                 gitInstance.SampleTimer.Start();
