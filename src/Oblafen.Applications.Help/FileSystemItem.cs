@@ -12,8 +12,8 @@ public abstract class FileSystemItem
 		Name = file.Name.Replace(".md", string.Empty);
 	}
 
-	protected FileSystemItem(DirectoryInfo file)
+	protected FileSystemItem(DirectoryInfo directory)
 	{
-		Name = file.Name;
+		Name = directory.Name;
 	}
 }

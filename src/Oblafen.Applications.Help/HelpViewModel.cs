@@ -112,7 +112,7 @@ namespace Oblafen.Applications.Help
             Next = new RelayCommand(obj => NextPage(), obj => CanGoForward);
 
             string path = AppDomain.CurrentDomain.BaseDirectory + "/Assets";
-            var help = new FileInfo(path + "/Help." + "md");
+            var help = new FileInfo(path + "/Help.md");
 
             // Fields are written directly, so the start page raises no notification and gets no
             // history entry.
