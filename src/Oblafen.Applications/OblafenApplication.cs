@@ -23,7 +23,7 @@ namespace Oblafen.Applications
         /// <summary>
         /// Collects disposables gathered while preloading so they can be released together.
         /// </summary>
-        private readonly List<IDisposable> loadingExceptions = [];
+        private readonly List<IDisposable> loadingDisposables = [];
 
         int exceptionCounter;
 

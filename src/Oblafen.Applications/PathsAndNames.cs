@@ -32,10 +32,9 @@ namespace Oblafen.Applications
             {
                 string? name = Assembly.GetEntryAssembly()?.GetName().Name;
                 if (name == null) throw new InvalidOperationException("Unable to get assembly name.");
-                string appName = name;
                 // Under roaming AppData and keyed only by assembly name, so all versions share one
                 // folder.
-                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), appName);
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), name);
             }
         }
     }
