@@ -22,7 +22,7 @@ public interface ICollectionService<TItem> : INotifyPropertyChanged where TItem 
     /// <summary>
     /// Adds an item to the collection.
     /// </summary>
-    void Add(TItem timer);
+    void Add(TItem item);
 
     /// <summary>
     /// Return the last item in a collection
@@ -32,5 +32,5 @@ public interface ICollectionService<TItem> : INotifyPropertyChanged where TItem 
     /// <summary>
     /// Removes an item from the collection.
     /// </summary>
-    void Remove(TItem timer);
+    void Remove(TItem item);
 }

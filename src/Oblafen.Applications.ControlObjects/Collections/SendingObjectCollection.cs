@@ -34,9 +34,9 @@ namespace Oblafen.Applications.ControlObjects.Collections
         private readonly ISendingDevice<TData> deviceManager;
         private readonly IJsonService jsonService;
         private readonly CompositeDisposable disposables = new();
-        private readonly Dictionary<TSendingObject, IDisposable> dataSubscribedDevices = [];
-        private readonly Dictionary<TSendingObject, IDisposable> infoSubscribedDevices = [];
-        private readonly Dictionary<TSendingObject, IDisposable> errorSubscribedDevices = [];
+        private readonly Dictionary<TSendingObject, IDisposable> dataSubscriptions = [];
+        private readonly Dictionary<TSendingObject, IDisposable> infoSubscriptions = [];
+        private readonly Dictionary<TSendingObject, IDisposable> errorSubscriptions = [];
         private bool disposedValue;
         private bool loadFailed;
 
@@ -100,9 +100,9 @@ namespace Oblafen.Applications.ControlObjects.Collections
             // Subscriptions are made before base.Add, so collection-changed listeners only ever
             // see wired items. A second Add of the same instance throws here, before it reaches
             // the collection.
-            dataSubscribedDevices.Add(item, item.DataToSend.Subscribe(DataToSend));
-            infoSubscribedDevices.Add(item, item.Info.Subscribe(InfoPropagation));
-            errorSubscribedDevices.Add(item, item.Error.Subscribe(ErrorPropagation));
+            dataSubscriptions.Add(item, item.DataToSend.Subscribe(DataToSend));
+            infoSubscriptions.Add(item, item.Info.Subscribe(InfoPropagation));
+            errorSubscriptions.Add(item, item.Error.Subscribe(ErrorPropagation));
             base.Add(item);
         }
 
@@ -144,11 +144,11 @@ namespace Oblafen.Applications.ControlObjects.Collections
             }
 
             // Unsubscribe from any devices associated with the item.
-            DisposeSubscription(dataSubscribedDevices, item);
+            DisposeSubscription(dataSubscriptions, item);
             // Each lookup is guarded, so an item that was never added through Add is still removed
             // without throwing.
-            DisposeSubscription(infoSubscribedDevices, item);
-            DisposeSubscription(errorSubscribedDevices, item);
+            DisposeSubscription(infoSubscriptions, item);
+            DisposeSubscription(errorSubscriptions, item);
 
             // Remove the item from the collection and dispose of it.
             base.Remove(item);
@@ -180,10 +180,10 @@ namespace Oblafen.Applications.ControlObjects.Collections
                     // Unsubscribe all disposables.
                     disposables.Dispose();
 
-                    // Dispose all data, info and error subscribed devices.
-                    dataSubscribedDevices.ForEach(kv => kv.Value.Dispose());
-                    infoSubscribedDevices.ForEach(kv => kv.Value.Dispose());
-                    errorSubscribedDevices.ForEach(kv =>
+                    // Dispose all data, info and error subscriptions.
+                    dataSubscriptions.ForEach(kv => kv.Value.Dispose());
+                    infoSubscriptions.ForEach(kv => kv.Value.Dispose());
+                    errorSubscriptions.ForEach(kv =>
                     {
                         kv.Value.Dispose();
                     });

@@ -6,7 +6,7 @@ using Oblafen.Applications.Settings;
 namespace Oblafen.Applications.ControlObjects.Collections;
 
 /// <summary>
-/// Subclass of <see cref="SendingObjectCollection{TKey,TSendingObject}"/> that uses strings as the key type.
+/// Subclass of <see cref="SendingObjectCollection{TData,TSendingObject}"/> that uses strings as the data type.
 /// </summary>
 public abstract class StringSendingObjectCollection<TSendingObject> : SendingObjectCollection<string, TSendingObject> where TSendingObject : ISendingObject<string>, new()
 {

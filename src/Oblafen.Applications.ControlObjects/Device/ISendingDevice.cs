@@ -19,7 +19,7 @@ public interface ISendingDevice<TData>
     IObservable<DeviceStatus> StatusChanged { get; }
     void SendData(TData data, string source);
 
-    void PropagateInfo(string data, string source);
+    void PropagateInfo(string info, string source);
 
-    void PropagateException(Exception data, string source);
+    void PropagateException(Exception exception, string source);
 }

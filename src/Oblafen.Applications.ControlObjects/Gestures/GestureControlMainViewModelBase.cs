@@ -82,7 +82,7 @@ public abstract class GestureControlMainViewModelBase : DisposableViewModelBase,
         {
             // Duplicates are detected by the gesture's text form, so two gestures that print the
             // same are treated as one shortcut.
-            if ((gesture.Gesture != null) && !gestureStrings.Add(gesture.GestureString!))
+            if ((gesture.Gesture != null) && !gestureStrings.Add(gesture.GestureString))
             {
                 logger.ToastWarning("Registration of gesture failed.", $"Duplicate gesture detected: {gesture.Gesture}");
                 continue;
