@@ -7,6 +7,6 @@ namespace Oblafen.Applications.Settings;
 /// </summary>
 public interface IJsonSettingService
 {
-	Dictionary<string, SettingValue> LoadSettingSection(string UserSettingsPath, string key);
-	void SaveSettingSection(string UserSettingsPath, string key, Dictionary<string, SettingValue> settings);
+	Dictionary<string, SettingValue> LoadSettingSection(string settingsPath, string key);
+	void SaveSettingSection(string settingsPath, string key, Dictionary<string, SettingValue> settings);
 }

@@ -34,11 +34,11 @@ public sealed class JsonSettingService : JsonService, IJsonSettingService
 		jsonSerializerOptions.Converters.Add(new SettingValueConverter());
 	}
 
-	public Dictionary<string, SettingValue> LoadSettingSection(string UserSettingsPath, string key)
+	public Dictionary<string, SettingValue> LoadSettingSection(string settingsPath, string key)
 	{
 		// A missing section yields an empty dictionary, but an unreadable or missing file throws
 		// to the caller.
-		var fullSettings = LoadJson<Dictionary<string, Dictionary<string, SettingValue>>>(UserSettingsPath);
+		var fullSettings = LoadJson<Dictionary<string, Dictionary<string, SettingValue>>>(settingsPath);
 		if (fullSettings.TryGetValue(key, out var settingsSection) == false)
 		{
 			return new Dictionary<string, SettingValue>();
@@ -47,14 +47,14 @@ public sealed class JsonSettingService : JsonService, IJsonSettingService
 		return settingsSection;
 	}
 
-	public void SaveSettingSection(string UserSettingsPath, string key, Dictionary<string, SettingValue> settings)
+	public void SaveSettingSection(string settingsPath, string key, Dictionary<string, SettingValue> settings)
 	{
         Dictionary<string, Dictionary<string, SettingValue>> fullSettings;
         try
         {
             // Only a missing file starts over from an empty set; a file that cannot be read fails
             // the save, so the other sections in that file are kept.
-            fullSettings = LoadJson<Dictionary<string, Dictionary<string, SettingValue>>>(UserSettingsPath);
+            fullSettings = LoadJson<Dictionary<string, Dictionary<string, SettingValue>>>(settingsPath);
         }
         catch (Exception e) when (e is FileNotFoundException or DirectoryNotFoundException)
         {
@@ -63,12 +63,12 @@ public sealed class JsonSettingService : JsonService, IJsonSettingService
 
         // Replaces the whole section; keys absent from the given settings are dropped.
         fullSettings[key] = settings;
-		SaveJson(fullSettings, UserSettingsPath);
+		SaveJson(fullSettings, settingsPath);
 	}
 
 	public override T LoadJson<T>(string fileName)
 	{
-		using (var i = tracer.Start("LoadJson"))
+		using (var span = tracer.Start("LoadJson"))
 		{
 			// A blocking wait; the permit is released in finally, including when the load throws.
 			_gate.Wait();
@@ -98,7 +98,7 @@ public sealed class JsonSettingService : JsonService, IJsonSettingService
 
 	public override async Task<T> LoadJsonAsync<T>(string fileName, CancellationToken cancellationToken)
 	{
-		using var i = tracer.Start("LoadJsonAsync");
+		using var span = tracer.Start("LoadJsonAsync");
 		// Cancellation while waiting throws before the permit is taken, so finally never releases
 		// a permit that was not acquired.
 		await _gate.WaitAsync(cancellationToken).ConfigureAwait(false);
@@ -125,7 +125,7 @@ public sealed class JsonSettingService : JsonService, IJsonSettingService
 
 	public override void SaveJson<T>(T obj, string fileName)
 	{
-		using (var i = tracer.Start("SaveJson"))
+		using (var span = tracer.Start("SaveJson"))
 		{
 			_gate.Wait();
 			try

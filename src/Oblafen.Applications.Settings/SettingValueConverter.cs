@@ -37,17 +37,17 @@ public class SettingValueConverter : JsonConverter<SettingValue>
             // The reads move to the first property name, then to its string value, which is the
             // type name.
             reader.Read(); 
-			reader.Read();  /// get setting type name
+			reader.Read();  // get setting type name
 			type = reader.GetString();
 			// Moves past the second property name onto the value token.
 			reader.Read();
-			reader.Read();  /// get setting value
+			reader.Read();  // get setting value
 
-			var type2 = GetTypeFromString(type);
+			var valueType = GetTypeFromString(type);
 
-			if (type2 != null)
+			if (valueType != null)
 			{
-				result = DeserializeObject(ref reader, type2, options);
+				result = DeserializeObject(ref reader, valueType, options);
 			}
 			else
 			{
@@ -115,10 +115,10 @@ public class SettingValueConverter : JsonConverter<SettingValue>
 		Assembly? assembly = null;
 		while (assembly is null)
 		{
-			var tempKey = assemblyString;
+			var previousAssemblyString = assemblyString;
 			assemblyString = RemoveLastPartOfString(assemblyString);
             // Stops once no dot remains, so the loop always ends.
-            if (assemblyString == tempKey)
+            if (assemblyString == previousAssemblyString)
             {
 				break;
             }

@@ -70,7 +70,7 @@ public sealed class SettingsService<TSetting> : ISettingsService<TSetting> where
 
 	public void Load()
 	{
-		using var Span = tracer.Start();
+		using var span = tracer.Start();
 		// Defaults load first so that the fallback in the catch block can copy them. An error
 		// reading the defaults file is not caught here.
 		LoadDefaults();
@@ -133,7 +133,7 @@ public sealed class SettingsService<TSetting> : ISettingsService<TSetting> where
 	{
 		string itemTypename = typeof(TValue).FullName ?? throw new ArgumentException("Unable to set type that's full name is set to null.");
 		// Null values throw, so a stored entry always holds a non-null value.
-		var sValue = value ?? throw new ArgumentNullException($"Setting value {value} cannot be null.");
+		_ = value ?? throw new ArgumentNullException($"Setting value {value} cannot be null.");
 		if (settings.ContainsKey(key))
 		{
 			settings[key] = new SettingValue(itemTypename, value);
@@ -172,7 +172,7 @@ public sealed class SettingsService<TSetting> : ISettingsService<TSetting> where
 
 	private void InitializeDefaultSettings()
 	{
-		using var scoper = tracer.Start();
+		using var span = tracer.Start();
 
 		// Copies the dictionary only, so the SettingValue instances are shared with the defaults.
 		settingsStorage = new Dictionary<string, SettingValue>(defaultSettingsStorage);
@@ -181,7 +181,7 @@ public sealed class SettingsService<TSetting> : ISettingsService<TSetting> where
 
 	private void LoadDefaults()
 	{
-		using var Span = tracer.Start();
+		using var span = tracer.Start();
 		var sectionKey = typeof(TSetting).FullName ?? typeof(TSetting).Name;
 		defaultSettingsStorage = jsonService.LoadSettingSection(appInfo.DefaultSettingsPath, sectionKey);
 
