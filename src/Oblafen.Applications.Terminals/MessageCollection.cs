@@ -9,7 +9,7 @@ namespace Oblafen.Applications.Terminals {
     public class MessageCollection<TMessage> : IMessageCollection<TMessage> where TMessage : IMessage {
         #region Fields
 
-        private readonly Subject<TMessage> messages = new Subject<TMessage>();
+        private readonly Subject<TMessage> messageSubject = new Subject<TMessage>();
 
         #endregion
 
@@ -29,7 +29,7 @@ namespace Oblafen.Applications.Terminals {
             lock (Messages) {
                 Messages.Add(message);
             }
-            messages.OnNext(message);
+            messageSubject.OnNext(message);
         }
 
         public void ClearMessages() {
@@ -38,7 +38,7 @@ namespace Oblafen.Applications.Terminals {
             }
         }
 
-        public IDisposable Subscribe(IObserver<TMessage> observer) => messages.Subscribe(observer);
+        public IDisposable Subscribe(IObserver<TMessage> observer) => messageSubject.Subscribe(observer);
 
         #endregion
     }
