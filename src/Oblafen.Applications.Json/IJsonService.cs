@@ -26,5 +26,5 @@ public interface IJsonService {
   /// <summary>
   /// Writes one file per object, named after its Name.
   /// </summary>
-  void SaveJsonFiles<T>(IEnumerable<T> jsons, string folder, string extension) where T : IName;
+  void SaveJsonFiles<T>(IEnumerable<T> namedObjects, string folder, string extension) where T : IName;
 }
