@@ -44,10 +44,10 @@ namespace Oblafen.Ftdi
             // The CBus bit-mode mask carries both halves in one byte. The directions supply one
             // nibble and the values the other, so the two are ORed rather than sent as separate
             // calls.
-            byte dv = (byte)(directions.ToByte() | values.ToByte());
+            byte mask = (byte)(directions.ToByte() | values.ToByte());
             // The combined byte is passed as the mask, not as the mode. The mode argument is
             // always BitMode.CbusBitBang.
-            FtdiException.ThrowIfError(FtdiNativeMethods.SetBitMode(handle, dv, (byte)BitMode.CbusBitBang));
+            FtdiException.ThrowIfError(FtdiNativeMethods.SetBitMode(handle, mask, (byte)BitMode.CbusBitBang));
         }
 
         /// <summary>
@@ -110,9 +110,9 @@ namespace Oblafen.Ftdi
         /// </summary>
         public static uint BytesInRxQueue(this FtdiHandle handle)
         {
-            uint evtStatus = 0;
-            FtdiException.ThrowIfError(FtdiNativeMethods.GetQueueStatus(handle, ref evtStatus));
-            return evtStatus;
+            uint amountInRxQueue = 0;
+            FtdiException.ThrowIfError(FtdiNativeMethods.GetQueueStatus(handle, ref amountInRxQueue));
+            return amountInRxQueue;
         }
 
         /// <summary>
@@ -234,12 +234,12 @@ namespace Oblafen.Ftdi
         {
             // Only the low four bits of each argument are used, so any higher bits are discarded.
             // Example: direction 0x1F and value 0x23 become 0xF and 0x3.
-            int by = direction & 15;
-            int i = value & 15;
+            int directionNibble = direction & 15;
+            int valueNibble = value & 15;
             // Direction goes in the upper nibble and value in the lower. Example: direction 0b0101
             // with value 0b0001 gives mask 0x51.
-            int mode = by << 4 | i;
-            FtdiException.ThrowIfError(FtdiNativeMethods.SetBitMode(handle, (byte)mode, (byte)BitMode.CbusBitBang));
+            int mask = directionNibble << 4 | valueNibble;
+            FtdiException.ThrowIfError(FtdiNativeMethods.SetBitMode(handle, (byte)mask, (byte)BitMode.CbusBitBang));
         }
 
 
@@ -421,23 +421,23 @@ namespace Oblafen.Ftdi
             var serialNumBuffer = new byte[16];
             var descriptionBuffer = new byte[64];
 
-            IntPtr handle = IntPtr.Zero;
+            IntPtr dummy = IntPtr.Zero;
 
             // The result is kept rather than thrown at once. The buffers are still converted
             // before the status check, so a failure throws only after trimming.
             Status result = FtdiNativeMethods.GetDeviceInfo(ftHandle, ref deviceType,
-                ref id, serialNumBuffer, descriptionBuffer, handle);
+                ref id, serialNumBuffer, descriptionBuffer, dummy);
 
             // The raw type code is cast without validation. An unknown code yields an unnamed enum
             // value.
             var type = (DeviceType)deviceType;
 
             //Had to marshal these manually due to poor use of API.
-            string serialNumberS = GetStringTrimmed(serialNumBuffer);
-            string descriptionS = GetStringTrimmed(descriptionBuffer);
+            string serialNumber = GetStringTrimmed(serialNumBuffer);
+            string description = GetStringTrimmed(descriptionBuffer);
 
             FtdiException.ThrowIfError(result);
-            return new DataTypes.DeviceInfo((DeviceFlags)flags, type, id, locationId, serialNumberS, descriptionS);
+            return new DataTypes.DeviceInfo((DeviceFlags)flags, type, id, locationId, serialNumber, description);
         }
 
         public static DataTypes.DeviceInfo GetDeviceInfoDetail(uint index)
@@ -637,11 +637,11 @@ namespace Oblafen.Ftdi
         /// <returns><see cref="LineStatus"/></returns>
         public static LineStatus GetLineStatus(this FtdiHandle handle)
         {
-            uint evtStatus = 0;
-            FtdiException.ThrowIfError(FtdiNativeMethods.GetModemStatus(handle, ref evtStatus));
+            uint modemStatus = 0;
+            FtdiException.ThrowIfError(FtdiNativeMethods.GetModemStatus(handle, ref modemStatus));
             // LineStatus and ModemStatus wrap the same modem status value. They differ only in how
             // their types interpret the flags.
-            return new LineStatus((StatusFlags)evtStatus);
+            return new LineStatus((StatusFlags)modemStatus);
         }
 
         /// <summary>
@@ -650,9 +650,9 @@ namespace Oblafen.Ftdi
         /// <returns>DataTypes.ModemStatus.</returns>
         public static ModemStatus GetModemStatus(this FtdiHandle handle)
         {
-            uint evtStatus = 0;
-            FtdiException.ThrowIfError(FtdiNativeMethods.GetModemStatus(handle, ref evtStatus));
-            return new ModemStatus((StatusFlags)evtStatus);
+            uint modemStatus = 0;
+            FtdiException.ThrowIfError(FtdiNativeMethods.GetModemStatus(handle, ref modemStatus));
+            return new ModemStatus((StatusFlags)modemStatus);
         }
 
         /// <summary>
@@ -661,10 +661,10 @@ namespace Oblafen.Ftdi
         public static uint GetRxQueueSize(this FtdiHandle handle)
         {
             // This is the same query as BytesInRxQueue and returns the same count.
-            uint evtStatus = 0;
-            FtdiException.ThrowIfError(FtdiNativeMethods.GetQueueStatus(handle, ref evtStatus));
+            uint amountInRxQueue = 0;
+            FtdiException.ThrowIfError(FtdiNativeMethods.GetQueueStatus(handle, ref amountInRxQueue));
 
-            return evtStatus;
+            return amountInRxQueue;
         }
 
         /// <summary>
