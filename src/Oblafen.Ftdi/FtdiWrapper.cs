@@ -463,7 +463,6 @@ namespace Oblafen.Ftdi
                     $"Index must be in range 0 - {numDevs - 1}");
             }
 
-            uint devIndex = index;
             uint flags = 0;
             // This is only an initial value. The driver overwrites it through the ref argument.
             var type = DeviceType.FT232BorFT245B;
@@ -472,7 +471,7 @@ namespace Oblafen.Ftdi
             var serialNumber = new byte[16];
             var description = new byte[64];
             IntPtr handle = IntPtr.Zero;
-            FtdiException.ThrowIfError(FtdiNativeMethods.GetDeviceInfoDetail(devIndex, ref flags, ref type, ref id,
+            FtdiException.ThrowIfError(FtdiNativeMethods.GetDeviceInfoDetail(index, ref flags, ref type, ref id,
                 ref locId, serialNumber, description, ref handle));
             return new DataTypes.DeviceInfo((DeviceFlags)flags, type, id, locId, GetStringTrimmed(serialNumber),
                 GetStringTrimmed(description));
@@ -495,10 +494,10 @@ namespace Oblafen.Ftdi
             FtdiException.ThrowIfError(FtdiNativeMethods.GetDriverVersion(ftHandle, ref versionNumber));
             // The version is packed as one byte per part in bits 16-23, 8-15 and 0-7. Example:
             // 0x00021204 gives 2.18.4. The top byte is ignored.
-            var major = (uint)((versionNumber & 0x00FF0000) >> 16);
+            var major = (int)((versionNumber & 0x00FF0000) >> 16);
             var minor = (int)((versionNumber & 0x0000FF00) >> 8);
             var build = (int)(versionNumber & 0x000000FF);
-            return new Version((int)major, minor, build);
+            return new Version(major, minor, build);
         }
 
         /// <summary>
@@ -510,10 +509,10 @@ namespace Oblafen.Ftdi
             FtdiException.ThrowIfError(FtdiNativeMethods.GetLibraryVersion(ref versionNumber));
             // This uses the same byte packing as GetDriverVersion. Example: 0x00030115 gives
             // 3.1.21.
-            var major = (uint)((versionNumber & 0x00FF0000) >> 16);
+            var major = (int)((versionNumber & 0x00FF0000) >> 16);
             var minor = (int)((versionNumber & 0x0000FF00) >> 8);
             var build = (int)(versionNumber & 0x000000FF);
-            return new Version((int)major, minor, build);
+            return new Version(major, minor, build);
         }
 
         /// <summary>
