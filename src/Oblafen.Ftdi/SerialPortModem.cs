@@ -124,9 +124,9 @@ namespace Oblafen.Ftdi
         /// </summary>
         public string ReadTo(string value)
         {
-            StringBuilder temp = new();
+            StringBuilder received = new();
 
-            char lastReadChar = value[^1];
+            char lastValueChar = value[^1];
             while (true)
             {
                 if (eventThreadCancelationToken.IsCancellationRequested)
@@ -140,20 +140,20 @@ namespace Oblafen.Ftdi
                     continue;
                 }
 
-                var readchar = (char)ReadByte();
+                var readChar = (char)ReadByte();
 
-                temp.Append(readchar);
+                received.Append(readChar);
 
-                if (readchar == lastReadChar)
+                if (readChar == lastValueChar)
                 {
-                    if (temp.Length >= value.Length)
+                    if (received.Length >= value.Length)
                     {
                         bool found = true;
                         // The last char already matched, so comparison starts one further back.
                         // Example: with value "\r\n", the second-to-last char is compared next.
                         for (int i = 2; i <= value.Length; i++)
                         {
-                            if (value[^i] != temp[^i])
+                            if (value[^i] != received[^i])
                             {
                                 found = false;
                                 break;
@@ -168,7 +168,7 @@ namespace Oblafen.Ftdi
             }
 
             // Strips the terminator. Example: "OK\r\n" has length 4, minus 2, giving "OK".
-            return temp.ToString(0, temp.Length - value.Length);
+            return received.ToString(0, received.Length - value.Length);
         }
 
         /// <summary>
