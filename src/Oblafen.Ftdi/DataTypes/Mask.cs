@@ -5,35 +5,35 @@ namespace Oblafen.Ftdi.DataTypes;
 /// </summary>
 public struct Mask
 {
-  Direction da;
-  Direction db; 
-  Direction dc; 
-  Direction dd; 
-  Direction de; 
-  Direction df; 
-  Direction dg; 
-  Direction dh;
+  Direction pin0Direction;
+  Direction pin1Direction; 
+  Direction pin2Direction; 
+  Direction pin3Direction; 
+  Direction pin4Direction; 
+  Direction pin5Direction; 
+  Direction pin6Direction; 
+  Direction pin7Direction;
 
   public Mask(Direction pin0, Direction pin1, Direction pin2, Direction pin3, Direction pin4, Direction pin5, Direction pin6, Direction pin7)
   {
-    da = pin0;
-    db = pin1;
-    dc = pin2;
-    dd = pin3;
-    de = pin4;
-    df = pin5;
-    dg = pin6;
-    dh = pin7;
+    pin0Direction = pin0;
+    pin1Direction = pin1;
+    pin2Direction = pin2;
+    pin3Direction = pin3;
+    pin4Direction = pin4;
+    pin5Direction = pin5;
+    pin6Direction = pin6;
+    pin7Direction = pin7;
   }
 
-  public Direction Pin0 { readonly get => da; set=>da=value; }
-  public Direction Pin1 { readonly get => db; set=>db=value; }
-  public Direction Pin2 { readonly get => dc; set=>dc=value; }
-  public Direction Pin3 { readonly get => dd; set=>dd=value; }
-  public Direction Pin4 { readonly get => de; set=>de=value; }
-  public Direction Pin5 { readonly get => df; set=>df=value; }
-  public Direction Pin6 { readonly get => dg; set=>dg=value; }
-  public Direction Pin7 { readonly get => dh; set=>dh=value; }
+  public Direction Pin0 { readonly get => pin0Direction; set=>pin0Direction=value; }
+  public Direction Pin1 { readonly get => pin1Direction; set=>pin1Direction=value; }
+  public Direction Pin2 { readonly get => pin2Direction; set=>pin2Direction=value; }
+  public Direction Pin3 { readonly get => pin3Direction; set=>pin3Direction=value; }
+  public Direction Pin4 { readonly get => pin4Direction; set=>pin4Direction=value; }
+  public Direction Pin5 { readonly get => pin5Direction; set=>pin5Direction=value; }
+  public Direction Pin6 { readonly get => pin6Direction; set=>pin6Direction=value; }
+  public Direction Pin7 { readonly get => pin7Direction; set=>pin7Direction=value; }
 
   public static Mask AllInputs() => new Mask(Direction.Input, Direction.Input, Direction.Input, Direction.Input, Direction.Input, Direction.Input, Direction.Input, Direction.Input);
   public static Mask AllOutputs() => new Mask(Direction.Output, Direction.Output, Direction.Output, Direction.Output, Direction.Output, Direction.Output, Direction.Output, Direction.Output);
@@ -43,8 +43,8 @@ public struct Mask
   /// example, 0x81 makes Pin0 and Pin7 outputs and leaves the rest as inputs.
   /// </summary>
   public static Mask FromByte(byte mask) => new Mask(
-    (Direction)((byte)(mask & 0x01)), (Direction)((byte)((mask >> 1) & 0x01)), (Direction)((byte)((mask >> 2) & 0x01)), (Direction)((byte)((mask >> 3) & 0x01)),
-    (Direction)((byte)((mask >> 4) & 0x01)), (Direction)((byte)((mask >> 5) & 0x01)), (Direction)((byte)((mask >> 6) & 0x01)), (Direction)((byte)((mask >> 7) & 0x01))
+    (Direction)(mask & 0x01), (Direction)((mask >> 1) & 0x01), (Direction)((mask >> 2) & 0x01), (Direction)((mask >> 3) & 0x01),
+    (Direction)((mask >> 4) & 0x01), (Direction)((mask >> 5) & 0x01), (Direction)((mask >> 6) & 0x01), (Direction)((mask >> 7) & 0x01)
   );
 
   /// <summary>
