@@ -11,10 +11,10 @@ namespace Oblafen.Ftdi.DataTypes
 		public LineStatus(StatusFlags status)
 		{
 			// HasFlag is true only when every bit of the flag is present in status.
-			this.BreakInterrupt = ((Enum)status).HasFlag(Ftdi.DataTypes.StatusFlags.BreakInterrupt);
-			this.FramingError = ((Enum)status).HasFlag(Ftdi.DataTypes.StatusFlags.FramingError);
-			this.OverrunError = ((Enum)status).HasFlag(Ftdi.DataTypes.StatusFlags.OverrunError);
-			this.ParityError = ((Enum)status).HasFlag(Ftdi.DataTypes.StatusFlags.ParityError);
+			this.BreakInterrupt = status.HasFlag(StatusFlags.BreakInterrupt);
+			this.FramingError = status.HasFlag(StatusFlags.FramingError);
+			this.OverrunError = status.HasFlag(StatusFlags.OverrunError);
+			this.ParityError = status.HasFlag(StatusFlags.ParityError);
 		}
 
 		#endregion Constructors
