@@ -9,17 +9,17 @@ public readonly struct DeviceInfo
 	#region Constructors
 
 	/// <summary>
-	/// The iD and locId arguments become VendorAndProductId and PhysicalLocationIdentifier, so the
+	/// The id and locId arguments become VendorAndProductId and PhysicalLocationIdentifier, so the
 	/// names change here.
 	/// </summary>
-	public DeviceInfo(DeviceFlags flags, DeviceType type, uint iD, uint locId, string serialNumber, string description)
+	public DeviceInfo(DeviceFlags flags, DeviceType type, uint id, uint locId, string serialNumber, string description)
 	{
 		this.Description = description;
 		this.Flags = flags;
 		this.PhysicalLocationIdentifier = locId;
 		this.SerialNumber = serialNumber;
 		this.Type = type;
-		this.VendorAndProductId = iD;
+		this.VendorAndProductId = id;
 	}
 
 	#endregion Constructors
