@@ -4,7 +4,7 @@ using Oblafen.Ftdi.DataTypes;
 namespace Oblafen.Ftdi.Settings
 {
     /// <summary>
-    /// Settings for a null modem connection of an <see cref="SerialPortFtdi"/>. 
+    /// Settings for a null modem connection of a <see cref="SerialPortModem"/>. 
     /// </summary>
     public partial class NullModemSettings : INullModemSettings
     {
@@ -58,7 +58,7 @@ namespace Oblafen.Ftdi.Settings
     }
 
     /// <summary>
-    /// Settings for a null modem connection of an <see cref="SerialPortFtdi"/> including CBus settings. 
+    /// Settings for a null modem connection of a <see cref="SerialPortWithCBus"/> including CBus settings. 
     /// </summary>
     public partial class NullModemWithCBusSettings : NullModemSettings, INullModemWithCBusSettings
     {
@@ -96,7 +96,7 @@ namespace Oblafen.Ftdi.Settings
     }
 
     /// <summary>
-    /// Settings for an <see cref="SerialPortFtdi"/>.
+    /// Settings for a <see cref="SerialPortWithHandshakes"/>.
     /// </summary>
     public partial class SerialPortSettings : NullModemSettings, ISerialPortSettings
     {
@@ -134,7 +134,7 @@ namespace Oblafen.Ftdi.Settings
     }
 
     /// <summary>
-    /// Settings for an <see cref="SerialPortFtdi"/> including CBus settings.
+    /// Settings for a <see cref="SerialPortWithHandshakesAndCBus"/> including CBus settings.
     /// </summary>
     public partial class SerialPortWithCBusSettings : SerialPortSettings, ISerialPortWithCBusSettings
     {
