@@ -6,7 +6,7 @@ namespace Oblafen.Ftdi
 {
     /// <summary>
     /// This is a private class for use by .NET wrapper.
-    /// Mehtods are declared and not exposed externally.
+    /// Methods are declared and not exposed externally.
     /// Refer to FTD2XX.h Header File for full documentation.
     /// </summary>
     public static partial class FtdiNativeMethodsX64
@@ -16,7 +16,7 @@ namespace Oblafen.Ftdi
         /// </summary>
         private const String DllName = "ftd2xx64.dll";
 
-        #region FT Mehods
+        #region FT Methods
 
         /// <summary>
         /// Close an open device.
