@@ -80,8 +80,8 @@ public class CoreTests
     {
         string folder = Directory.CreateTempSubdirectory().FullName;
         string file = Path.Combine(folder, "entries.json");
-        var settings = DispatchProxy.Create<ISettingsService, Issue6Tests.Stub>();
-        ((Issue6Tests.Stub)(object)settings).Handler = (_, _) => Path.Combine(folder, "Settings.json");
+        var settings = DispatchProxy.Create<ISettingsService, LineReaderAndDashboardTests.Stub>();
+        ((LineReaderAndDashboardTests.Stub)(object)settings).Handler = (_, _) => Path.Combine(folder, "Settings.json");
         try
         {
             File.WriteAllText(file, """[ { "N": 1 }, """);
@@ -99,7 +99,7 @@ public class CoreTests
     [Fact]
     public void AReceivingCollectionWithoutASettingsFolderLooksInTheFolderOfTheUserConfiguration()
     {
-        var settings = DispatchProxy.Create<ISettingsService, Issue6Tests.Stub>();
+        var settings = DispatchProxy.Create<ISettingsService, LineReaderAndDashboardTests.Stub>();
         string userConfig = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoaming).FilePath;
         var queue = new QueueLogger(50);
         LoggerFactory.AddLogger(queue);

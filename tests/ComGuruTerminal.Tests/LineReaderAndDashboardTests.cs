@@ -11,7 +11,7 @@ using TerminalCommons.Objects;
 namespace ComGuruTerminal.Tests;
 
 [Collection("Log")]
-public class Issue6Tests
+public class LineReaderAndDashboardTests
 {
     public class Stub : DispatchProxy
     {
