@@ -50,7 +50,7 @@ public sealed class DeviceManager : IDeviceManager
     public bool DTR { get => device.DTR; set => device.DTR = value; }
     public bool RTS { get => device.RTS; set => device.RTS = value; }
     public bool DTREnabled => IsConnected;
-    public bool RSTEnabled => IsConnected && device.Handshaking is Handshake.None or Handshake.XOnXOff;
+    public bool RTSEnabled => IsConnected && device.Handshaking is Handshake.None or Handshake.XOnXOff;
     public Handshake Handshaking => device.Handshaking;
     public bool IsConnected { get; private set; }
     public bool VirtualDeviceConnected => IsConnected && device is VirtualDevice;

@@ -25,7 +25,7 @@ public interface IDeviceManager : ISendingDevice<string>, IMessageCollection<Mes
     /// <summary>DTR may be toggled.</summary>
     bool DTREnabled { get; }
     /// <summary>RTS may be toggled: the handshake does not drive it.</summary>
-    bool RSTEnabled { get; }
+    bool RTSEnabled { get; }
     /// <summary>Handshake of the connected device.</summary>
     Handshake Handshaking { get; }
     /// <summary>A device is open.</summary>

@@ -43,7 +43,7 @@ namespace ComGuruTerminal.VirtualDevices
         /// <inheritdoc/>
         public bool RI => false;
         /// <inheritdoc/>
-        public bool RSTEnabled => false;
+        public bool RTSEnabled => false;
         /// <inheritdoc/>
         public bool RTS
         {
