@@ -37,7 +37,7 @@ public class LineReaderAndDashboardTests
             using var reader = new LineReader(file);
             Assert.Equal(0, reader.ActualLine.LineNumber);
             Assert.Equal("first", reader.NextLine().Text);
-            Assert.Throws<InvalidDataException>(() => reader.NextLineNoneEmptyLine());
+            Assert.Throws<InvalidDataException>(() => reader.NextNonEmptyLine());
             Line third = reader.NextLine();
             Assert.Equal((3, "third"), (third.LineNumber, third.Text));
             Assert.Throws<EndOfStreamException>(() => reader.NextLine());

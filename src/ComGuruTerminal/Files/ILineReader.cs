@@ -9,7 +9,7 @@ namespace ComGuruTerminal.Files
     {
         Line NextLine();
 
-        Line NextLineNoneEmptyLine();
+        Line NextNonEmptyLine();
 
         Line ActualLine { get; }
     }

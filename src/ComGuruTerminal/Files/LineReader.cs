@@ -63,7 +63,7 @@ namespace ComGuruTerminal.Files
         /// Same as NextLine, but a blank or whitespace-only line throws InvalidDataException with
         /// its number.
         /// </summary>
-        public Line NextLineNoneEmptyLine()
+        public Line NextNonEmptyLine()
         {
             line = reader.ReadLine() ?? throw new EndOfStreamException();
             lineNumber++;

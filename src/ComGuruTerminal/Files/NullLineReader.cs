@@ -17,7 +17,7 @@ namespace ComGuruTerminal.Files
             throw new NotImplementedException("NullLineReader cannot pass next line.");
         }
 
-        public Line NextLineNoneEmptyLine()
+        public Line NextNonEmptyLine()
         {
             throw new NotImplementedException("NullLineReader cannot pass next line.");
         }
