@@ -21,9 +21,9 @@ namespace ComGuruTerminal.Files
 
         IList<FilePlayer> ICollectionService<FilePlayer>.Items => base.Items;
 
-        void ICollectionService<FilePlayer>.Add(FilePlayer timer)
+        void ICollectionService<FilePlayer>.Add(FilePlayer filePlayer)
         {
-            base.Add(timer);
+            base.Add(filePlayer);
         }
 
         FilePlayer ICollectionService<FilePlayer>.Last()
@@ -31,9 +31,9 @@ namespace ComGuruTerminal.Files
             return base.Last();
         }
 
-        void ICollectionService<FilePlayer>.Remove(FilePlayer timer)
+        void ICollectionService<FilePlayer>.Remove(FilePlayer filePlayer)
         {
-            base.Remove(timer);
+            base.Remove(filePlayer);
         }
 
         /// <summary>

@@ -14,8 +14,8 @@ namespace ComGuruTerminal.Files
     /// </summary>
     public sealed class FilePlayerViewModel : SendingTileCollectionViewModel<string, IFilePlayerService, FilePlayer, Message>, IAutoConfigurable
     {
-        public FilePlayerViewModel(IDeviceManager deviceManager, IFilePlayerService timerService, IMessageViewSettings settings)
-            :base(timerService, deviceManager, settings)
+        public FilePlayerViewModel(IDeviceManager deviceManager, IFilePlayerService filePlayerService, IMessageViewSettings settings)
+            :base(filePlayerService, deviceManager, settings)
         {
         }
 

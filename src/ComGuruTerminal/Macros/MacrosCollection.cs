@@ -29,9 +29,9 @@ namespace ComGuruTerminal.Macros
         /// </summary>
         IList<Macro> ICollectionService<Macro>.Items => base.Items;
 
-        void ICollectionService<Macro>.Add(Macro timer)
+        void ICollectionService<Macro>.Add(Macro macro)
         {
-            base.Add(timer);
+            base.Add(macro);
         }
 
         Macro ICollectionService<Macro>.Last()
@@ -39,9 +39,9 @@ namespace ComGuruTerminal.Macros
             return base.Last();
         }
 
-        void ICollectionService<Macro>.Remove(Macro timer)
+        void ICollectionService<Macro>.Remove(Macro macro)
         {
-            base.Remove(timer);
+            base.Remove(macro);
         }
         IEnumerable<IGesture> IGestureController.Gestures => base.Gestures;
 

@@ -56,7 +56,7 @@ public sealed class AutoResponseCollection : SendingObjectCollection<string, Aut
     /// </summary>
     IList<AutoResponse> ICollectionService<AutoResponse>.Items => Items;
 
-    void ICollectionService<AutoResponse>.Add(AutoResponse timer) => Add(timer);
+    void ICollectionService<AutoResponse>.Add(AutoResponse response) => Add(response);
     AutoResponse ICollectionService<AutoResponse>.Last() => Last();
-    void ICollectionService<AutoResponse>.Remove(AutoResponse timer) => Remove(timer);
+    void ICollectionService<AutoResponse>.Remove(AutoResponse response) => Remove(response);
 }

@@ -23,7 +23,7 @@ public sealed class AutoResponseViewModel : SendingTileCollectionViewModel<strin
     /// The response service supplies the items. The device manager and settings are passed through
     /// to the base class.
     /// </summary>
-    public AutoResponseViewModel(IDeviceManager deviceManager, IResponseService timerService, IMessageViewSettings settings) : base(timerService, deviceManager, settings)
+    public AutoResponseViewModel(IDeviceManager deviceManager, IResponseService responseService, IMessageViewSettings settings) : base(responseService, deviceManager, settings)
     {
     }
 }

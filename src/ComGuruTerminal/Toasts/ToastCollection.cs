@@ -62,11 +62,11 @@ public sealed class ToastCollection
     /// </summary>
     System.Collections.Generic.IList<Toast> ICollectionService<Toast>.Items => Items;
 
-    void ICollectionService<Toast>.Add(Toast timer) => Add(timer);
+    void ICollectionService<Toast>.Add(Toast toast) => Add(toast);
 
     Toast ICollectionService<Toast>.Last() => Last();
 
-    void ICollectionService<Toast>.Remove(Toast timer) => Remove(timer);
+    void ICollectionService<Toast>.Remove(Toast toast) => Remove(toast);
 
     #endregion
 }

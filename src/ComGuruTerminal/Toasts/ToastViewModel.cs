@@ -22,9 +22,8 @@ public sealed class ToastViewModel : SendingTileCollectionViewModel<string, IToa
         ];
 
     /// <summary>
-    /// The parameter name says timer, but it holds the toast service; the base expects the service
-    /// first.
+    /// The base expects the toast service first.
     /// </summary>
-    public ToastViewModel(IDeviceManager deviceManager, IToastService timerService, IMessageViewSettings settings)
-        : base(timerService, deviceManager, settings) { }
+    public ToastViewModel(IDeviceManager deviceManager, IToastService toastService, IMessageViewSettings settings)
+        : base(toastService, deviceManager, settings) { }
 }
