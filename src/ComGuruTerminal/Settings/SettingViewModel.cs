@@ -46,7 +46,7 @@ public sealed class SettingViewModel : SettingViewModelBase
     /// Raises the change notification even when the dialog is cancelled, so the bound list is
     /// refreshed either way.
     /// </summary>
-    private void AddValueImplementaion()
+    private void AddValueImplementation()
     {
         AddBaudRateInputBox inputBox = new();
 
@@ -69,7 +69,7 @@ public sealed class SettingViewModel : SettingViewModelBase
     /// Zips the whole configuration folder into one .comgts archive. Failures are shown as a toast
     /// and are not rethrown.
     /// </summary>
-    private void ExportApplicationSettingsImplementaion()
+    private void ExportApplicationSettingsImplementation()
     {
         using SaveFileDialog saveFileDialog = new()
         {
@@ -223,8 +223,8 @@ public sealed class SettingViewModel : SettingViewModelBase
 
         // Export and import stay available while connected. Only the baud-rate edits depend on
         // SettingsEnabled.
-        addValue = LazyCommandFactory.Create(AddValueImplementaion, (obj) => SettingsEnabled);
-        exportApplicationSettings = LazyCommandFactory.Create(ExportApplicationSettingsImplementaion, (o) => true);
+        addValue = LazyCommandFactory.Create(AddValueImplementation, (obj) => SettingsEnabled);
+        exportApplicationSettings = LazyCommandFactory.Create(ExportApplicationSettingsImplementation, (o) => true);
         importApplicationSettings = LazyCommandFactory.Create(ImportApplicationSettingsImplementation, (o) => true);
         removeValue = LazyCommandFactory.Create(RemoveValueImplementation, (obj) => SettingsEnabled && Settings.BaudRates.Count > 1);
         selectTracePath = LazyCommandFactory.Create(SelectTracePathImplementation);

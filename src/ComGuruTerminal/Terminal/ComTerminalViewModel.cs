@@ -86,7 +86,7 @@ public class ComTerminalViewModel : TerminalViewModel<Message>, IAutoConfigurabl
     /// <summary>
     /// The view is refreshed after the store is cleared so the list empties at once.
     /// </summary>
-    private void ClearMessagesImplementatio()
+    private void ClearMessagesImplementation()
     {
         devices.ClearMessages();
         RaisePropertyChange(nameof(Messages));
@@ -157,7 +157,7 @@ public class ComTerminalViewModel : TerminalViewModel<Message>, IAutoConfigurabl
         dtrCommand = LazyCommandFactory.Create(DTRCommandImplementation, obj => DTRCommandCanExecute);
         rtsCommand = LazyCommandFactory.Create(RTSCommandImplementation, obj => RTSCommandCanExecute);
         // Clearing is allowed only when there are messages to clear.
-        clearMessagesCommand = LazyCommandFactory.Create(ClearMessagesImplementatio, obj => TerminalMessages.Any());
+        clearMessagesCommand = LazyCommandFactory.Create(ClearMessagesImplementation, obj => TerminalMessages.Any());
     }
 
     private void DeviceManager_StatusChanged(DeviceStatus status)
