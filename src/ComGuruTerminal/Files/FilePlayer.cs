@@ -26,10 +26,10 @@ namespace ComGuruTerminal.Files
             loadFile = LazyCommandFactory.Create(LoadFileImplementation);
             // Restart is enabled only while a file is part-way through; at end of file or before
             // the first line it is disabled.
-            restart = LazyCommandFactory.Create(RestartImplementation, obj => !ReachedEndOfFile);
+            restart = LazyCommandFactory.Create(RestartImplementation, _ => !ReachedEndOfFile);
             // The editor command needs a non-empty path that exists on disk at query time.
             openFileInEditor = LazyCommandFactory.Create(OpenFileInEditorImplementation,
-                obj => !string.IsNullOrEmpty(path) && File.Exists(path));
+                _ => !string.IsNullOrEmpty(path) && File.Exists(path));
         }
 
         private readonly Lazy<ICommand> loadFile;

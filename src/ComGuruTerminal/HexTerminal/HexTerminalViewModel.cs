@@ -23,7 +23,7 @@ namespace ComGuruTerminal.HexTerminal
         {
             // Sending is allowed only while a device is connected; the check runs each time the
             // command state is queried.
-            sendCommand = LazyCommandFactory.Create(SendData, obj => devices.IsConnected);
+            sendCommand = LazyCommandFactory.Create(SendData, _ => devices.IsConnected);
         }
 
         private readonly Lazy<ICommand> sendCommand;

@@ -26,7 +26,7 @@ public sealed class Macro : SendingObject<string>
         Command = command;
 
         // Command is read when the click runs, so later edits are what gets sent.
-        click = LazyCommandFactory.Create((obj) => SendData(Command));
+        click = LazyCommandFactory.Create(_ => SendData(Command));
     }
 
     public Macro() : this(string.Empty, string.Empty)

@@ -62,9 +62,9 @@ public sealed class Message : EventArgs, IMessage
 
         // The copy commands read the properties when they run, so they use the values assigned
         // below.
-        Commands.Add(new("Copy text", new RelayCommand((obj) => System.Windows.Clipboard.SetText(Text ?? string.Empty))));
-        Commands.Add(new("Copy hex", new RelayCommand((obj) => System.Windows.Clipboard.SetText(Hex))));
-        Commands.Add(new("Copy with meta data", new RelayCommand((obj) => System.Windows.Clipboard.SetText(ToString()))));
+        Commands.Add(new("Copy text", new RelayCommand(_ => System.Windows.Clipboard.SetText(Text ?? string.Empty))));
+        Commands.Add(new("Copy hex", new RelayCommand(_ => System.Windows.Clipboard.SetText(Hex))));
+        Commands.Add(new("Copy with meta data", new RelayCommand(_ => System.Windows.Clipboard.SetText(ToString()))));
 
         Text = text;
         Type = type;

@@ -223,10 +223,10 @@ public sealed class SettingViewModel : SettingViewModelBase
 
         // Export and import stay available while connected. Only the baud-rate edits depend on
         // SettingsEnabled.
-        addValue = LazyCommandFactory.Create(AddValueImplementation, (obj) => SettingsEnabled);
-        exportApplicationSettings = LazyCommandFactory.Create(ExportApplicationSettingsImplementation, (o) => true);
-        importApplicationSettings = LazyCommandFactory.Create(ImportApplicationSettingsImplementation, (o) => true);
-        removeValue = LazyCommandFactory.Create(RemoveValueImplementation, (obj) => SettingsEnabled && Settings.BaudRates.Count > 1);
+        addValue = LazyCommandFactory.Create(AddValueImplementation, _ => SettingsEnabled);
+        exportApplicationSettings = LazyCommandFactory.Create(ExportApplicationSettingsImplementation, _ => true);
+        importApplicationSettings = LazyCommandFactory.Create(ImportApplicationSettingsImplementation, _ => true);
+        removeValue = LazyCommandFactory.Create(RemoveValueImplementation, _ => SettingsEnabled && Settings.BaudRates.Count > 1);
         selectTracePath = LazyCommandFactory.Create(SelectTracePathImplementation);
 
         ContextCommands.Add(new("Add value", AddValue));

@@ -154,10 +154,10 @@ public class ComTerminalViewModel : TerminalViewModel<Message>, IAutoConfigurabl
         // Refreshes are posted to the UI dispatcher; Application.Current must exist when the
         // constructor runs.
         _refresher = new(Application.Current.Dispatcher, () => View);
-        dtrCommand = LazyCommandFactory.Create(DTRCommandImplementation, obj => DTRCommandCanExecute);
-        rtsCommand = LazyCommandFactory.Create(RTSCommandImplementation, obj => RTSCommandCanExecute);
+        dtrCommand = LazyCommandFactory.Create(DTRCommandImplementation, _ => DTRCommandCanExecute);
+        rtsCommand = LazyCommandFactory.Create(RTSCommandImplementation, _ => RTSCommandCanExecute);
         // Clearing is allowed only when there are messages to clear.
-        clearMessagesCommand = LazyCommandFactory.Create(ClearMessagesImplementation, obj => TerminalMessages.Any());
+        clearMessagesCommand = LazyCommandFactory.Create(ClearMessagesImplementation, _ => TerminalMessages.Any());
     }
 
     private void DeviceManager_StatusChanged(DeviceStatus status)
