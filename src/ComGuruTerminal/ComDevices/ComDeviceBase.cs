@@ -26,7 +26,7 @@ public abstract class ComDeviceBase
     /// This flag is only used in CarriageReturnLinefeed mode. It records that the previous
     /// character was a CR, so that a following LF completes the line.
     /// </summary>
-    bool DetectCR;
+    bool crSeen;
 
 #endregion
 
@@ -93,20 +93,20 @@ public abstract class ComDeviceBase
             case DataEndings.CRLF:
                 if (character == '\r')
                 {
-                    DetectCR = true;
+                    crSeen = true;
                 }
                 else if (character == '\n')
                 {
                     // A bare LF without a preceding CR does not end the line.
-                    if (DetectCR)
+                    if (crSeen)
                     {
                         DataReceived();
-                        DetectCR = false;
+                        crSeen = false;
                     }
                 }
                 else
                 {
-                    DetectCR = false;
+                    crSeen = false;
                 }
 
                 break;

@@ -62,11 +62,11 @@ public sealed class FtdiDevice : ComDeviceBase, IComDevice
         {
             // Each call rescans the attached FTDI devices. The serial number becomes the
             // configuration name that Open uses.
-            var ports = ((OblafenApplication)Application.Current).GetService<ComGuruSettings>().BaudRates;
+            var baudRates = ((OblafenApplication)Application.Current).GetService<ComGuruSettings>().BaudRates;
             var defaultBaudRate = ((OblafenApplication)Application.Current).GetService<ComGuruSettings>().DefaultBaudRate;
 
             return FtdiWrapper.AvailablePorts.Select(p =>
-                 new ComDeviceConfiguration(p.SerialNumber, ComDeviceType.FTDI, ports, defaultBaudRate));
+                 new ComDeviceConfiguration(p.SerialNumber, ComDeviceType.FTDI, baudRates, defaultBaudRate));
         }
     }
 
@@ -142,12 +142,12 @@ public sealed class FtdiDevice : ComDeviceBase, IComDevice
     {
         using var trace = tracing.Start(nameof(Open));
 
-        var par = configuration.Parity.ToParity();    
-        var stop = configuration.StopBits.ToStopBits();
-        var hand = configuration.Handshake.ToFlowControl();
-        var datBits = configuration.DataBits.ToDataBits();
+        var parity = configuration.Parity.ToParity();
+        var stopBits = configuration.StopBits.ToStopBits();
+        var flowControl = configuration.Handshake.ToFlowControl();
+        var dataBits = configuration.DataBits.ToDataBits();
         // 0x11 and 0x13 are passed as the flow-control characters.
-        var settings = new SerialPortSettings((uint)configuration.BaudRate, datBits, par, stop, hand, 0x11, 0x13,
+        var settings = new SerialPortSettings((uint)configuration.BaudRate, dataBits, parity, stopBits, flowControl, 0x11, 0x13,
             Encoding.ASCII, dataEnding.GetEnding(), false, false);
         Port = new FtdiSerialPortWithHandshakes(configuration.Name, settings);
         // The earlier subscriptions are replaced, not disposed, when Open is called again.
@@ -204,8 +204,7 @@ public sealed class FtdiDevice : ComDeviceBase, IComDevice
     {
         if (dataEnding == DataEndings.None)
         {
-            var byteArray = Port.ReadAllBytes();
-            data.AddRange(byteArray.Select(Convert.ToChar));
+            data.AddRange(Port.ReadAllBytes().Select(Convert.ToChar));
             DataReceived();
         }
         else

@@ -57,11 +57,11 @@ public sealed class SerialPortDevice : ComDeviceBase, IComDevice
     {
         get
         {
-            var ports = ((OblafenApplication)Application.Current).GetService<ComGuruSettings>().BaudRates;
+            var baudRates = ((OblafenApplication)Application.Current).GetService<ComGuruSettings>().BaudRates;
             var defaultBaudRate = ((OblafenApplication)Application.Current).GetService<ComGuruSettings>().DefaultBaudRate;
 
             return SerialPort.GetPortNames().Select(p =>
-                new ComDeviceConfiguration(p, ComDeviceType.SerialPort, ports, defaultBaudRate));
+                new ComDeviceConfiguration(p, ComDeviceType.SerialPort, baudRates, defaultBaudRate));
         }
     }
 
@@ -220,13 +220,12 @@ public sealed class SerialPortDevice : ComDeviceBase, IComDevice
         {
             while (!closing && SerialPort.BytesToRead > 0)
             {
-                var intch = SerialPort.ReadChar();
-                var ch = (char)intch;
-                data.Add(ch);
+                var character = SerialPort.ReadChar();
+                data.Add((char)character);
 
                 // Every character is passed on: an ending character ends the line, and in CR LF
                 // mode any other character between CR and LF breaks the pair.
-                DataEndingDetection(intch);
+                DataEndingDetection(character);
             }
         }
         catch (Exception) when (closing)
