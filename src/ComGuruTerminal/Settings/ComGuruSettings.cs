@@ -21,11 +21,11 @@ public sealed class ComGuruSettings : SettingsBase {
         get {
             // A missing or empty stored list is replaced by the defaults and written back, so the
             // first read also saves them.
-            var rate = Get<List<int>>(name: nameof(BaudRates));
-            if (rate is null || rate.Count == 0) {
+            var rates = Get<List<int>>(name: nameof(BaudRates));
+            if (rates is null || rates.Count == 0) {
                 // This default list starts at 110, which BaudRateValidationRule rejects because
                 // its minimum is 150.
-                rate = [
+                rates = [
                            110,
                            300,
                            600,
@@ -42,11 +42,11 @@ public sealed class ComGuruSettings : SettingsBase {
                            256000,
                            576000
                        ];
-                Set(value: rate,
+                Set(value: rates,
                     name:  nameof(BaudRates));
             }
 
-            return rate;
+            return rates;
         }
         set => Set(value: value,
                    name:  nameof(BaudRates));

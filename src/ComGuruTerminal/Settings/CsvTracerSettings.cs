@@ -25,11 +25,11 @@ public sealed class CsvTracerSettings : SettingsBase {
         // The getter falls back to the default folder when nothing is stored, and creates the
         // folder on every read, so it can throw for a path that cannot be created.
         get {
-            string filePath = Get<string>(name: nameof(LastCsvTraceFolderPath));
-            filePath = string.IsNullOrWhiteSpace(value: filePath) ? defaultPath : filePath;
-            CreatePathIfNotExists(path: filePath);
+            string folderPath = Get<string>(name: nameof(LastCsvTraceFolderPath));
+            folderPath = string.IsNullOrWhiteSpace(value: folderPath) ? defaultPath : folderPath;
+            CreatePathIfNotExists(path: folderPath);
 
-            return filePath;
+            return folderPath;
         }
         set => Set(value: value,
                    name:  nameof(LastCsvTraceFolderPath));

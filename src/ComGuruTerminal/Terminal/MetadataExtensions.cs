@@ -78,7 +78,7 @@ public static class MetadataExtensions {
         public StringBuilder AppendStartMessage(IEnumerable<IMessage> messages, bool condition) {
             if (condition) {
                 // Min throws on an empty sequence, so the start line needs at least one message.
-                sb.AppendLine($"Log started at {messages.Select(selector: Messages => Messages.Timestamp)
+                sb.AppendLine($"Log started at {messages.Select(selector: message => message.Timestamp)
                                                         .Min():yyyy-MM-dd HH:mm:ss.fff}")
                   .AppendLine($"Application: {System.Reflection.Assembly.GetEntryAssembly()
                                                                      ?.GetName()
@@ -94,7 +94,7 @@ public static class MetadataExtensions {
         public StringBuilder AppendEndMessage(IEnumerable<IMessage> messages, bool condition) {
             if (condition) {
                 sb.AppendLine(new string(c: '-', count: 50))
-                  .AppendLine($"Log ended at {messages.Select(selector: Messages => Messages.Timestamp)
+                  .AppendLine($"Log ended at {messages.Select(selector: message => message.Timestamp)
                                                       .Max():yyyy-MM-dd HH:mm:ss.fff}");
             }
 
