@@ -23,7 +23,7 @@ using ComGuruTerminal.Files;
 using ComGuruTerminal.Responses;
 using ComGuruTerminal.Dashboards;
 using ComGuruTerminal.Toasts;
-using Objects = Oblafen.Applications.ControlObjects.Gestures;
+using Gestures = Oblafen.Applications.ControlObjects.Gestures;
 using ComGuruTerminal.Terminal;
 using ComGuruTerminal.Tracers;
 using Oblafen.Applications.UsbNotifying;
@@ -59,7 +59,7 @@ namespace ComGuruTerminal
         internal static IServiceCollection RegisterLoggingAndTracingServices(this IServiceCollection services) => services
             .ConfigureLoggingServices()
             .ConfigureLogViewServices()
-            .AddSeqTraceProvider($"{nameof(ComGuruTerminal)}");
+            .AddSeqTraceProvider(nameof(ComGuruTerminal));
 
         internal static IServiceCollection RegisterInformationServices(this IServiceCollection services) => services
             .AddSingleton<IAboutService, AboutService>()
@@ -90,8 +90,8 @@ namespace ComGuruTerminal
             .AddTransient<FTDIDriversCheckService>();
 
         internal static IServiceCollection RegisterCollectionServices(this IServiceCollection services) => services
-            .AddSingleton<ITimerService, Objects.IGestureController, TimersCollection>()
-            .AddSingleton<IMacroService, Objects.IGestureController, MacrosCollection>()
+            .AddSingleton<ITimerService, Gestures.IGestureController, TimersCollection>()
+            .AddSingleton<IMacroService, Gestures.IGestureController, MacrosCollection>()
             .AddSingleton<IResponseService, AutoResponseCollection>()
             .AddSingleton<IToastService, ToastCollection>()
             .AddSingleton<IDashboardService, DashboardCollection>()
