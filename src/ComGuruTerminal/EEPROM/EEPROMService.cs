@@ -59,7 +59,7 @@ namespace ComGuruTerminal.EEPROM
                 {
                     // With no pending request, the null-conditional drops the reply; a reply after
                     // the load has completed is dropped too.
-                    tcs?.TrySetResult(new(data.AsSpan()));
+                    tcs?.TrySetResult(data);
                 }
             }
         }
@@ -147,9 +147,7 @@ namespace ComGuruTerminal.EEPROM
             tcs = new TaskCompletionSource<string>();
             deviceManager.SendData("O150", "ORF Configurator");
             // Completes only when a matching reply arrives; no timeout is applied here.
-            string result = await tcs.Task;
-
-            return result;
+            return await tcs.Task;
         }
 
         public void SaveDeviceEEPROM(O150 o150)
