@@ -18,7 +18,7 @@ public sealed class TimersCollection(IDeviceManager deviceManager, IJsonService 
     // Filename used to store/load collection configuration.
     protected override string ConfigFileName => "timers.json";
 
-    #region Interface_IGestureController
+    #region ITimerService
     /// <summary>
     /// Both interfaces expose the same base Gestures list, so shortcuts are defined in one place.
     /// </summary>
