@@ -17,9 +17,9 @@ namespace ComGuruTerminal.HexTerminal
     {
         private readonly ILogger logger = LoggerFactory.GetLogger<HexTerminalViewModel>();
 
-        public HexTerminalViewModel(IDeviceManager deviceManager, IMessageViewSettings settings, IStringHistoryProvider strings,
+        public HexTerminalViewModel(IDeviceManager deviceManager, IMessageViewSettings settings, IStringHistoryProvider history,
             FileExportSettings fileExportSettings, TracerSettings tracerSettings)
-            : base(deviceManager, settings, strings, fileExportSettings, tracerSettings)
+            : base(deviceManager, settings, history, fileExportSettings, tracerSettings)
         {
             // Sending is allowed only while a device is connected; the check runs each time the
             // command state is queried.

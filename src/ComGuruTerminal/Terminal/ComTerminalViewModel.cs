@@ -126,10 +126,10 @@ public class ComTerminalViewModel : TerminalViewModel<Message>, IAutoConfigurabl
         (
             IDeviceManager deviceManager,
             IMessageViewSettings settings,
-            IStringHistoryProvider strings,
+            IStringHistoryProvider history,
             FileExportSettings fileExportSettings,
             TracerSettings tracerSettings)
-        : base(deviceManager, settings, strings)
+        : base(deviceManager, settings, history)
     {
 
         // The span covers the whole constructor and ends when it leaves scope.

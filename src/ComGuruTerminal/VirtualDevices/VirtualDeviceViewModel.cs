@@ -27,9 +27,9 @@ namespace ComGuruTerminal.VirtualDevices
             IDeviceManager deviceManager,
             IVirtualDeviceService virtualDeviceService,
             IMessageViewSettings settings,
-            IStringHistoryProvider strings,
+            IStringHistoryProvider history,
             FileExportSettings fileExportSettings,
-            TracerSettings tracerSettings) : base(virtualDeviceService, settings, strings, fileExportSettings, tracerSettings)
+            TracerSettings tracerSettings) : base(virtualDeviceService, settings, history, fileExportSettings, tracerSettings)
         {
             using (tracer.Start(".ctor"))
             {
