@@ -17,13 +17,13 @@ namespace ComGuruTerminal.HexTerminal
     {
         private readonly ILogger logger = LoggerFactory.GetLogger<HexTerminalViewModel>();
 
-        public HexTerminalViewModel(IDeviceManager deviceManager, IMessageViewSettings settings, IStringHistoryProvider strings,
+        public HexTerminalViewModel(IDeviceManager deviceManager, IMessageViewSettings settings, IStringHistoryProvider history,
             FileExportSettings fileExportSettings, TracerSettings tracerSettings)
-            : base(deviceManager, settings, strings, fileExportSettings, tracerSettings)
+            : base(deviceManager, settings, history, fileExportSettings, tracerSettings)
         {
             // Sending is allowed only while a device is connected; the check runs each time the
             // command state is queried.
-            sendCommand = LazyCommandFactory.Create(SendData, obj => devices.IsConnected);
+            sendCommand = LazyCommandFactory.Create(SendData, _ => devices.IsConnected);
         }
 
         private readonly Lazy<ICommand> sendCommand;

@@ -86,7 +86,7 @@ public class ComTerminalViewModel : TerminalViewModel<Message>, IAutoConfigurabl
     /// <summary>
     /// The view is refreshed after the store is cleared so the list empties at once.
     /// </summary>
-    private void ClearMessagesImplementatio()
+    private void ClearMessagesImplementation()
     {
         devices.ClearMessages();
         RaisePropertyChange(nameof(Messages));
@@ -126,10 +126,10 @@ public class ComTerminalViewModel : TerminalViewModel<Message>, IAutoConfigurabl
         (
             IDeviceManager deviceManager,
             IMessageViewSettings settings,
-            IStringHistoryProvider strings,
+            IStringHistoryProvider history,
             FileExportSettings fileExportSettings,
             TracerSettings tracerSettings)
-        : base(deviceManager, settings, strings)
+        : base(deviceManager, settings, history)
     {
 
         // The span covers the whole constructor and ends when it leaves scope.
@@ -154,10 +154,10 @@ public class ComTerminalViewModel : TerminalViewModel<Message>, IAutoConfigurabl
         // Refreshes are posted to the UI dispatcher; Application.Current must exist when the
         // constructor runs.
         _refresher = new(Application.Current.Dispatcher, () => View);
-        dtrCommand = LazyCommandFactory.Create(DTRCommandImplementation, obj => DTRCommandCanExecute);
-        rtsCommand = LazyCommandFactory.Create(RTSCommandImplementation, obj => RTSCommandCanExecute);
+        dtrCommand = LazyCommandFactory.Create(DTRCommandImplementation, _ => DTRCommandCanExecute);
+        rtsCommand = LazyCommandFactory.Create(RTSCommandImplementation, _ => RTSCommandCanExecute);
         // Clearing is allowed only when there are messages to clear.
-        clearMessagesCommand = LazyCommandFactory.Create(ClearMessagesImplementatio, obj => TerminalMessages.Any());
+        clearMessagesCommand = LazyCommandFactory.Create(ClearMessagesImplementation, _ => TerminalMessages.Any());
     }
 
     private void DeviceManager_StatusChanged(DeviceStatus status)

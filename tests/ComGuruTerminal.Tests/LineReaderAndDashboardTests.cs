@@ -11,7 +11,7 @@ using TerminalCommons.Objects;
 namespace ComGuruTerminal.Tests;
 
 [Collection("Log")]
-public class Issue6Tests
+public class LineReaderAndDashboardTests
 {
     public class Stub : DispatchProxy
     {
@@ -37,7 +37,7 @@ public class Issue6Tests
             using var reader = new LineReader(file);
             Assert.Equal(0, reader.ActualLine.LineNumber);
             Assert.Equal("first", reader.NextLine().Text);
-            Assert.Throws<InvalidDataException>(() => reader.NextLineNoneEmptyLine());
+            Assert.Throws<InvalidDataException>(() => reader.NextNonEmptyLine());
             Line third = reader.NextLine();
             Assert.Equal((3, "third"), (third.LineNumber, third.Text));
             Assert.Throws<EndOfStreamException>(() => reader.NextLine());
