@@ -164,10 +164,10 @@ public sealed class DeviceManager : IDeviceManager
     public void ReceiveData(char[] data) =>
         AddMessage(new Message(data, MessageType.Incoming, settings.UnprintableCharRepresentation, "Virtual device"));
 
-    public void PropagateInfo(string data, string source) => AddMessage(new Message(data, MessageType.Info, source));
+    public void PropagateInfo(string info, string source) => AddMessage(new Message(info, MessageType.Info, source));
 
-    public void PropagateException(Exception data, string source) =>
-        AddMessage(new Message(data.Message, MessageType.Error, source));
+    public void PropagateException(Exception exception, string source) =>
+        AddMessage(new Message(exception.Message, MessageType.Error, source));
 
     public void ClearMessages() => messages.ClearMessages();
 

@@ -177,12 +177,12 @@ namespace ComGuruTerminal.VirtualDevices
         }
 
         /// <inheritdoc/>
-        public void PropagateInfo(string data, string source)
+        public void PropagateInfo(string info, string source)
         {
             throw new NotImplementedException();
         }
 
-        public void PropagateException(Exception data, string source)
+        public void PropagateException(Exception exception, string source)
         {
             throw new NotImplementedException();
         }
